@@ -1,0 +1,4 @@
+namespace Main.Report
+{
+	public delegate void GetCommResult(string s);
+}

@@ -1,0 +1,4 @@
+namespace Main.Setting
+{
+    public delegate void EventHandler();
+}
