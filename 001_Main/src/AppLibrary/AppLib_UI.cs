@@ -68,70 +68,70 @@ namespace Main.AppLibrary
             switch (_btnType)
             {
                 case ConstDefine.BtnList.Favorite:
-                    SetButtons("btnFavor", _btn, DescList.FAVORITES, Resources.Col_favorite);
+                    SetButtons("btnFavor", _btn, DescList.FAVORITES, Properties.Resources.Col_favorite);
                     break;
                 case ConstDefine.BtnList.Home:
-                    SetButtons("btnHome", _btn, DescList.HOME, Resources.Col_home);
+                    SetButtons("btnHome", _btn, DescList.HOME, Properties.Resources.Col_home);
                     break;
                 case ConstDefine.BtnList.Back:
-                    SetButtons("btnBack", _btn, DescList.BACK, Resources.Col_back);
+                    SetButtons("btnBack", _btn, DescList.BACK, Properties.Resources.Col_back);
                     break;
                 case ConstDefine.BtnList.Up:
-                    SetButtons("btnUp", _btn, DescList.UP, Resources.Col_up);
+                    SetButtons("btnUp", _btn, DescList.UP, Properties.Resources.Col_up);
                     break;
                 case ConstDefine.BtnList.Down:
-                    SetButtons("btnDown", _btn, DescList.DOWN, Resources.Col_down);
+                    SetButtons("btnDown", _btn, DescList.DOWN, Properties.Resources.Col_down);
                     break;
                 case ConstDefine.BtnList.Save:
-                    SetButtons("btnSave", _btn, DescList.SAVE, Resources.Col_save);
+                    SetButtons("btnSave", _btn, DescList.SAVE, Properties.Resources.Col_save);
                     break;
                 case ConstDefine.BtnList.Excel:
-                    SetButtons("btnExcel", _btn, DescList.EXCEL, Resources.Col_excel);
+                    SetButtons("btnExcel", _btn, DescList.EXCEL, Properties.Resources.Col_excel);
                     break;
                 case ConstDefine.BtnList.Copy:
-                    SetButtons("btnCopy", _btn, DescList.COPY, Resources.Col_copy);
+                    SetButtons("btnCopy", _btn, DescList.COPY, Properties.Resources.Col_copy);
                     break;
                 case ConstDefine.BtnList.Paste:
-                    SetButtons("btnPaste", _btn, DescList.PASTE, Resources.Col_paste);
+                    SetButtons("btnPaste", _btn, DescList.PASTE, Properties.Resources.Col_paste);
                     break;
                 case ConstDefine.BtnList.Import:
-                    SetButtons("btnImport", _btn, DescList.IMPORT, Resources.Col_import);
+                    SetButtons("btnImport", _btn, DescList.IMPORT, Properties.Resources.Col_import);
                     break;
                 case ConstDefine.BtnList.Export:
-                    SetButtons("btnExport", _btn, DescList.EXPORT, Resources.Col_export);
+                    SetButtons("btnExport", _btn, DescList.EXPORT, Properties.Resources.Col_export);
                     break;
                 case ConstDefine.BtnList.IPrint:
-                    SetButtons("btnIPrint", _btn, DescList.PRINT, Resources.Col_print);
+                    SetButtons("btnIPrint", _btn, DescList.PRINT, Properties.Resources.Col_print);
                     break;
                 case ConstDefine.BtnList.Search:
-                    SetButtons("btnSearch", _btn, DescList.SEARCH, Resources.Col_search);
+                    SetButtons("btnSearch", _btn, DescList.SEARCH, Properties.Resources.Col_search);
                     break;
                 case ConstDefine.BtnList.Create:
-                    SetButtons("btnCreate", _btn, DescList.CREATE, Resources.Col_create);
+                    SetButtons("btnCreate", _btn, DescList.CREATE, Properties.Resources.Col_create);
                     break;
 				case ConstDefine.BtnList.Update:
-					SetButtons("btnUpdate", _btn, DescList.UPDATE, Resources.Col_update);
+					SetButtons("btnUpdate", _btn, DescList.UPDATE, Properties.Resources.Col_update);
 					break;
                 case ConstDefine.BtnList.Remove:
-                    SetButtons("btnRemove", _btn, DescList.REMOVE, Resources.Col_remove);
+                    SetButtons("btnRemove", _btn, DescList.REMOVE, Properties.Resources.Col_remove);
                     break;
                 case ConstDefine.BtnList.FileOpen:
-                    SetButtons("btnFileOpen", _btn, DescList.FILE_OPEN, Resources.Col_folder);
+                    SetButtons("btnFileOpen", _btn, DescList.FILE_OPEN, Properties.Resources.Col_folder);
                     break;
                 case ConstDefine.BtnList.View:
-                    SetButtons("btnView", _btn, DescList.VIEW, Resources.Col_View);
+                    SetButtons("btnView", _btn, DescList.VIEW, Properties.Resources.Col_View);
                     break;
                 case ConstDefine.BtnList.Reset:
-                    SetButtons("btnReset", _btn, DescList.RESET, Resources.Col_reset);
+                    SetButtons("btnReset", _btn, DescList.RESET, Properties.Resources.Col_reset);
                     break;
                 case ConstDefine.BtnList.Help:
-                    SetButtons("btnHelp", _btn, DescList.HELP, Resources.Col_help);
+                    SetButtons("btnHelp", _btn, DescList.HELP, Properties.Resources.Col_help);
                     break;
                 case ConstDefine.BtnList.Select:
-                    SetButtons("btnSelect", _btn, DescList.SELECT, Resources.Col_select);
+                    SetButtons("btnSelect", _btn, DescList.SELECT, Properties.Resources.Col_select);
                     break;
                 case ConstDefine.BtnList.KeyCode:
-                    SetButtons("btnKeyCode", _btn, DescList.KEY_CODE, Resources.keycode);
+                    SetButtons("btnKeyCode", _btn, DescList.KEY_CODE, Properties.Resources.keycode);
                     break;
                 default:
                     break;
@@ -165,73 +165,73 @@ namespace Main.AppLibrary
             switch (_btnType)
             {
                 case ConstDefine.BtnList.Favorite:
-                    SetButtons("btnFavor", _btn, DescList.FAVORITES, Resources.Col_favorite);
+                    SetButtons("btnFavor", _btn, DescList.FAVORITES, Properties.Resources.Col_favorite);
                     break;
                 case ConstDefine.BtnList.Home:
-                    SetButtons("btnHome", _btn, DescList.HOME, Resources.Col_home);
+                    SetButtons("btnHome", _btn, DescList.HOME, Properties.Resources.Col_home);
                     break;
                 case ConstDefine.BtnList.Back:
-                    SetButtons("btnBack", _btn, DescList.BACK, Resources.Col_back);
+                    SetButtons("btnBack", _btn, DescList.BACK, Properties.Resources.Col_back);
                     break;
                 case ConstDefine.BtnList.Up:
-                    SetButtons("btnUp", _btn, DescList.UP, Resources.Col_up);
+                    SetButtons("btnUp", _btn, DescList.UP, Properties.Resources.Col_up);
                     break;
                 case ConstDefine.BtnList.Down:
-                    SetButtons("btnDown", _btn, DescList.DOWN, Resources.Col_down);
+                    SetButtons("btnDown", _btn, DescList.DOWN, Properties.Resources.Col_down);
                     break;
                 case ConstDefine.BtnList.Save:
-                    SetButtons("btnSave", _btn, DescList.SAVE, Resources.Col_save);
+                    SetButtons("btnSave", _btn, DescList.SAVE, Properties.Resources.Col_save);
                     break;
                 case ConstDefine.BtnList.Excel:
-                    SetButtons("btnExcel", _btn, DescList.EXCEL, Resources.Col_excel);
+                    SetButtons("btnExcel", _btn, DescList.EXCEL, Properties.Resources.Col_excel);
                     break;
                 case ConstDefine.BtnList.Copy:
-                    SetButtons("btnCopy", _btn, DescList.COPY, Resources.Col_copy);
+                    SetButtons("btnCopy", _btn, DescList.COPY, Properties.Resources.Col_copy);
                     break;
                 case ConstDefine.BtnList.Paste:
-                    SetButtons("btnPaste", _btn, DescList.PASTE, Resources.Col_paste);
+                    SetButtons("btnPaste", _btn, DescList.PASTE, Properties.Resources.Col_paste);
                     break;
                 case ConstDefine.BtnList.Import:
-                    SetButtons("btnImport", _btn, DescList.IMPORT, Resources.Col_import);
+                    SetButtons("btnImport", _btn, DescList.IMPORT, Properties.Resources.Col_import);
                     break;
                 case ConstDefine.BtnList.Export:
-                    SetButtons("btnExport", _btn, DescList.EXPORT, Resources.Col_export);
+                    SetButtons("btnExport", _btn, DescList.EXPORT, Properties.Resources.Col_export);
                     break;
                 case ConstDefine.BtnList.IPrint:
-                    SetButtons("btnIPrint", _btn, DescList.PRINT, Resources.Col_print);
+                    SetButtons("btnIPrint", _btn, DescList.PRINT, Properties.Resources.Col_print);
                     break;
                 case ConstDefine.BtnList.Search:
-                    SetButtons("btnSearch", _btn, DescList.SEARCH, Resources.Col_search);
+                    SetButtons("btnSearch", _btn, DescList.SEARCH, Properties.Resources.Col_search);
                     break;
                 case ConstDefine.BtnList.Create:
-                    SetButtons("btnCreate", _btn, DescList.CREATE, Resources.Col_create);
+                    SetButtons("btnCreate", _btn, DescList.CREATE, Properties.Resources.Col_create);
                     break;
                 case ConstDefine.BtnList.Update:
-                    SetButtons("btnUpdate", _btn, DescList.UPDATE, Resources.Col_update);
+                    SetButtons("btnUpdate", _btn, DescList.UPDATE, Properties.Resources.Col_update);
                     break;
                 case ConstDefine.BtnList.Remove:
-                    SetButtons("btnRemove", _btn, DescList.REMOVE, Resources.Col_remove);
+                    SetButtons("btnRemove", _btn, DescList.REMOVE, Properties.Resources.Col_remove);
                     break;
                 case ConstDefine.BtnList.FileOpen:
-                    SetButtons("btnFileOpen", _btn, DescList.FILE_OPEN, Resources.Col_folder);
+                    SetButtons("btnFileOpen", _btn, DescList.FILE_OPEN, Properties.Resources.Col_folder);
                     break;
                 case ConstDefine.BtnList.View:
-                    SetButtons("btnView", _btn, DescList.VIEW, Resources.Col_View);
+                    SetButtons("btnView", _btn, DescList.VIEW, Properties.Resources.Col_View);
                     break;
                 case ConstDefine.BtnList.Reset:
-                    SetButtons("btnReset", _btn, DescList.RESET, Resources.Col_reset);
+                    SetButtons("btnReset", _btn, DescList.RESET, Properties.Resources.Col_reset);
                     break;
                 case ConstDefine.BtnList.Help:
-                    SetButtons("btnHelp", _btn, DescList.HELP, Resources.Col_help);
+                    SetButtons("btnHelp", _btn, DescList.HELP, Properties.Resources.Col_help);
                     break;
                 case ConstDefine.BtnList.Select:
-                    SetButtons("btnSelect", _btn, DescList.SELECT, Resources.Col_select);
+                    SetButtons("btnSelect", _btn, DescList.SELECT, Properties.Resources.Col_select);
                     break;
                 case ConstDefine.BtnList.KeyCode:
-                    SetButtons("btnKeyCode", _btn, DescList.KEY_CODE, Resources.keycode);
+                    SetButtons("btnKeyCode", _btn, DescList.KEY_CODE, Properties.Resources.keycode);
                     break;
                 case ConstDefine.BtnList.DescReset:
-                    SetButtons("btnDescReset", _btn, DescList.RESET + " " + DescList.DESCRIPTION, Resources.Col_reset);
+                    SetButtons("btnDescReset", _btn, DescList.RESET + " " + DescList.DESCRIPTION, Properties.Resources.Col_reset);
                     break;
                 default:
                     break;

@@ -45,11 +45,11 @@ namespace Main.MainForm
         /// Icons for the two sidebar trees. CreateImageList copies them into ImageLists, and their
         /// order there sets the index each tree node uses.
         /// </summary>
-        Image ICON_FAVOLITE = Resources.favor_tree;
-        Image ICON_STORE = Resources.store_tree;
-        Image ICON_REG = Resources.Reg_tree;
-        Image ICON_CHECK = Resources.check_tree;
-        Image ICON_STORE_CHECK = Resources.chkstore_tree;
+        Image ICON_FAVOLITE = Properties.Resources.favor_tree;
+        Image ICON_STORE = Properties.Resources.store_tree;
+        Image ICON_REG = Properties.Resources.Reg_tree;
+        Image ICON_CHECK = Properties.Resources.check_tree;
+        Image ICON_STORE_CHECK = Properties.Resources.chkstore_tree;
         
         /// <summary>
         /// The register the editing and report views work on. The Sub*_Click handlers treat StoreId

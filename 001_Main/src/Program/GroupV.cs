@@ -124,7 +124,7 @@ namespace Main.Program
         /// <param name="e">EventArgs</param>
         private void btnBack_MouseEnter(object sender, EventArgs e)
         {
-            Back.Image = Resources.back;
+            Back.Image = Properties.Resources.back;
         }
         /// <summary>
         /// 뒤로가기 버튼 mouse leave
@@ -133,7 +133,7 @@ namespace Main.Program
         /// <param name="e">EventArgs</param>
         private void btnBack_MouseLeave(object sender, EventArgs e)
         {
-            Back.Image = Resources.Col_back;
+            Back.Image = Properties.Resources.Col_back;
         }
         /// <summary>
         /// UP 버튼 mouse enter
@@ -142,7 +142,7 @@ namespace Main.Program
         /// <param name="e">EventArgs</param>
         private void btnUp_MouseEnter(object sender, EventArgs e)
         {
-            Up.Image = Resources.up;
+            Up.Image = Properties.Resources.up;
         }
         /// <summary>
         /// UP 버튼 mouse leave
@@ -151,7 +151,7 @@ namespace Main.Program
         /// <param name="e">EventArgs</param>
         private void btnUp_MouseLeave(object sender, EventArgs e)
         {
-            Up.Image = Resources.Col_up;
+            Up.Image = Properties.Resources.Col_up;
         }
         /// <summary>
         /// DOWN 버튼 mouse enter
@@ -160,7 +160,7 @@ namespace Main.Program
         /// <param name="e">EventArgs</param>
         private void btnDown_MouseEnter(object sender, EventArgs e)
         {
-            Down.Image = Resources.down;
+            Down.Image = Properties.Resources.down;
         }
         /// <summary>
         /// DOWN 버튼 mouse leave
@@ -169,7 +169,7 @@ namespace Main.Program
         /// <param name="e">EventArgs</param>
         private void btnDown_MouseLeave(object sender, EventArgs e)
         {
-            Down.Image = Resources.Col_down;
+            Down.Image = Properties.Resources.Col_down;
         }
         /// <summary>
         /// SAVE 버튼 mouse enter
@@ -178,7 +178,7 @@ namespace Main.Program
         /// <param name="e">EventArgs</param>
         private void btnSave_MouseEnter(object sender, EventArgs e)
         {
-            Save.Image = Resources.save;
+            Save.Image = Properties.Resources.save;
         }
         /// <summary>
         /// SAVE 버튼 mouse leave
@@ -187,7 +187,7 @@ namespace Main.Program
         /// <param name="e">EventArgs</param>
         private void btnSave_MouseLeave(object sender, EventArgs e)
         {
-            Save.Image = Resources.Col_save;
+            Save.Image = Properties.Resources.Col_save;
         }
         /// <summary>
         /// 엑셀 버튼 mouse enter
@@ -196,7 +196,7 @@ namespace Main.Program
         /// <param name="e">EventArgs</param>
         private void btnExcel_MouseEnter(object sender, EventArgs e)
         {
-            Excel.Image = Resources.excel;
+            Excel.Image = Properties.Resources.excel;
         }
         /// <summary>
         /// 엑셀 버튼 mouse leave
@@ -205,7 +205,7 @@ namespace Main.Program
         /// <param name="e">EventArgs</param>
         private void btnExcel_MouseLeave(object sender, EventArgs e)
         {
-            Excel.Image = Resources.Col_excel;
+            Excel.Image = Properties.Resources.Col_excel;
         }
         /// <summary>
         /// 도움말 버튼 mouse enter
@@ -214,7 +214,7 @@ namespace Main.Program
         /// <param name="e">EventArgs</param>
         private void btnHelp_MouseEnter(object sender, EventArgs e)
         {
-            Help.Image = Resources.help;
+            Help.Image = Properties.Resources.help;
         }
         /// <summary>
         /// 도움말 버튼 mouse leave
@@ -223,7 +223,7 @@ namespace Main.Program
         /// <param name="e">EventArgs</param>
         private void btnHelp_MouseLeave(object sender, EventArgs e)
         {
-            Help.Image = Resources.Col_help;
+            Help.Image = Properties.Resources.Col_help;
         }
         /// <summary>
         /// 즐겨찾기 버튼 mouse enter
@@ -232,7 +232,7 @@ namespace Main.Program
         /// <param name="e">EventArgs</param>
         private void btnFavor_MouseEnter(object sender, EventArgs e)
         {
-            Favorite.Image = Resources.favorite;
+            Favorite.Image = Properties.Resources.favorite;
         }
         /// <summary>
         /// 즐겨찾기 버튼 mouse leave
@@ -241,7 +241,7 @@ namespace Main.Program
         /// <param name="e">EventArgs</param>
         private void btnFavor_MouseLeave(object sender, EventArgs e)
         {
-            Favorite.Image = Resources.Col_favorite;
+            Favorite.Image = Properties.Resources.Col_favorite;
         }
         /// <summary>
         /// 홈 버튼 mouse enter
@@ -250,7 +250,7 @@ namespace Main.Program
         /// <param name="e">EventArgs</param>
         private void btnHome_MouseEnter(object sender, EventArgs e)
         {
-            Home.Image = Resources.home;
+            Home.Image = Properties.Resources.home;
         }
         /// <summary>
         /// 홈 버튼 mouse leave
@@ -259,7 +259,7 @@ namespace Main.Program
         /// <param name="e">EventArgs</param>
         private void btnHome_MouseLeave(object sender, EventArgs e)
         {
-            Home.Image = Resources.Col_home;
+            Home.Image = Properties.Resources.Col_home;
         }
 
         /// <summary>

@@ -90,42 +90,42 @@ namespace Main.Program
 
         private void btnBack_MouseEnter(object sender, EventArgs e)
         {
-            Back.Image = Resources.back;
+            Back.Image = Properties.Resources.back;
         }
 
         private void btnBack_MouseLeave(object sender, EventArgs e)
         {
-            Back.Image = Resources.Col_back;
+            Back.Image = Properties.Resources.Col_back;
         }
 
         private void btnDown_MouseEnter(object sender, EventArgs e)
         {
-            Down.Image = Resources.down;
+            Down.Image = Properties.Resources.down;
         }
 
         private void btnDown_MouseLeave(object sender, EventArgs e)
         {
-            Down.Image = Resources.Col_down;
+            Down.Image = Properties.Resources.Col_down;
         }
 
         private void btnHelp_MouseEnter(object sender, EventArgs e)
         {
-            Help.Image = Resources.help;
+            Help.Image = Properties.Resources.help;
         }
 
         private void btnHelp_MouseLeave(object sender, EventArgs e)
         {
-            Help.Image = Resources.Col_help;
+            Help.Image = Properties.Resources.Col_help;
         }
 
         private void btnFavor_MouseEnter(object sender, EventArgs e)
         {
-            Favorite.Image = Resources.favorite;
+            Favorite.Image = Properties.Resources.favorite;
         }
 
         private void btnFavor_MouseLeave(object sender, EventArgs e)
         {
-            Favorite.Image = Resources.Col_favorite;
+            Favorite.Image = Properties.Resources.Col_favorite;
         }
 
         private void btnDown_Click(object sender, EventArgs e)

@@ -291,7 +291,7 @@ namespace Main.Report
 
                 //-- dgv image column sort of tricky
                 DataGridViewImageColumn imgCol = new DataGridViewImageColumn();
-                Image img = Resources.serial;
+                Image img = Properties.Resources.serial;
                 imgCol.Image = img;
                 View.dgvOption.Columns.Insert(REGCOL_COMMIMG, imgCol);
                 imgCol.HeaderText = "  ";
@@ -303,7 +303,7 @@ namespace Main.Report
                 {
                     if (View.dgvOption[REGCOL_COMMPORT, i].Value.ToString().Substring(0, 3) != "COM")
                     {
-                        img = Resources.ethernet;
+                        img = Properties.Resources.ethernet;
                         View.dgvOption[REGCOL_COMMIMG, i].Value = img;
                     }
 

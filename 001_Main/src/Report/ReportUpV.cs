@@ -214,7 +214,7 @@ namespace Main.Report
         {
             // Each MouseEnter/MouseLeave pair swaps the button between two resource images, and
             // leaving always restores the Col_ variant.
-            this.Back.Image = Resources.back;
+            this.Back.Image = Properties.Resources.back;
         }
 
         /// <summary>
@@ -222,7 +222,7 @@ namespace Main.Report
         /// </summary>
         private void btnBack_MouseLeave(object sender, EventArgs e)
         {
-            this.Back.Image = Resources.Col_back;
+            this.Back.Image = Properties.Resources.Col_back;
         }
 
         /// <summary>
@@ -230,7 +230,7 @@ namespace Main.Report
         /// </summary>
         private void btnUp_MouseEnter(object sender, EventArgs e)
         {
-            this.Up.Image = Resources.up;
+            this.Up.Image = Properties.Resources.up;
         }
 
         /// <summary>
@@ -238,7 +238,7 @@ namespace Main.Report
         /// </summary>
         private void btnUp_MouseLeave(object sender, EventArgs e)
         {
-            this.Up.Image = Resources.Col_up;
+            this.Up.Image = Properties.Resources.Col_up;
         }
 
         /// <summary>
@@ -246,7 +246,7 @@ namespace Main.Report
         /// </summary>
         private void btnSearch_MouseEnter(object sender, EventArgs e)
         {
-            this.Search.Image = Resources.search;
+            this.Search.Image = Properties.Resources.search;
         }
 
         /// <summary>
@@ -254,7 +254,7 @@ namespace Main.Report
         /// </summary>
         private void btnSearch_MouseLeave(object sender, EventArgs e)
         {
-            this.Search.Image = Resources.Col_search;
+            this.Search.Image = Properties.Resources.Col_search;
         }
 
         /// <summary>
@@ -262,7 +262,7 @@ namespace Main.Report
         /// </summary>
         private void btnHelp_MouseEnter(object sender, EventArgs e)
         {
-            this.Help.Image = Resources.help;
+            this.Help.Image = Properties.Resources.help;
         }
 
         /// <summary>
@@ -270,7 +270,7 @@ namespace Main.Report
         /// </summary>
         private void btnHelp_MouseLeave(object sender, EventArgs e)
         {
-            this.Help.Image = Resources.Col_help;
+            this.Help.Image = Properties.Resources.Col_help;
         }
 
         /// <summary>
@@ -278,7 +278,7 @@ namespace Main.Report
         /// </summary>
         private void btnFavor_MouseEnter(object sender, EventArgs e)
         {
-            this.Favorite.Image = Resources.favorite;
+            this.Favorite.Image = Properties.Resources.favorite;
         }
 
         /// <summary>
@@ -286,7 +286,7 @@ namespace Main.Report
         /// </summary>
         private void btnFavor_MouseLeave(object sender, EventArgs e)
         {
-            this.Favorite.Image = Resources.Col_favorite;
+            this.Favorite.Image = Properties.Resources.Col_favorite;
         }
 
         /// <summary>

@@ -126,47 +126,47 @@ namespace Main.Report
         #region Function Button
         private void btnBack_MouseEnter(object sender, EventArgs e)
         {
-            Back.Image = Resources.back;
+            Back.Image = Properties.Resources.back;
         }
         private void btnBack_MouseLeave(object sender, EventArgs e)
         {
-            Back.Image = Resources.Col_back;
+            Back.Image = Properties.Resources.Col_back;
         }
 
         private void btnExcel_MouseEnter(object sender, EventArgs e)
         {
-            Excel.Image = Resources.excel;
+            Excel.Image = Properties.Resources.excel;
         }
         private void btnExcel_MouseLeave(object sender, EventArgs e)
         {
-            Excel.Image = Resources.Col_excel;
+            Excel.Image = Properties.Resources.Col_excel;
         }
 
         private void btnPrint_MouseEnter(object sender, EventArgs e)
         {
-            Print.Image = Resources.print;
+            Print.Image = Properties.Resources.print;
         }
         private void btnPrint_MouseLeave(object sender, EventArgs e)
         {
-            Print.Image = Resources.Col_print;
+            Print.Image = Properties.Resources.Col_print;
         }
 
         private void btnHelp_MouseEnter(object sender, EventArgs e)
         {
-            Help.Image = Resources.help;
+            Help.Image = Properties.Resources.help;
         }
         private void btnHelp_MouseLeave(object sender, EventArgs e)
         {
-            Help.Image = Resources.Col_help;
+            Help.Image = Properties.Resources.Col_help;
         }
 
         private void btnHome_MouseEnter(object sender, EventArgs e)
         {
-            Home.Image = Resources.home;
+            Home.Image = Properties.Resources.home;
         }
         private void btnHome_MouseLeave(object sender, EventArgs e)
         {
-            Home.Image = Resources.Col_home;
+            Home.Image = Properties.Resources.Col_home;
         }
         #endregion
 
