@@ -74,11 +74,11 @@ namespace Main.Setting
                 , new System.EventHandler(btnFavor_MouseLeave));
 
             btnFont.Image = global::Main.Properties.Resources.font;
-            btnFont.Click += new EventHandler(btnFont_Click);
+            btnFont.Click += new System.EventHandler(btnFont_Click);
             btnFontColor.Image = global::Main.Properties.Resources.fontcolor;
-            btnFontColor.Click += new EventHandler(btnFontColor_Click);
+            btnFontColor.Click += new System.EventHandler(btnFontColor_Click);
             btnBackColor.Image = global::Main.Properties.Resources.backcolor;
-            btnBackColor.Click += new EventHandler(btnBackColor_Click);
+            btnBackColor.Click += new System.EventHandler(btnBackColor_Click);
 
             txtFont.Enabled = false;
             txtBackColor.Enabled = false;

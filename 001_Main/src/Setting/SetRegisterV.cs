@@ -67,13 +67,13 @@ namespace Main.Setting
             ThemeInfo.SetThemeAllControls(this.pnlMain);
             int x = 0;
             int y = 0;
-            this.Back = AppLib_UI.CreateButtons(this.splitContainer1.Panel1, x++, y, ConstDefine.BtnList.Back, new EventHandler(this.btnBack_Click), new EventHandler(this.btnBack_MouseEnter), new EventHandler(this.btnBack_MouseLeave));
-            this.Create = AppLib_UI.CreateButtons(this.splitContainer1.Panel1, x++, y, ConstDefine.BtnList.Create, new EventHandler(this.btnCreate_Click), new EventHandler(this.btnCreate_MouseEnter), new EventHandler(this.btnCreate_MouseLeave));
-            this.Save = AppLib_UI.CreateButtons(this.splitContainer1.Panel1, x++, y, ConstDefine.BtnList.Save, new EventHandler(this.btnSave_Click), new EventHandler(this.btnSave_MouseEnter), new EventHandler(this.btnSave_MouseLeave));
-            this.Remove = AppLib_UI.CreateButtons(this.splitContainer1.Panel1, x++, y, ConstDefine.BtnList.Remove, new EventHandler(this.btnRemove_Click), new EventHandler(this.btnRemove_MouseEnter), new EventHandler(this.btnRemove_MouseLeave));
-            this.Select = AppLib_UI.CreateButtons(this.splitContainer1.Panel1, x++, y, ConstDefine.BtnList.Select, new EventHandler(this.btnSelect_Click), new EventHandler(this.btnSelect_MouseEnter), new EventHandler(this.btnSelect_MouseLeave));
-            this.Search = AppLib_UI.CreateButtons(this.splitContainer1.Panel1, x++, y, ConstDefine.BtnList.Search, new EventHandler(this.btnSearch_Click), new EventHandler(this.btnSearch_MouseEnter), new EventHandler(this.btnSearch_MouseLeave));
-            this.Help = AppLib_UI.CreateButtons(this.splitContainer1.Panel1, x, y++, ConstDefine.BtnList.Help, new EventHandler(this.btnHelp_Click), new EventHandler(this.btnHelp_MouseEnter), new EventHandler(this.btnHelp_MouseLeave));
+            this.Back = AppLib_UI.CreateButtons(this.splitContainer1.Panel1, x++, y, ConstDefine.BtnList.Back, new System.EventHandler(this.btnBack_Click), new System.EventHandler(this.btnBack_MouseEnter), new System.EventHandler(this.btnBack_MouseLeave));
+            this.Create = AppLib_UI.CreateButtons(this.splitContainer1.Panel1, x++, y, ConstDefine.BtnList.Create, new System.EventHandler(this.btnCreate_Click), new System.EventHandler(this.btnCreate_MouseEnter), new System.EventHandler(this.btnCreate_MouseLeave));
+            this.Save = AppLib_UI.CreateButtons(this.splitContainer1.Panel1, x++, y, ConstDefine.BtnList.Save, new System.EventHandler(this.btnSave_Click), new System.EventHandler(this.btnSave_MouseEnter), new System.EventHandler(this.btnSave_MouseLeave));
+            this.Remove = AppLib_UI.CreateButtons(this.splitContainer1.Panel1, x++, y, ConstDefine.BtnList.Remove, new System.EventHandler(this.btnRemove_Click), new System.EventHandler(this.btnRemove_MouseEnter), new System.EventHandler(this.btnRemove_MouseLeave));
+            this.Select = AppLib_UI.CreateButtons(this.splitContainer1.Panel1, x++, y, ConstDefine.BtnList.Select, new System.EventHandler(this.btnSelect_Click), new System.EventHandler(this.btnSelect_MouseEnter), new System.EventHandler(this.btnSelect_MouseLeave));
+            this.Search = AppLib_UI.CreateButtons(this.splitContainer1.Panel1, x++, y, ConstDefine.BtnList.Search, new System.EventHandler(this.btnSearch_Click), new System.EventHandler(this.btnSearch_MouseEnter), new System.EventHandler(this.btnSearch_MouseLeave));
+            this.Help = AppLib_UI.CreateButtons(this.splitContainer1.Panel1, x, y++, ConstDefine.BtnList.Help, new System.EventHandler(this.btnHelp_Click), new System.EventHandler(this.btnHelp_MouseEnter), new System.EventHandler(this.btnHelp_MouseLeave));
             this.RegimageList = new ImageList();
             this.RegimageList.ColorDepth = ColorDepth.Depth32Bit;
             this.RegimageList.ImageSize = new Size(0x2d, 0x2d);
@@ -98,7 +98,7 @@ namespace Main.Setting
             this.cmbPrinter.DropDownStyle = ComboBoxStyle.DropDownList;
             this.cmbPort.DropDownStyle = ComboBoxStyle.DropDownList;
             this.cmbBuadrate.DropDownStyle = ComboBoxStyle.DropDownList;
-            this.cmbModel.SelectedIndexChanged += new EventHandler(this.cmbModel_SelectedIndexChanged);
+            this.cmbModel.SelectedIndexChanged += new System.EventHandler(this.cmbModel_SelectedIndexChanged);
             foreach (ConstDefine.ModelList item in Enum.GetValues(typeof(ConstDefine.ModelList)))
             {
                 this.cmbModel.Items.Add(StringEnum.GetStringValue(item));

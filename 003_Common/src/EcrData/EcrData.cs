@@ -65,7 +65,7 @@ namespace Common.EcrData
             MemoryStream stream = new MemoryStream();
             using (BinaryWriter writer = new BinaryWriter(stream))
                 unit.Write(writer);
-            return (int)stream.Length;
+            return stream.ToArray().Length;
         }
     }
 }
