@@ -73,7 +73,6 @@ namespace Main.Communication
                 }
                 TcpClient client = clientListener.AcceptTcpClient();
                 TcpIpClient tcpClient = new TcpIpClient(client);
-                tcpClient.DisconECR += new TcpIpClient.DisConnectEcrEventHandler(HandlerDiscon);
                 ConnectionHandler connection = new ConnectionHandler(tcpClient);
                 connection.ConnectEcr += new ConnectionHandler.ConnectEcrEventHandler(PutEcrInfoWithMAC);
                 Thread thr = new Thread(new ThreadStart(connection.clientHandler));
@@ -130,8 +129,11 @@ namespace Main.Communication
         public void PutEcrInfoWithMAC(EcrInfoWithMAC info)
         {
             EcrInfoWithMAC item = GetEcrInfoWithMAC(info.Info.MacAddr);
+            info.Client.DisconECR += new TcpIpClient.DisConnectEcrEventHandler(HandlerDiscon);
             lock (lockThis)
             {
+                if (item != null)
+                    EthernetEcrList.Remove(item);
                 EthernetEcrList.Add(info);
             }
             if (ConnectedEcr != null)
@@ -189,7 +191,7 @@ namespace Main.Communication
                     ConnectEcr(tcpInfo);
                 }
             }
-            catch (TimeoutException)
+            catch (Exception)
             {
                 Client.Close();
             }

@@ -477,6 +477,7 @@ namespace Main.Communication
 
                 // The file bytes follow the 8-byte header.
                 logo.Read(data.data, 8, 470);
+                flashAddr += 470;
 
                 data = (ProtoLowPacketOldFlashWrite)target.sendRecvCmd(data);
 

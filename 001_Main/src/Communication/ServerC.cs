@@ -32,12 +32,35 @@ namespace Main.Communication
 
         public void notify(EcrInfoWithMAC _ecr)
         {
-
+            // A register stored under this MAC gets its TB_ECR row refreshed and is listed as connected.
+            CopyEcrInfo(_ecr);
+            if (ServerM.SearchRegister(MacAddr))
+            {
+                ServerM.UpdateData(_ecr);
+                Main.MainForm.EcrInfo ecr = Main.MainForm.EcrInfo.GetAllEcrInfo(ServerM.StoreId, ServerM.RegId);
+                ecr.StoreId = ServerM.StoreId;
+                ecr.RegId = ServerM.RegId;
+                lock (mainFormV.connectEcr)
+                {
+                    mainFormV.connectEcr.RemoveAll(item => item.MacAddr == MacAddr);
+                    mainFormV.connectEcr.Add(ecr);
+                }
+                UpdateConnTree();
+            }
         }
 
         public void DisconnNotify(EcrInfoWithMAC _ecr)
         {
+            lock (mainFormV.connectEcr)
+                mainFormV.connectEcr.RemoveAll(item => item.MacAddr == _ecr.Info.MacAddr);
+            UpdateConnTree();
+        }
 
+        // The events come on socket and worker threads, the tree belongs to the window's thread.
+        private void UpdateConnTree()
+        {
+            if (mainFormV.IsHandleCreated)
+                mainFormV.BeginInvoke(new System.Windows.Forms.MethodInvoker(mainFormV.Controller.UpdateConnTreeview));
         }
 
         private void CopyEcrInfo(EcrInfoWithMAC _ecr)

@@ -584,7 +584,7 @@ namespace Main.Program
         private void createWorker_DoWork(object sender, DoWorkEventArgs e)
         {
             string resourcePath = AppLib_UI.GetResourcePath(SelectedEcr.Model);
-            FunctionKeyM.PgmUpDown(new CommC(resourcePath + "/function.pgm", true), SelectedEcr.StoreId, SelectedEcr.RegId, CommDirection.TO_DB);
+            FunctionKeyM.PgmUpDown(new CommC(resourcePath + "/function.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, CommDirection.TO_DB);
         }
 
         private void createWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
