@@ -2,11 +2,14 @@
  * Register stand-in (stubs/EcrStandIn, not part of the program): the sales the register has rung
  * up, and the report records it builds from them when the program polls a report. A sale is one
  * line of words name=value:
- *     plu=CODE qty=N [amount=MINOR-UNITS] [clerk=N] [hour=0..23] [day=1..31] [void]
+ *     plu=CODE qty=N [amount=MINOR-UNITS] [clerk=N] [hour=0..23] [day=1..31] [void] [check=N]
  * The amount defaults to qty x the PLU's Price1 in program memory, and the PLU's description and
- * group come from there too; the stock report takes the stock table less what was sold. Counts that
- * the report views show with two decimals (PLU, group, stock, the first financial lines) are sent
- * x100.
+ * group come from there too; the stock report takes the stock table less what was sold; a sale with
+ * check=N was rung on check N, which is still open (open table report); the mix and match report
+ * counts what was sold of the PLUs whose MIX_AND_MATCH status names an entry of the mix and match
+ * table. The clerk report has, for every clerk of the clerk table (clerk N is its N-th line), as many
+ * lines as the clerk report logo: the first holds the clerk's sales. Counts that the report views show
+ * with two decimals (PLU, group, stock, the first financial lines) are sent x100.
  */
 using System;
 using System.Collections.Generic;
@@ -29,6 +32,7 @@ namespace EcrStandIn
             public int Hour = 12;
             public int Day = 1;
             public bool Void;
+            public int Check;
         }
 
         private class Line
@@ -61,6 +65,7 @@ namespace EcrStandIn
                     case "hour": sale.Hour = int.Parse(value); break;
                     case "day": sale.Day = int.Parse(value); break;
                     case "void": sale.Void = true; break;
+                    case "check": sale.Check = int.Parse(value); break;
                     default: throw new FormatException("unknown word in sale: " + word);
                 }
             }
@@ -83,7 +88,7 @@ namespace EcrStandIn
             {
                 rung = sales.Select(s => new Sale
                 {
-                    Plu = s.Plu, Qty = s.Qty, Clerk = s.Clerk, Hour = s.Hour, Day = s.Day, Void = s.Void,
+                    Plu = s.Plu, Qty = s.Qty, Clerk = s.Clerk, Hour = s.Hour, Day = s.Day, Void = s.Void, Check = s.Check,
                     Amount = s.Amount >= 0 ? s.Amount : (int)plus.Where(p => p.PluCode == s.Plu).Select(p => p.Price1).FirstOrDefault() * s.Qty
                 }).ToList();
             }
@@ -154,11 +159,15 @@ namespace EcrStandIn
                     }
                     break;
                 case "CLERK":
-                    foreach (IGrouping<int, Sale> clerk in sold.GroupBy(s => s.Clerk).OrderBy(c => c.Key))
+                    int clerkLines = Table<ClerkReportLogo>(ecr).Count;
+                    for (int clerk = 1; clerk <= Table<Clerk>(ecr).Count; clerk++)
                     {
-                        EcrDataUnit unit = Basic(unitType, clerk);
-                        Set(unit, "ClerkNum", clerk.Key);
-                        units.Add(unit);
+                        for (int i = 0; i < clerkLines; i++)
+                        {
+                            EcrDataUnit unit = i == 0 ? Basic(unitType, sold.Where(s => s.Clerk == clerk)) : Unit(unitType);
+                            Set(unit, "ClerkNum", clerk);
+                            units.Add(unit);
+                        }
                     }
                     break;
                 case "CLERK_DESC":
@@ -207,7 +216,32 @@ namespace EcrStandIn
                         units.Add(unit);
                     }
                     break;
-                // no mix and match discounts and no open checks are rung up here
+                case "MIX_MATCH":
+                    List<MixAndMatch> offers = Table<MixAndMatch>(ecr);
+                    for (int m = 1; m <= offers.Count; m++)
+                    {
+                        List<ulong> inOffer = plus.Where(p => p.GetStatus(Plu.Status.MIX_AND_MATCH) == m).Select(p => p.PluCode).ToList();
+                        int qty = sold.Where(s => inOffer.Contains(s.Plu)).Sum(s => s.Qty);
+                        EcrDataUnit unit = Unit(unitType);
+                        Set(unit, "Description", offers[m - 1].Description);
+                        Set(unit, "Count", qty);
+                        Set(unit, "Total", offers[m - 1].Count == 0 ? 0 : qty / offers[m - 1].Count * (int)offers[m - 1].Price);
+                        units.Add(unit);
+                    }
+                    break;
+                case "OPEN_TABLE":
+                    List<Clerk> clerks = Table<Clerk>(ecr);
+                    foreach (IGrouping<int, Sale> check in sold.Where(s => s.Check != 0).GroupBy(s => s.Check).OrderBy(c => c.Key))
+                    {
+                        int clerk = check.First().Clerk;
+                        EcrDataUnit unit = Unit(unitType);
+                        Set(unit, "Description", clerk >= 1 && clerk <= clerks.Count ? clerks[clerk - 1].Description : "CLERK " + clerk);
+                        Set(unit, "CheckNo", check.Key);
+                        Set(unit, "ClerkNum", clerk);
+                        Set(unit, "Amount", check.Sum(s => s.Amount));
+                        units.Add(unit);
+                    }
+                    break;
             }
 
             MemoryStream stream = new MemoryStream();

@@ -247,7 +247,7 @@ namespace Main.AppLibrary
         {
             DataTable _dt = new DataTable();
             _dt.Columns.Add(DescList.OPTION);
-            _dt.Columns.Add(DescList.VALUE);
+            _dt.Columns.Add(DescList.VALUE, typeof(object));     // keeps check box values bool (Mono shows a "True" string unchecked)
 
             for (int _i = 0; _i < _rowCount; _i++)
             {
@@ -260,6 +260,7 @@ namespace Main.AppLibrary
             _dgv.Columns[0].SortMode = DataGridViewColumnSortMode.NotSortable;
             _dgv.Columns[1].SortMode = DataGridViewColumnSortMode.NotSortable;
             _dgv.Columns[0].ReadOnly = true;
+            _dgv.EndEdit();     // the edit Mono began on the first label cell when bound would write it back empty
         }
 
         public static void CreateDataGridView(DataGridView _dgv, List<string[]> _table)
@@ -515,6 +516,11 @@ namespace Main.AppLibrary
         public static void WriteToStream(TextWriter stream, DataGridView _dgv, int _startColumnIndex, bool header, bool quoteall, string _symbol)
         {
             string _value;
+            int _last = _dgv.Columns.Count - 1;     // the last visible column ends the line
+            while (_last > _startColumnIndex && _dgv.Columns[_last].Visible == false)
+            {
+                _last--;
+            }
 
             if (header)
             {
@@ -522,7 +528,7 @@ namespace Main.AppLibrary
                 {
                     if (_dgv.Columns[i].Visible == false)
                     {
-                        if (i == _dgv.Columns.Count - 1)
+                        if (i == _last)
                         {
                             stream.Write("\r\n");
                         }
@@ -530,7 +536,7 @@ namespace Main.AppLibrary
                     }
 
                     WriteItem(stream, _dgv.Columns[i].HeaderText, quoteall);
-                    if (i < _dgv.Columns.Count - 1)
+                    if (i < _last)
                     {
                         stream.Write(',');
                     }
@@ -552,7 +558,7 @@ namespace Main.AppLibrary
                 {
                     if (_dgv.Columns[i].Visible == false)
                     {
-                        if (i == _dgv.Columns.Count - 1)
+                        if (i == _last)
                         {
                             stream.Write("\r\n");
                         }
@@ -576,7 +582,7 @@ namespace Main.AppLibrary
                     }
                         
                     WriteItem(stream, _value, quoteall);
-                    if (i < _dgv.Columns.Count - 1)
+                    if (i < _last)
                     {
                         stream.Write(',');
                     }

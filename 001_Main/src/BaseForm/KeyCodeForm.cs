@@ -210,6 +210,11 @@ namespace Main.BaseForm
             }
             else
             {
+                if (macroV.macroIndex == 50)
+                {
+                    MainFormV.ShowWarningMsg(DescList.FULL);
+                    return;
+                }
                 // Fills the current macro step with the picked code's description in column 1 and
                 // its number in column 2.
                 macroV.lvMacro.Items[macroV.macroIndex].SubItems[1].Text = lvKeyCode.SelectedItems[0].SubItems[1].Text;

@@ -14,7 +14,6 @@ using System.Net;
 
 using Main.Resources.Language;
 using Main.Initialization;
-using Main.Common.Resources;
 using Main.MainForm;
 
 using Common.protocolLow;
@@ -124,7 +123,14 @@ namespace Main.Communication
                 ProtoLowPacket pass = new ProtoLowPacketSecure(PacketType.Request); 
                 pass.Cmd = EcrDataCmd.EcrInterfaceChangePassword;
                 pass.data = password;
-                pass = connector.sendRecvCmd(pass);
+                try
+                {
+                    pass = connector.sendRecvCmd(pass);
+                }
+                catch (TimeoutException)
+                {
+                    throw new Exception(DescList.TIME_OUT);
+                }
 
                 if (pass.Cmd != EcrDataCmd.EcrInterfaceSecurity)
                 {
@@ -269,7 +275,7 @@ namespace Main.Communication
             {
                 // The whole file becomes a single AddUnit call; any splitting into units is left
                 // to EcrData.
-                Stream temp = new FileStream(_FilePath, FileMode.Open);
+                Stream temp = new FileStream(_FilePath, FileMode.Open, FileAccess.Read);
 
                 byte[] buff = new byte[temp.Length];
                 temp.Read(buff, 0, (int)temp.Length);

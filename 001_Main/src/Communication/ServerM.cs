@@ -8,22 +8,10 @@ using System.Net.Sockets;
 
 using Common;
 using Common.Define;
-using Common.Device.DeviceController;
-using Common.Device.DeviceM.PdsuM;
-using Common.Device.DeviceD.PdsuD;
-using Common.EcrData.Key;
-using Common.EcrData.Function;
 using Common.EcrData.Program;
-using Common.EcrData.KeyBoard;
 using Common.protocolLow;
-using Common.Resource.Language;
 
-using Main.Communication.Command;
 
-using Main.Device.DeviceM;
-using Main.Device.DeviceD;
-using Main.Device.DeviceM.PdsuM;
-using Main.Device.DeviceD.PdsuD;
 
 using Main.Resources.Language;
 using Main.AppLibrary;

@@ -11,7 +11,6 @@ using Main.AppLibrary;
 using Main.Resources.Language;
 using Common.Define;
 using System.Windows.Forms;
-using Main.Model.Header;
 using System.Drawing;
 using Main.Properties;
 
@@ -137,8 +136,8 @@ namespace Main.MainForm
             int Row = 0;
 
             //Toolbar
-            Help = AppLib_UI.CreateButtons(splitContainer1.Panel1, Col, Row++, ConstDefine.BtnList.STD_HELP, new System.EventHandler(this.btnHelp_Click), new System.EventHandler(this.btnHelp_MouseEnter), new System.EventHandler(this.btnHelp_MouseLeave));
-            Favorite = AppLib_UI.CreateButtons(splitContainer1.Panel1, Col, Row++, ConstDefine.BtnList.STD_FAVOR, new System.EventHandler(this.btnFavor_Click), new System.EventHandler(this.btnFavor_MouseEnter), new System.EventHandler(this.btnFavor_MouseLeave));
+            Help = AppLib_UI.CreateButtons(splitContainer1.Panel1, Col, Row++, ConstDefine.BtnList.Help, new System.EventHandler(this.btnHelp_Click), new System.EventHandler(this.btnHelp_MouseEnter), new System.EventHandler(this.btnHelp_MouseLeave));
+            Favorite = AppLib_UI.CreateButtons(splitContainer1.Panel1, Col, Row++, ConstDefine.BtnList.Favorite, new System.EventHandler(this.btnFavor_Click), new System.EventHandler(this.btnFavor_MouseEnter), new System.EventHandler(this.btnFavor_MouseLeave));
 
             // Image indices 0 to 7 match the tiles added below in the same order. Each tile's
             // position later becomes its MenuList value, so adding or reordering tiles must keep

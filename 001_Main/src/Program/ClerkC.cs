@@ -8,9 +8,7 @@ using Main.Resources.Language;
 using Main.Communication;
 using Common.EcrData;
 using Common.EcrData.Program;
-using Common.EcrData.ProgramData;
-using Common.EcrData.Function;
-using Common.Define.ConstDefine;
+using Common.Define;
 
 namespace Main.Program
 {

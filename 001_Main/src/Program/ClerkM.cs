@@ -6,7 +6,6 @@ using System.Windows.Forms;
 
 using Common;
 using Common.Define;
-using Common.Command;
 using Common.EcrData;
 using Common.EcrData.Program;
 
@@ -121,10 +120,11 @@ namespace Main.Program
                         {
                             for (int i = 0; i < _dataBuf.DataUnit.Count; i++)
                             {
-                                Dictionary<string, string> values = AddData(SQLiteDatabase.AddType.EXC, _dataBuf.DataUnit[i], _storeid, _regid, i);
+                                Dictionary<string, string> values = AddData(SQLiteDatabase.AddType.INSERT, _dataBuf.DataUnit[i], _storeid, _regid, i);
                                 cmd.CommandText = db.GetInsertQuery(tableName, values);
                                 cmd.ExecuteNonQuery();
                             }
+                            tran.Commit();
                         }
                         catch
                         {
@@ -132,7 +132,6 @@ namespace Main.Program
                         }
                         finally
                         {
-                            tran.Commit();
                             cnn.Close();
                         }
                     }
@@ -150,7 +149,7 @@ namespace Main.Program
                 {
                     try
                     {
-                        Dictionary<string, string> values = AddData(SQLiteDatabase.AddType.EDIT, _unit, _storeid, _regid, _id);
+                        Dictionary<string, string> values = AddData(SQLiteDatabase.AddType.UPDATE, _unit, _storeid, _regid, _id);
                         string where =  String.Format("STORE_ID={0} AND REG_ID={1} AND ID={2}", _storeid, _regid, _id);
                         cmd.CommandText = db.GetUpdateQuery(tableName, values, where);
                         cmd.ExecuteNonQuery();
@@ -172,11 +171,11 @@ namespace Main.Program
             Dictionary<string, string> list = new Dictionary<string, string>();
             DataTable dt = SelectTable(_storeid, _regid);
 
-            //"AddType.EXC" : insert with auto increment columns.
-            //"AddType.EDIT" : insert only necessary values according to id.
-            int col = (_addType == SQLiteDatabase.AddType.EXC) ? Convert.ToInt16(ClerkColumns.ID) : Convert.ToInt16(ClerkColumns.DESC);
+            //"AddType.INSERT" : insert with auto increment columns.
+            //"AddType.UPDATE" : insert only necessary values according to id.
+            int col = (_addType == SQLiteDatabase.AddType.INSERT) ? Convert.ToInt16(ClerkColumns.ID) : Convert.ToInt16(ClerkColumns.DESC);
 
-            if (_addType == SQLiteDatabase.AddType.EXC)
+            if (_addType == SQLiteDatabase.AddType.INSERT)
             {
                 list.Add(dt.Columns[col++].ColumnName, _id.ToString());
                 list.Add(dt.Columns[col++].ColumnName, _storeid.ToString());

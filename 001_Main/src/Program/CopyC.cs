@@ -94,7 +94,7 @@ namespace Main.Program
         {
             DataTable data = new DataTable();
             DataTable pluItems = PluM.SelectList(SelectedEcr.StoreId, SelectedEcr.RegId, 0);
-            data.Columns.Add(" ");
+            data.Columns.Add(" ", typeof(object));     // ticks stay bool: Mono shows a "True" text unticked
             data.Columns.Add("FROM " + DescList.PLU);
 
             for (int i = 0; i < pluItems.Rows.Count; i++)
@@ -139,7 +139,7 @@ namespace Main.Program
         {
             DataTable data = new DataTable();
             DataTable pluItems = PluM.SelectList(SelectedEcr.StoreId, SelectedEcr.RegId, 0);
-            data.Columns.Add(" ");
+            data.Columns.Add(" ", typeof(object));
             data.Columns.Add("TO " + DescList.PLU);
 
             for (int i = 0; i < pluItems.Rows.Count; i++)
@@ -201,7 +201,7 @@ namespace Main.Program
         public void UpdateDgvPluOptionList()
         {
             DataTable data = new DataTable();
-            data.Columns.Add(" ");
+            data.Columns.Add(" ", typeof(object));
             data.Columns.Add("OPTIONS TO BE COPIED");
 
             var opts = Enum.GetValues(typeof(PluOptions));
@@ -364,7 +364,7 @@ namespace Main.Program
         {
             DataTable data = new DataTable();
             DataTable clkItems = ClerkM.SelectList(SelectedEcr.StoreId, SelectedEcr.RegId);
-            data.Columns.Add(" ");
+            data.Columns.Add(" ", typeof(object));
             data.Columns.Add("FROM " + DescList.CLERK);
 
             for (int i = 0; i < clkItems.Rows.Count; i++)
@@ -409,7 +409,7 @@ namespace Main.Program
         {
             DataTable data = new DataTable();
             DataTable clkItems = ClerkM.SelectList(SelectedEcr.StoreId, SelectedEcr.RegId);
-            data.Columns.Add(" ");
+            data.Columns.Add(" ", typeof(object));
             data.Columns.Add("TO " + DescList.CLERK);
 
             for (int i = 0; i < clkItems.Rows.Count; i++)
@@ -471,7 +471,7 @@ namespace Main.Program
         public void UpdateDgvClerkOptionList()
         {
             DataTable data = new DataTable();
-            data.Columns.Add(" ");
+            data.Columns.Add(" ", typeof(object));
             data.Columns.Add("OPTIONS TO BE COPIED");
 
             var opts = Enum.GetValues(typeof(ClerkOptions));
@@ -609,7 +609,7 @@ namespace Main.Program
         {
             DataTable data = new DataTable();
             DataTable clkItems = GroupM.SelectList(SelectedEcr.StoreId, SelectedEcr.RegId);
-            data.Columns.Add(" ");
+            data.Columns.Add(" ", typeof(object));
             data.Columns.Add("FROM " + DescList.GROUP);
 
             for (int i = 0; i < clkItems.Rows.Count; i++)
@@ -654,7 +654,7 @@ namespace Main.Program
         {
             DataTable data = new DataTable();
             DataTable clkItems = GroupM.SelectList(SelectedEcr.StoreId, SelectedEcr.RegId);
-            data.Columns.Add(" ");
+            data.Columns.Add(" ", typeof(object));
             data.Columns.Add("TO " + DescList.GROUP);
 
             for (int i = 0; i < clkItems.Rows.Count; i++)
@@ -716,7 +716,7 @@ namespace Main.Program
         public void UpdateDgvGroupOptionList()
         {
             DataTable data = new DataTable();
-            data.Columns.Add(" ");
+            data.Columns.Add(" ", typeof(object));
             data.Columns.Add("OPTIONS TO BE COPIED");
 
             var opts = Enum.GetValues(typeof(GroupOptions));

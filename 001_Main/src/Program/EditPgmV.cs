@@ -118,17 +118,17 @@ namespace Main.Program
 			int i = 0;
 			int j = 0;
 			Back = AppLib_UI.CreateButtons(this.splitContainer1.Panel1, i++, j, 
-				ConstDefine.BtnList.BACK, new EventHandler(btnBack_Click), 
+				ConstDefine.BtnList.Back, new EventHandler(btnBack_Click), 
 				new EventHandler(btnBack_MouseEnter), 
 				new EventHandler(btnBack_MouseLeave));
 
             Help = AppLib_UI.CreateButtons(this.splitContainer1.Panel1, i, j++,
-                ConstDefine.BtnList.HELP, new EventHandler( btnHelp_Click ),
+                ConstDefine.BtnList.Help, new EventHandler( btnHelp_Click ),
                 new EventHandler( btnHelp_MouseEnter ),
                 new EventHandler( btnHelp_MouseLeave ) );
 
             Favorite = AppLib_UI.CreateButtons(this.splitContainer1.Panel1, i, j++,
-                ConstDefine.BtnList.FAVORITE, new EventHandler(btnFavor_Click),
+                ConstDefine.BtnList.Favorite, new EventHandler(btnFavor_Click),
                 new EventHandler(btnFavor_MouseEnter),
                 new EventHandler(btnFavor_MouseLeave));
 

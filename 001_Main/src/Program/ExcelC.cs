@@ -351,11 +351,11 @@ namespace Main.Program
                         AppLib_UI.CreateDgvColumn(View.dgvTable, colNum++, DescList.KP_PORT1, width, DataGridViewContentAlignment.MiddleLeft);
                         AppLib_UI.CreateDgvColumn(View.dgvTable, colNum++, DescList.KP_PORT2, width, DataGridViewContentAlignment.MiddleLeft);
 
+                        AppLib_UI.CreateDgvColumn(View.dgvTable, colNum++, DescList.PRINT_RED_ON_KP, width, DataGridViewContentAlignment.MiddleLeft);
                         if (SelectedEcr.SerialPortCount == "3 PORT")
                         {
                             AppLib_UI.CreateDgvColumn(View.dgvTable, colNum++, DescList.KP_PORT3, width, DataGridViewContentAlignment.MiddleLeft);
                         }
-                        AppLib_UI.CreateDgvColumn(View.dgvTable, colNum++, DescList.PRINT_RED_ON_KP, width, DataGridViewContentAlignment.MiddleLeft);
                     }
                     break;
             }
@@ -414,60 +414,56 @@ namespace Main.Program
                     plu.Price2 = Convert.ToUInt32(View.dgvTable[col++, row].Value);
                 }
 
-                plu.SetStatus(Plu.Status.Preset, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
-                plu.SetStatus(Plu.Status.PresetOverride, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
-                plu.SetStatus(Plu.Status.Taxable1, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
-                plu.SetStatus(Plu.Status.Taxable2, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
-                plu.SetStatus(Plu.Status.Taxable3, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
-                plu.SetStatus(Plu.Status.Taxable4, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
+                plu.SetStatus(Plu.Status.PRESET, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
+                plu.SetStatus(Plu.Status.PRESET_OVERRIDE, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
+                plu.SetStatus(Plu.Status.TAXABLE_BY_RATE1, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
+                plu.SetStatus(Plu.Status.TAXABLE_BY_RATE2, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
+                plu.SetStatus(Plu.Status.TAXABLE_BY_RATE3, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
+                plu.SetStatus(Plu.Status.TAXABLE_BY_RATE4, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
                 plu.SetGroup(1, Convert.ToInt32(View.dgvTable[col++, row].Value.ToString()));
                 plu.SetGroup(2, Convert.ToInt32(View.dgvTable[col++, row].Value.ToString()));
                 plu.SetGroup(3, Convert.ToInt32(View.dgvTable[col++, row].Value.ToString()));
-                plu.SetStatus(Plu.Status.FoodStampEligible, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
-                plu.SetStatus(Plu.Status.NegativeItem, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
-                plu.SetStatus(Plu.Status.Hash, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
-                plu.SetStatus(Plu.Status.SingleItem, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
-                plu.SetStatus(Plu.Status.NonAddComp, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
-                plu.SetStatus(Plu.Status.GallonageItem, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
-                plu.SetStatus(Plu.Status.InventoryItem, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
-                plu.SetStatus(Plu.Status.Disable, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
-                plu.SetStatus(Plu.Status.Scalable, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
-                plu.SetStatus(Plu.Status.AutoScale, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
-                plu.SetStatus(Plu.Status.Condiment, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
-                plu.SetStatus(Plu.Status.CounterNotReset, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
-                plu.SetStatus(Plu.Status.PresetOverrideInMgrControl, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
+                plu.SetStatus(Plu.Status.NEGATIVE_ITEM, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
+                plu.SetStatus(Plu.Status.HASH, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
+                plu.SetStatus(Plu.Status.SINGLE_ITEM, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
+                plu.SetStatus(Plu.Status.NON_ADD_COMP, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
+                plu.SetStatus(Plu.Status.GALLONAGE_ITEM, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
+                plu.SetStatus(Plu.Status.INVENTORY_ITEM, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
+                plu.SetStatus(Plu.Status.DISABLE, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
+                plu.SetStatus(Plu.Status.SCALABLE, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
+                plu.SetStatus(Plu.Status.AUTO_SCALE, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
+                plu.SetStatus(Plu.Status.CONDIMENT, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
+                plu.SetStatus(Plu.Status.COMPULSORY_CONDIMENT_ENTRY, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
+                plu.SetStatus(Plu.Status.PRINT_ON_RECEIPT, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
+                plu.SetStatus(Plu.Status.DISPLAY_PLU, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
 
                 if (SelectedEcr.Model == "NR-500")
                 {
-                    plu.SetStatus(Plu.Status.CompulsoryCondimentEntry, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
+                    plu.SetStatus(Plu.Status.PRINT_ON_CHECK, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
                 }
 
-                plu.SetStatus(Plu.Status.PrintOnReceipt, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
+                plu.SetStatus(Plu.Status.PRINT_PRICE_ON_RECEIPT, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
 
                 if (SelectedEcr.Model == "NR-500")
                 {
-                    plu.SetStatus(Plu.Status.DisplayPlu, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
+                    plu.SetStatus(Plu.Status.PRINT_PRICE_ON_CHECK, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
                 }
 
-                plu.SetStatus(Plu.Status.PrintOnCheck, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
-                plu.SetStatus(Plu.Status.PrintPriceOnReceipt, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
-                plu.SetStatus(Plu.Status.PrintPriceOnCheck, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
-                plu.SetStatus(Plu.Status.DisablePromo, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
-                plu.SetStatus(Plu.Status.PrintOnJournal, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
-                plu.SetStatus(Plu.Status.PrintPriceOnJournal, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
+                plu.SetStatus(Plu.Status.DISABLE_PROMO, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
+                plu.SetStatus(Plu.Status.COUNTER_NOT_RESET, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
+                plu.SetStatus(Plu.Status.PRESET_OVERRIDE_IN_MGR_CONTROL, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
+                plu.SetStatus(Plu.Status.DISABLE_RETURN_AND_VOID, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
+                plu.SetStatus(Plu.Status.PRICE_CHANGE_ITEM, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
+                plu.SetStatus(Plu.Status.ALLOW_DISCOUNTS, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
 
-                if ("2ST" == serialPort)
+                if ("1ST" != serialPort)
                 {
-                    plu.SetStatus(Plu.Status.AutoTare, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
+                    plu.SetStatus(Plu.Status.PRINT_ON_JOURNAL, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
+                    plu.SetStatus(Plu.Status.PRINT_PRICE_ON_JOURNAL, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
                 }
 
-                if ("2ST" == serialPort)
-                {
-                    plu.SetStatus(Plu.Status.MixAndMatch, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
-                }
-
-                plu.SetStatus(Plu.Status.PluLink, Convert.ToInt32(View.dgvTable[col++, row].Value));
-                plu.SetStatus(Plu.Status.LinkGrade, Convert.ToInt32(View.dgvTable[col++, row].Value));
+                plu.SetStatus(Plu.Status.AUTO_TARE, Convert.ToInt32(View.dgvTable[col++, row].Value));
+                plu.SetStatus(Plu.Status.MIX_AND_MATCH, Convert.ToInt32(View.dgvTable[col++, row].Value));
                 plu.PluLinkCode = Convert.ToUInt64(View.dgvTable[col++, row].Value);
                 plu.Quantity1 = Convert.ToUInt16(View.dgvTable[col++, row].Value);
 
@@ -522,12 +518,12 @@ namespace Main.Program
                 Clerk clerk = new Clerk();
                 clerk.Description = View.dgvTable[col++, row].Value.ToString();
                 clerk.Code = Convert.ToUInt64(View.dgvTable[col++, row].Value);
-                clerk.SetStatus(Clerk.Status.OkToTrain, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
-                clerk.SetStatus(Clerk.Status.AllowXReport, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
-                clerk.SetStatus(Clerk.Status.AllowZMode, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
-                clerk.SetStatus(Clerk.Status.AllowPMode, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
-                clerk.SetStatus(Clerk.Status.AllowSMode, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
-                clerk.SetStatus(Clerk.Status.AllowVoidMode, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
+                clerk.SetStatus(Clerk.Status.TRAIN_CLERK, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
+                clerk.SetStatus(Clerk.Status.ALLOW_X_REPORTS, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
+                clerk.SetStatus(Clerk.Status.ALLOW_Z_MODE, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
+                clerk.SetStatus(Clerk.Status.ALLOW_PGM_MODE, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
+                clerk.SetStatus(Clerk.Status.ALLOW_S_MODE, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
+                clerk.SetStatus(Clerk.Status.ALLOW_VOID_MODE, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
 
                 clerkData.AddUnit(clerk);
             }
@@ -572,18 +568,18 @@ namespace Main.Program
 
                 Group group = new Group();
                 group.Description = View.dgvTable[col++, row].Value.ToString();
-                group.SetStatus(Group.Status.AddToTtlGroup, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
-                group.SetStatus(Group.Status.SendToKp, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
-                group.SetStatus(Group.Status.SendRecpt, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
-                group.SetStatus(Group.Status.SendKp1, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
-                group.SetStatus(Group.Status.SendKp2, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
+                group.SetStatus(Group.Status.ADD_TO_GROUP_TTL, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
+                group.SetStatus(Group.Status.SEND_TO_KP, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
+                group.SetStatus(Group.Status.KP_PORT_NUM_RCPT, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
+                group.SetStatus(Group.Status.KP_PORT1, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
+                group.SetStatus(Group.Status.KP_PORT2, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
+
+                group.SetStatus(Group.Status.PRINT_RED_ON_KP, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
 
                 if (SelectedEcr.SerialPortCount == "3 PORT")
                 {
-                    group.SetStatus(Group.Status.SendKp3, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
+                    group.SetStatus(Group.Status.KP_PORT3, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
                 }
-
-                group.SetStatus(Group.Status.PrintRedRcpt, View.dgvTable[col++, row].Value.ToString() == "Y" ? 1 : 0);
 
                 groupData.AddUnit(group);
             }

@@ -107,11 +107,11 @@ namespace Main.Program
             int btnLocX = 0;
             int btnLocY = 0;
 
-			Back = AppLib_UI.CreateButtons(splitContainer1.Panel1, btnLocX++, btnLocY, ConstDefine.BtnList.BACK, new EventHandler(btnBack_Click), new EventHandler(btnBack_MouseEnter), new EventHandler(btnBack_MouseLeave));
-            Save = AppLib_UI.CreateButtons(splitContainer1.Panel1, btnLocX++, btnLocY, ConstDefine.BtnList.SAVE, new EventHandler(btnSave_Click), new EventHandler(btnSave_MouseEnter), new EventHandler(btnSave_MouseLeave));
-            Import = AppLib_UI.CreateButtons(splitContainer1.Panel1, btnLocX++, btnLocY, ConstDefine.BtnList.IMPORT, new EventHandler(btnImport_Click), new EventHandler(btnImport_MouseEnter), new EventHandler(btnImport_MouseLeave)); 
-			Export = AppLib_UI.CreateButtons(splitContainer1.Panel1, btnLocX++, btnLocY, ConstDefine.BtnList.EXPORT, new EventHandler(btnExport_Click), new EventHandler(btnExport_MouseEnter), new EventHandler(btnExport_MouseLeave));
-			Help = AppLib_UI.CreateButtons(splitContainer1.Panel1, btnLocX, btnLocY++, ConstDefine.BtnList.HELP, new EventHandler(btnHelp_Click), new EventHandler(btnHelp_MouseEnter), new EventHandler(btnHelp_MouseLeave));
+			Back = AppLib_UI.CreateButtons(splitContainer1.Panel1, btnLocX++, btnLocY, ConstDefine.BtnList.Back, new EventHandler(btnBack_Click), new EventHandler(btnBack_MouseEnter), new EventHandler(btnBack_MouseLeave));
+            Save = AppLib_UI.CreateButtons(splitContainer1.Panel1, btnLocX++, btnLocY, ConstDefine.BtnList.Save, new EventHandler(btnSave_Click), new EventHandler(btnSave_MouseEnter), new EventHandler(btnSave_MouseLeave));
+            Import = AppLib_UI.CreateButtons(splitContainer1.Panel1, btnLocX++, btnLocY, ConstDefine.BtnList.Import, new EventHandler(btnImport_Click), new EventHandler(btnImport_MouseEnter), new EventHandler(btnImport_MouseLeave)); 
+			Export = AppLib_UI.CreateButtons(splitContainer1.Panel1, btnLocX++, btnLocY, ConstDefine.BtnList.Export, new EventHandler(btnExport_Click), new EventHandler(btnExport_MouseEnter), new EventHandler(btnExport_MouseLeave));
+			Help = AppLib_UI.CreateButtons(splitContainer1.Panel1, btnLocX, btnLocY++, ConstDefine.BtnList.Help, new EventHandler(btnHelp_Click), new EventHandler(btnHelp_MouseEnter), new EventHandler(btnHelp_MouseLeave));
 
             // Table
             dgvTable.ReadOnly = true;

@@ -584,7 +584,7 @@ namespace Main.Program
         private void createWorker_DoWork(object sender, DoWorkEventArgs e)
         {
             string resourcePath = AppLib_UI.GetResourcePath(SelectedEcr.Model);
-            FunctionKeyM.PgmUpDown(new CommC(resourcePath + "/function.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, CommDirection.TO_DB);
+            FunctionKeyM.PgmUpDown(new CommC(resourcePath + "/function.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, CommDirection.UPLOAD);
         }
 
         private void createWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
@@ -722,7 +722,7 @@ namespace Main.Program
         #region UpDown
         public void UpDown()
         {
-            if (View.CommDirection == CommDirection.TO_ECR && valueChanged && MainFormV.ShowQuestionMsg(DescList.MSG_Q_SAVED) == DialogResult.Yes)
+            if (View.CommDirection == CommDirection.DOWNLOAD && valueChanged && MainFormV.ShowQuestionMsg(DescList.MSG_Q_SAVED) == DialogResult.Yes)
             {
                 BackgroundWorker saveDownWorker = new BackgroundWorker();
                 saveDownWorker.DoWork += new DoWorkEventHandler(saveDownWorker_DoWork);
@@ -766,7 +766,7 @@ namespace Main.Program
 
                 FunctionKeyM.PgmUpDown(Comm, SelectedEcr.StoreId, SelectedEcr.RegId, View.CommDirection);
 
-                if (View.CommDirection == CommDirection.TO_DB)
+                if (View.CommDirection == CommDirection.UPLOAD)
                 {
                     CommResult(DescList.MSG_UPLOADED);
                 }

@@ -408,7 +408,7 @@ namespace Main.Program
         {
             try
             {
-                if (_direct == ConstDefine.CommDirection.TO_POS)
+                if (_direct == ConstDefine.CommDirection.UPLOAD)
                 {
                     EcrData<FunctionKey> _dataBuf = new EcrData<FunctionKey>();
 

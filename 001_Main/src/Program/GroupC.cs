@@ -5,6 +5,7 @@ using System.Data;
 using System.ComponentModel;
 using Main.Resources.Language;
 using Common.Define;
+using Common.EcrData;
 using Common.EcrData.Program;
 using Main.AppLibrary;
 using Main.MainForm;
@@ -160,7 +161,7 @@ namespace Main.Program
         private void createWorker_DoWork(object sender, DoWorkEventArgs e)
         {
             string SelectedModel = AppLib_UI.GetResourcePath(SelectedEcr.Model);
-            GroupM.PgmUpDown(new CommC(SelectedModel + @"/group.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.Upload);
+            GroupM.PgmUpDown(new CommC(SelectedModel + @"/group.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UPLOAD);
         }
 
         private void createWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
@@ -285,7 +286,7 @@ namespace Main.Program
   
         public void UpDown()
         {
-            if (View.CommDirection == ConstDefine.CommDirection.Download        // Download일 경우 
+            if (View.CommDirection == ConstDefine.CommDirection.DOWNLOAD        // Download일 경우 
                 && valueChanged                                                 // 변경된 변수가 있을때
                 && MainFormV.ShowQuestionMsg(DescList.MSG_Q_SAVED) == DialogResult.Yes)   // 그룹값 저장 QBOX
             {
@@ -329,7 +330,7 @@ namespace Main.Program
                     cComm = new CommC(SelectedEcr.IPAddr, SelectedEcr.MacAddr, AcceptServer.password);
                 }
                 GroupM.PgmUpDown(cComm, SelectedEcr.StoreId, SelectedEcr.RegId, View.CommDirection);
-                if (View.CommDirection == ConstDefine.CommDirection.Upload)
+                if (View.CommDirection == ConstDefine.CommDirection.UPLOAD)
                 {
                     CommResult(DescList.MSG_UPLOADED);
                 }

@@ -151,9 +151,9 @@ namespace Main.Program
 
             DataTable dt = SelectTable(_storeid, _regid);
 
-            int cnt = (_addType == SQLiteDatabase.AddType.ALLDATA) ?
+            int cnt = (_addType == SQLiteDatabase.AddType.INSERT) ?
                 Convert.ToInt16(GroupColumns.ID) : Convert.ToInt16(GroupColumns.DESC);
-            if (_addType == SQLiteDatabase.AddType.ALLDATA)
+            if (_addType == SQLiteDatabase.AddType.INSERT)
             {
                 addRow.Add(dt.Columns[cnt++].ColumnName, _id.ToString());
                 addRow.Add(dt.Columns[cnt++].ColumnName, _storeid.ToString());
@@ -192,7 +192,7 @@ namespace Main.Program
                             for(int i = 0; i < _dataBuf.DataUnit.Count; i++)
                             {
                             	// 登録データの作成
-                            	Dictionary<string,string> addRow = AddData(SQLiteDatabase.AddType.ALLDATA, _dataBuf.DataUnit[i], 
+                            	Dictionary<string,string> addRow = AddData(SQLiteDatabase.AddType.INSERT, _dataBuf.DataUnit[i], 
                                                                       		  _storeid, _regid, i);
                             	cmd.CommandText = db.GetInsertQuery(tableName, addRow);
                             	cmd.ExecuteNonQuery();
@@ -232,7 +232,7 @@ namespace Main.Program
                     try
                     {
                         // 登録データの作成
-                        Dictionary<string, string> addRow = AddData(SQLiteDatabase.AddType.EACHDATA, _unit, _storeid, _regid, _id);
+                        Dictionary<string, string> addRow = AddData(SQLiteDatabase.AddType.UPDATE, _unit, _storeid, _regid, _id);
                         // 対象の登録データの検索
                         string where = string.Format("STORE_ID={0} AND REG_ID={1} AND ID={2}",
                                                      _storeid, _regid, _id);
@@ -295,7 +295,7 @@ namespace Main.Program
             try
             {
                 // アップロード
-                if (_direct == ConstDefine.CommDirection.COMM_UPLOAD)
+                if (_direct == ConstDefine.CommDirection.UPLOAD)
                 {
                     // 内部バッファ
                     EcrData<Group> _dataBuf = new EcrData<Group>();

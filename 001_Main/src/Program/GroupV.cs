@@ -37,6 +37,7 @@ namespace Main.Program
         private Button Down;
         private Button Save;
         private Button Excel;
+        private Button Copy;
         private Button Help;
         private Button Favorite;
         private Button Home;
@@ -72,21 +73,23 @@ namespace Main.Program
             int buttonRowSeg = 0;
 
             Back = AppLib_UI.CreateButtons(splitContainer1.Panel1, buttonColSeg++, buttonRowSeg,
-                ConstDefine.BtnList.BACK, btnBack_Click, btnBack_MouseEnter, btnBack_MouseLeave);
+                ConstDefine.BtnList.Back, btnBack_Click, btnBack_MouseEnter, btnBack_MouseLeave);
             Up = AppLib_UI.CreateButtons(splitContainer1.Panel1, buttonColSeg++, buttonRowSeg,
-                ConstDefine.BtnList.UP, btnUp_Click, btnUp_MouseEnter, btnUp_MouseLeave);
+                ConstDefine.BtnList.Up, btnUp_Click, btnUp_MouseEnter, btnUp_MouseLeave);
             Down = AppLib_UI.CreateButtons(splitContainer1.Panel1, buttonColSeg++, buttonRowSeg,
-                ConstDefine.BtnList.DOWN, btnDown_Click, btnDown_MouseEnter, btnDown_MouseLeave);
+                ConstDefine.BtnList.Down, btnDown_Click, btnDown_MouseEnter, btnDown_MouseLeave);
             Save = AppLib_UI.CreateButtons(splitContainer1.Panel1, buttonColSeg++, buttonRowSeg,
-                ConstDefine.BtnList.SAVE, btnSave_Click, btnSave_MouseEnter, btnSave_MouseLeave);
+                ConstDefine.BtnList.Save, btnSave_Click, btnSave_MouseEnter, btnSave_MouseLeave);
             Excel = AppLib_UI.CreateButtons(splitContainer1.Panel1, buttonColSeg++, buttonRowSeg,
-                ConstDefine.BtnList.EXCEL, btnExcel_Click, btnExcel_MouseEnter, btnExcel_MouseLeave);
+                ConstDefine.BtnList.Excel, btnExcel_Click, btnExcel_MouseEnter, btnExcel_MouseLeave);
+            Copy = AppLib_UI.CreateButtons(splitContainer1.Panel1, buttonColSeg++, buttonRowSeg,
+                ConstDefine.BtnList.Copy, btnCopy_Click, btnCopy_MouseMove, btnCopy_MouseMove);
             Help = AppLib_UI.CreateButtons(splitContainer1.Panel1, buttonColSeg, buttonRowSeg++,
-                ConstDefine.BtnList.HELP, btnHelp_Click, btnHelp_MouseEnter, btnHelp_MouseLeave);
+                ConstDefine.BtnList.Help, btnHelp_Click, btnHelp_MouseEnter, btnHelp_MouseLeave);
             Favorite = AppLib_UI.CreateButtons(splitContainer1.Panel1, buttonColSeg, buttonRowSeg++,
-                ConstDefine.BtnList.FAVORITE, btnFavor_Click, btnFavor_MouseEnter, btnFavor_MouseLeave);
+                ConstDefine.BtnList.Favorite, btnFavor_Click, btnFavor_MouseEnter, btnFavor_MouseLeave);
             Home = AppLib_UI.CreateButtons(splitContainer1.Panel1, buttonColSeg, buttonRowSeg++,
-                ConstDefine.BtnList.HOME, btnHome_Click, btnHome_MouseEnter, btnHome_MouseLeave);
+                ConstDefine.BtnList.Home, btnHome_Click, btnHome_MouseEnter, btnHome_MouseLeave);
             #endregion 버튼 초기화
 
             #region dgv event
@@ -208,6 +211,15 @@ namespace Main.Program
             Excel.Image = Properties.Resources.Col_excel;
         }
         /// <summary>
+        /// 복사 버튼 mouse enter/leave (Copy has only its Col_ image)
+        /// </summary>
+        /// <param name="sender">object</param>
+        /// <param name="e">EventArgs</param>
+        private void btnCopy_MouseMove(object sender, EventArgs e)
+        {
+            Copy.Image = Properties.Resources.Col_copy;
+        }
+        /// <summary>
         /// 도움말 버튼 mouse enter
         /// </summary>
         /// <param name="sender">object</param>
@@ -293,7 +305,7 @@ namespace Main.Program
         /// <param name="e">EventArgs</param>
         private void btnUp_Click(object sender, EventArgs e)
         {
-            CommDirection = ConstDefine.CommDirection.UP;
+            CommDirection = ConstDefine.CommDirection.UPLOAD;
             Controller.UpDown();
         }
         /// <summary>
@@ -303,7 +315,7 @@ namespace Main.Program
         /// <param name="e">EventArgs</param>
         private void btnDown_Click(object sender, EventArgs e)
         {
-            CommDirection = ConstDefine.CommDirection.DOWN;
+            CommDirection = ConstDefine.CommDirection.DOWNLOAD;
             Controller.UpDown();
         }
         /// <summary>
@@ -425,7 +437,7 @@ namespace Main.Program
             private void dgvOption_CellEndEdit(object sender, DataGridViewCellEventArgs e)
         {
             //update전 값과 비교하여 수정 여부 확인
-            if (OldData != dgvOption[e.ColumnIndex, e.RowIndex].Value)
+            if (!Equals(OldData, dgvOption[e.ColumnIndex, e.RowIndex].Value))
             {
                 if (dgvOption[e.ColumnIndex, e.RowIndex].Value == DBNull.Value ||
                     (string.IsNullOrWhiteSpace(dgvOption[e.ColumnIndex, e.RowIndex].Value.ToString())))

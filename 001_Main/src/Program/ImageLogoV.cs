@@ -7,12 +7,10 @@ using System.IO;
 using System.Drawing.Imaging;
 
 using Common.Define;
-using Common.Service;
 
 using Main.AppLibrary;
 using Main.BaseForm;
 using Main.MainForm;
-using Main.Program.AddDataFile;
 using Main.Program.ImageLogo;
 using Main.Resources;
 using Main.Resources.Language;
@@ -53,14 +51,14 @@ namespace Main.Program
 
 			int i = 0;
 			int j = 0;
-			Back = Main.AppLibrary.AppLib_UI.CreateButtons(splitContainer1.Panel1, i++, j, Common.Define.ConstDefine.BtnList.BTN_BACK, btnBack_Click, btnBack_MouseEnter, btnBack_MouseLeave);
-			Down = Main.AppLibrary.AppLib_UI.CreateButtons(splitContainer1.Panel1, i++, j, Common.Define.ConstDefine.BtnList.BTN_DOWN, btnDown_Click, btnDown_MouseEnter, btnDown_MouseLeave);
-			Remove = Main.AppLibrary.AppLib_UI.CreateButtons(splitContainer1.Panel1, i++, j, Common.Define.ConstDefine.BtnList.BTN_REMOVE, btnRemove_Click, btnRemove_MouseEnter, btnRemove_MouseLeave);
-			Reset = Main.AppLibrary.AppLib_UI.CreateButtons(splitContainer1.Panel1, i++, j, Common.Define.ConstDefine.BtnList.BTN_RESET, btnReset_Click, btnReset_MouseEnter, btnReset_MouseLeave);
-			Open = Main.AppLibrary.AppLib_UI.CreateButtons(splitContainer1.Panel1, i++, j, Common.Define.ConstDefine.BtnList.BTN_OPEN, btnFileOpen_Click, btnOpen_MouseEnter, btnOpen_MouseLeave);
-			Help = Main.AppLibrary.AppLib_UI.CreateButtons(splitContainer1.Panel1, i, j++, Common.Define.ConstDefine.BtnList.BTN_HELP, btnHelp_Click, btnHelp_MouseEnter, btnHelp_MouseLeave);
-			Favorite = Main.AppLibrary.AppLib_UI.CreateButtons(splitContainer1.Panel1, i, j++, Common.Define.ConstDefine.BtnList.BTN_FAVOR, btnFavor_Click, btnFavor_MouseEnter, btnFavor_MouseLeave);
-			Home = Main.AppLibrary.AppLib_UI.CreateButtons(splitContainer1.Panel1, i, j++, Common.Define.ConstDefine.BtnList.BTN_HOME, btnHome_Click, btnHome_MouseEnter, btnHome_MouseLeave);
+			Back = Main.AppLibrary.AppLib_UI.CreateButtons(splitContainer1.Panel1, i++, j, Common.Define.ConstDefine.BtnList.Back, btnBack_Click, btnBack_MouseEnter, btnBack_MouseLeave);
+			Down = Main.AppLibrary.AppLib_UI.CreateButtons(splitContainer1.Panel1, i++, j, Common.Define.ConstDefine.BtnList.Down, btnDown_Click, btnDown_MouseEnter, btnDown_MouseLeave);
+			Remove = Main.AppLibrary.AppLib_UI.CreateButtons(splitContainer1.Panel1, i++, j, Common.Define.ConstDefine.BtnList.Remove, btnRemove_Click, btnRemove_MouseEnter, btnRemove_MouseLeave);
+			Reset = Main.AppLibrary.AppLib_UI.CreateButtons(splitContainer1.Panel1, i++, j, Common.Define.ConstDefine.BtnList.Reset, btnReset_Click, btnReset_MouseEnter, btnReset_MouseLeave);
+			Open = Main.AppLibrary.AppLib_UI.CreateButtons(splitContainer1.Panel1, i++, j, Common.Define.ConstDefine.BtnList.FileOpen, btnFileOpen_Click, btnOpen_MouseEnter, btnOpen_MouseLeave);
+			Help = Main.AppLibrary.AppLib_UI.CreateButtons(splitContainer1.Panel1, i, j++, Common.Define.ConstDefine.BtnList.Help, btnHelp_Click, btnHelp_MouseEnter, btnHelp_MouseLeave);
+			Favorite = Main.AppLibrary.AppLib_UI.CreateButtons(splitContainer1.Panel1, i, j++, Common.Define.ConstDefine.BtnList.Favorite, btnFavor_Click, btnFavor_MouseEnter, btnFavor_MouseLeave);
+			Home = Main.AppLibrary.AppLib_UI.CreateButtons(splitContainer1.Panel1, i, j++, Common.Define.ConstDefine.BtnList.Home, btnHome_Click, btnHome_MouseEnter, btnHome_MouseLeave);
 
 			lvImgList.MultiSelect = false;
 			lvImgList.View = System.Windows.Forms.View.Details;

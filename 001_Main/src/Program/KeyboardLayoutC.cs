@@ -552,7 +552,7 @@ namespace Main.Program
 
             if (!FunctionKeyC.IsThereData(SelectedEcr.StoreId, SelectedEcr.RegId))
             {
-                FunctionKeyM.PgmUpDown(new CommC(resFolder + "/function.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.DOWNLOAD);   
+                FunctionKeyM.PgmUpDown(new CommC(resFolder + "/function.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UPLOAD);   
             }
 
             if (SelectedEcr.Model == "NR-500")
@@ -563,7 +563,7 @@ namespace Main.Program
             {
                 uploadFileName = "keyboard.pgm";
             }
-            KeyboardLayoutM.PgmUpDown(new CommC(resFolder + "/" + uploadFileName, 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.DOWNLOAD);                         
+            KeyboardLayoutM.PgmUpDown(new CommC(resFolder + "/" + uploadFileName, 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UPLOAD);                         
 
             SetDefaultData();
         }
@@ -833,7 +833,7 @@ namespace Main.Program
         /// </summary>
         public void UpDown()
         {
-            if ((View.CommDirection == ConstDefine.CommDirection.UPLOAD) && valueChanged && MainFormV.ShowQuestionMsg(Resources.Language.DescList.MSG_Q_SAVED) == System.Windows.Forms.DialogResult.Yes)
+            if ((View.CommDirection == ConstDefine.CommDirection.DOWNLOAD) && valueChanged && MainFormV.ShowQuestionMsg(Resources.Language.DescList.MSG_Q_SAVED) == System.Windows.Forms.DialogResult.Yes)
             {
                 BackgroundWorker saveDownWorker = new BackgroundWorker();
                 saveDownWorker.DoWork += new DoWorkEventHandler(saveDownWorker_DoWork);
@@ -874,7 +874,7 @@ namespace Main.Program
                     comm = new CommC(SelectedEcr.IPAddr, SelectedEcr.MacAddr, AcceptServer.password);
                 }
 
-                if (View.CommDirection == ConstDefine.CommDirection.DOWNLOAD)//다운은 계속 이 기능을 체크하여 전송시킴.
+                if (View.CommDirection == ConstDefine.CommDirection.UPLOAD)
                 {
                     if (!FunctionKeyC.IsThereData(SelectedEcr.StoreId, SelectedEcr.RegId))
                     {
@@ -884,7 +884,7 @@ namespace Main.Program
 
                 KeyboardLayoutM.PgmUpDown(comm, SelectedEcr.StoreId, SelectedEcr.RegId, View.CommDirection);
 
-                if (View.CommDirection == ConstDefine.CommDirection.DOWNLOAD)
+                if (View.CommDirection == ConstDefine.CommDirection.UPLOAD)
                 {
                     CommResult(Resources.Language.DescList.MSG_UPLOADED);
                 }

@@ -10,9 +10,7 @@ using Common.EcrData;
 using Common.EcrData.Program;
 
 using Main.Communication;
-using Main.Exceptions;
 using Main;
-using Main.Packets;
 using Main.Resources.Language;
 
 namespace Main.Program
@@ -397,7 +395,7 @@ namespace Main.Program
         {
             try
             {
-                if (_direct == ConstDefine.CommDirection.UP)
+                if (_direct == ConstDefine.CommDirection.UPLOAD)
                 {
                     // 단말기로부터 프로그램 키보드 정보 가져오기
                     EcrData<ProgramKeyBoard> dataBuf = new EcrData<ProgramKeyBoard>();

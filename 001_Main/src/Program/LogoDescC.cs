@@ -7,9 +7,7 @@ using Common.Define;
 using Common.EcrData;
 using Common.EcrData.Program;
 using Main.Communication;
-using Main.EcrLibrary;
 using Main.MainForm;
-using Main.MenuControl;
 using Main.Resources.Language;
 using Main.AppLibrary;
 using System.Threading;
@@ -306,6 +304,7 @@ namespace Main.Program
 				int col = 0;
 				int row = 0;
 
+				View.dgvOption.CurrentCell = null;	// ends the edit first: Mono fails to leave a cell whose columns are gone
 				View.dgvOption.Columns.Clear();
 				View.dgvOption.DataSource = null;
 				View.dgvOption.Update();

@@ -198,7 +198,7 @@ namespace Main.Program
         {
             try
             {
-                if (_direct == ConstDefine.CommDirection.Up)
+                if (_direct == ConstDefine.CommDirection.UPLOAD)
                 {
                     EcrData<ClerkReportLogo> dataBuf = new EcrData<ClerkReportLogo>();
 

@@ -198,7 +198,7 @@ namespace Main.Program
         {
             try
             {
-                if (_direct == ConstDefine.CommDirection.Up)
+                if (_direct == ConstDefine.CommDirection.UPLOAD)
                 {
                     EcrData<FinancialReportLogo> dataBuf = new EcrData<FinancialReportLogo>();
 

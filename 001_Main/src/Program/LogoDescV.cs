@@ -295,13 +295,13 @@ namespace Main.Program
         {
             // The direction is set before UpDown is called, which is the order the field's comment
             // ties to that method.
-            CommDirection = ConstDefine.CommDirection.UP;
+            CommDirection = ConstDefine.CommDirection.UPLOAD;
             Controller.UpDown();
         }
         //Button - Down
         private void btnDown_Click(object sender, EventArgs e)
         {
-            CommDirection = ConstDefine.CommDirection.DOWN;
+            CommDirection = ConstDefine.CommDirection.DOWNLOAD;
             Controller.UpDown();
         }
         //Button - Save
@@ -368,7 +368,7 @@ namespace Main.Program
         {
             // Only a value that differs from the one captured at begin-edit is normalised and
             // passed to the controller.
-            if (OldData != dgvOption[e.ColumnIndex, e.RowIndex].Value)
+            if (!Equals(OldData, dgvOption[e.ColumnIndex, e.RowIndex].Value))
             {
                 // A null or whitespace-only entry, such as three spaces typed into a cell, is
                 // stored as DBNull.Value rather than as text. The change is then kept through

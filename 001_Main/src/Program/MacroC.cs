@@ -10,13 +10,10 @@ using Main.Communication;
 using Common.Define;
 using Common.EcrData.Program;
 using Main.Resources.Language;
-using Common.Devices;
 using Main.AppLibrary;
 
 namespace Main.Program
 {
-    delegate void GetCommResult(string s);	
-
     class MacroC
     {
         MainForm.EcrInfo SelectedEcr;
@@ -188,7 +185,8 @@ namespace Main.Program
             string keyboardPath = string.Empty;
 
             // Function Key
-            FunctionKeyM.PgmUpDown(new CommC(path + "/function.pgm", (int)ConstDefine.CommDirection.DOWNLOAD), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UPLOAD);
+            if (!FunctionKeyC.IsThereData(SelectedEcr.StoreId, SelectedEcr.RegId))
+                FunctionKeyM.PgmUpDown(new CommC(path + "/function.pgm", (int)ConstDefine.CommDirection.DOWNLOAD), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UPLOAD);
 
             // Keyboard
             if (SelectedEcr.Model == "NR-500")

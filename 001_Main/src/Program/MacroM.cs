@@ -5,12 +5,10 @@ using System.Data.SQLite;
 using Common;
 using Main;
 using Main.MainForm;
-using Main.MdiForm;
 using Main.Resources.Language;
 using Common.EcrData;
 using Common.EcrData.Program;
 using Common.Define;
-using Common.BinConvert;
 
 namespace Main.Program
 {
@@ -112,7 +110,7 @@ namespace Main.Program
         {
             Dictionary<string, string> data = new Dictionary<string, string>();
             
-            if (_addType == SQLiteDatabase.AddType.Insert)
+            if (_addType == SQLiteDatabase.AddType.INSERT)
             {
                 data.Add("ID", _id.ToString());
                 data.Add("STORE_ID", _storeid.ToString());
@@ -330,7 +328,7 @@ namespace Main.Program
         {
             try
             {
-                if (_direct == ConstDefine.CommDirection.Up)
+                if (_direct == ConstDefine.CommDirection.UPLOAD)
                 {
                     EcrData<Common.EcrData.Program.Macro> dataBuf = new EcrData<Common.EcrData.Program.Macro>();
                     comm.pgmUp(dataBuf);

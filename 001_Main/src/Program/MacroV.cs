@@ -5,12 +5,7 @@ using System.Windows.Forms;
 using System.Resources;
 using Common.Define;
 using Common.EcrData.Program;
-using Common.EcrData.Key;
-using Common.EcrData.Function;
 
-using Common.Device.DeviceController;
-using Common.Device.DeviceM;
-using Common.Device.DeviceD;
 using Main.Communication;
 using Main.MainForm;
 using Main.AppLibrary;
@@ -280,7 +275,7 @@ namespace Main.Program
             Save = AppLib_UI.CreateButtons(splitContainer1.Panel1, left++, col, ConstDefine.BtnList.Save, new EventHandler(this.btnSave_Click), new EventHandler(this.btnSave_MouseEnter), new EventHandler(this.btnSave_MouseLeave));
             Code = AppLib_UI.CreateButtons(splitContainer1.Panel1, left++, col, ConstDefine.BtnList.KeyCode, new EventHandler(this.btnKeyCode_Click), new EventHandler(this.btnCode_MouseEnter), new EventHandler(this.btnCode_MouseLeave));
             Help = AppLib_UI.CreateButtons(splitContainer1.Panel1, left, col++, ConstDefine.BtnList.Help, new EventHandler(this.btnHelp_Click), new EventHandler(this.btnHelp_MouseEnter), new EventHandler(this.btnHelp_MouseLeave));
-            Favorite = AppLib_UI.CreateButtons(splitContainer1.Panel1, left, col++, ConstDefine.BtnList.Favor, new EventHandler(this.btnFavor_Click), new EventHandler(this.btnFavor_MouseEnter), new EventHandler(this.btnFavor_MouseLeave));
+            Favorite = AppLib_UI.CreateButtons(splitContainer1.Panel1, left, col++, ConstDefine.BtnList.Favorite, new EventHandler(this.btnFavor_Click), new EventHandler(this.btnFavor_MouseEnter), new EventHandler(this.btnFavor_MouseLeave));
             Home = AppLib_UI.CreateButtons(splitContainer1.Panel1, left, col++, ConstDefine.BtnList.Home, new EventHandler(this.btnHome_Click), new EventHandler(this.btnHome_MouseEnter), new EventHandler(this.btnHome_MouseLeave));
 
          
@@ -395,13 +390,13 @@ namespace Main.Program
 
         private void btnUp_Click(object sender, EventArgs e)
         {
-            CommDirection = ConstDefine.CommDirection.Up;
+            CommDirection = ConstDefine.CommDirection.UPLOAD;
             Controller.UpDown();
         }
 
         private void btnDown_Click(object sender, EventArgs e)
         {
-            CommDirection = ConstDefine.CommDirection.Down;
+            CommDirection = ConstDefine.CommDirection.DOWNLOAD;
             Controller.UpDown();
         }
 
@@ -484,7 +479,7 @@ namespace Main.Program
             {
                 case "ER-230EJ":
                     rowIndex = e.RowIndex;
-                    columnIndex = e.ColumnIndex;
+                    columnIndex = (e.RowIndex == 3 || e.RowIndex == 4) && e.ColumnIndex == 8 ? 9 : e.ColumnIndex;
                     break;
 
                 case "ER-260EJ":
@@ -521,11 +516,6 @@ namespace Main.Program
                         {
                             rowIndex = e.RowIndex;
                             columnIndex = 11;
-                        }
-                        else if ((e.RowIndex == 3 && e.ColumnIndex == 8) || (e.RowIndex == 4 && e.ColumnIndex == 8))
-                        {
-                            rowIndex = e.RowIndex;
-                            columnIndex = 9;
                         }
                         else
                         {

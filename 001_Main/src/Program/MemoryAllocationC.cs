@@ -95,7 +95,7 @@ namespace Main.Program
             string filePath = resourcePath + "/info.pgm";
             Communication.CommC comm = new Communication.CommC(filePath, 1);
 
-            MemoryAllocationM.PgmUpDown(comm, SelectedEcr.StoreId, SelectedEcr.RegId, Common.Define.ConstDefine.CommDirection.DOWNLOAD);
+            MemoryAllocationM.PgmUpDown(comm, SelectedEcr.StoreId, SelectedEcr.RegId, Common.Define.ConstDefine.CommDirection.UPLOAD);
         }
 
         private void createWorker_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)

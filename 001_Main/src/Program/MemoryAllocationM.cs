@@ -65,7 +65,7 @@ namespace Main.Program
             DataTable dt = SelectTable(_storeid, _regid);
             int col = 0;
 
-            if (_addType == SQLiteDatabase.AddType.InsertAll)
+            if (_addType == SQLiteDatabase.AddType.INSERT)
             {
                 dic.Add(dt.Columns[col++].ColumnName, _id.ToString());
                 dic.Add(dt.Columns[col++].ColumnName, _storeid.ToString());
@@ -99,10 +99,11 @@ namespace Main.Program
                         {
                             for (int i = 0; i < _dataBuf.DataUnit.Count; i++)
                             {
-                                var dic = AddData(SQLiteDatabase.AddType.InsertAll, _dataBuf.DataUnit[i], _storeid, _regid, i);
+                                var dic = AddData(SQLiteDatabase.AddType.INSERT, _dataBuf.DataUnit[i], _storeid, _regid, i);
                                 cmd.CommandText = db.GetInsertQuery(tableName, dic);
                                 cmd.ExecuteNonQuery();
                             }
+                            tran.Commit();
                         }
                         catch
                         {
@@ -110,7 +111,6 @@ namespace Main.Program
                         }
                         finally
                         {
-                            tran.Commit();
                             conn.Close();
                         }
                     }
@@ -147,7 +147,7 @@ namespace Main.Program
         {
             try
             {
-                if (_direct == ConstDefine.CommDirection.UP)
+                if (_direct == ConstDefine.CommDirection.UPLOAD)
                 {
                     EcrData<MemoryAllocation> dataBuf = new EcrData<MemoryAllocation>();
                     comm.pgmUp<MemoryAllocation>(dataBuf);

@@ -60,18 +60,18 @@ namespace Main.Program
 
 				fieldIndex = Convert.ToInt16(PortM.PortColumns.BAUDRATE);
 
-				unit.SetCommOption(CommunicationOption.OptionType.BAUD_RATE,  Convert.ToInt16(row[fieldIndex++].ToString()));
-				unit.SetCommOption(CommunicationOption.OptionType.FORMAT,     Convert.ToInt16(row[fieldIndex++].ToString()));
-				unit.SetCommOption(CommunicationOption.OptionType.MODE,       Convert.ToInt16(row[fieldIndex++].ToString()));
-				unit.SetCommOption(CommunicationOption.OptionType.PROTOCOL,   Convert.ToInt16(row[fieldIndex++].ToString()));
-				unit.SetCommOption(CommunicationOption.OptionType.REMOTE_MODE, Convert.ToInt16(row[fieldIndex++].ToString()));
-				unit.SetCommOption(CommunicationOption.OptionType.CRC_SIZE,   Convert.ToInt16(row[fieldIndex++].ToString()));
-				unit.SetCommOption(CommunicationOption.OptionType.ACK01,      Convert.ToInt16(row[fieldIndex++].ToString()));
-				unit.SetCommOption(CommunicationOption.OptionType.CTS,        Convert.ToInt16(row[fieldIndex++].ToString()));
-				unit.SetCommOption(CommunicationOption.OptionType.DSR,        Convert.ToInt16(row[fieldIndex++].ToString()));
-				unit.SetCommOption(CommunicationOption.OptionType.LRC_TYPE,   Convert.ToInt16(row[fieldIndex++].ToString()));
-				unit.SetCommOption(CommunicationOption.OptionType.DTR,		  Convert.ToInt16(row[fieldIndex++].ToString()));
-				unit.SetCommOption(CommunicationOption.OptionType.RTS,		  Convert.ToInt16(row[fieldIndex++].ToString()));
+				unit.SetCommOption(CommunicationOption.OptionType.BaudRate,  Convert.ToInt16(row[fieldIndex++].ToString()));
+				unit.SetCommOption(CommunicationOption.OptionType.Parity,     Convert.ToInt16(row[fieldIndex++].ToString()));
+				unit.SetCommOption(CommunicationOption.OptionType.DataBit,       Convert.ToInt16(row[fieldIndex++].ToString()));
+				unit.SetCommOption(CommunicationOption.OptionType.StopBit,   Convert.ToInt16(row[fieldIndex++].ToString()));
+				unit.SetCommOption(CommunicationOption.OptionType.Device, Convert.ToInt16(row[fieldIndex++].ToString()));
+				unit.SetCommOption(CommunicationOption.OptionType.PrtType,   Convert.ToInt16(row[fieldIndex++].ToString()));
+				unit.SetCommOption(CommunicationOption.OptionType.DspType,      Convert.ToInt16(row[fieldIndex++].ToString()));
+				unit.SetCommOption(CommunicationOption.OptionType.ScaleType,        Convert.ToInt16(row[fieldIndex++].ToString()));
+				unit.SetCommOption(CommunicationOption.OptionType.KP_INITIAL_FEEDING_LINE,        Convert.ToInt16(row[fieldIndex++].ToString()));
+				unit.SetCommOption(CommunicationOption.OptionType.KP_ENDING_FEEDING_LINE,   Convert.ToInt16(row[fieldIndex++].ToString()));
+				unit.SetCommOption(CommunicationOption.OptionType.INITIAL_FEEDING_LINE_ON_SLIP,		  Convert.ToInt16(row[fieldIndex++].ToString()));
+				unit.SetCommOption(CommunicationOption.OptionType.Eft,		  Convert.ToInt16(row[fieldIndex++].ToString()));
 
 				dataBuf.AddUnit(unit);
 			}
@@ -98,17 +98,17 @@ namespace Main.Program
 
 			int fieldIndex = Convert.ToInt16(PortM.PortColumns.BAUDRATE);
 
-			unit.SetCommOption(CommunicationOption.OptionType.BAUD_RATE,  Convert.ToInt16(row[fieldIndex++].ToString()));
-			unit.SetCommOption(CommunicationOption.OptionType.FORMAT,     Convert.ToInt16(row[fieldIndex++].ToString()));
-			unit.SetCommOption(CommunicationOption.OptionType.MODE,       Convert.ToInt16(row[fieldIndex++].ToString()));
-			unit.SetCommOption(CommunicationOption.OptionType.PROTOCOL,   Convert.ToInt16(row[fieldIndex++].ToString()));
-			unit.SetCommOption(CommunicationOption.OptionType.REMOTE_MODE, Convert.ToInt16(row[fieldIndex++].ToString()));
-			unit.SetCommOption(CommunicationOption.OptionType.CRC_SIZE,   Convert.ToInt16(row[fieldIndex++].ToString()));
-			unit.SetCommOption(CommunicationOption.OptionType.ACK01,      Convert.ToInt16(row[fieldIndex++].ToString()));
-			unit.SetCommOption(CommunicationOption.OptionType.CTS,        Convert.ToInt16(row[fieldIndex++].ToString()));
-			unit.SetCommOption(CommunicationOption.OptionType.DSR,        Convert.ToInt16(row[fieldIndex++].ToString()));
-			unit.SetCommOption(CommunicationOption.OptionType.LRC_TYPE,   Convert.ToInt16(row[fieldIndex++].ToString()));
-			unit.SetCommOption(CommunicationOption.OptionType.DTR,		   Convert.ToInt16(row[fieldIndex++].ToString()));
+			unit.SetCommOption(CommunicationOption.OptionType.BaudRate,  Convert.ToInt16(row[fieldIndex++].ToString()));
+			unit.SetCommOption(CommunicationOption.OptionType.Parity,     Convert.ToInt16(row[fieldIndex++].ToString()));
+			unit.SetCommOption(CommunicationOption.OptionType.DataBit,       Convert.ToInt16(row[fieldIndex++].ToString()));
+			unit.SetCommOption(CommunicationOption.OptionType.StopBit,   Convert.ToInt16(row[fieldIndex++].ToString()));
+			unit.SetCommOption(CommunicationOption.OptionType.Device, Convert.ToInt16(row[fieldIndex++].ToString()));
+			unit.SetCommOption(CommunicationOption.OptionType.PrtType,   Convert.ToInt16(row[fieldIndex++].ToString()));
+			unit.SetCommOption(CommunicationOption.OptionType.DspType,      Convert.ToInt16(row[fieldIndex++].ToString()));
+			unit.SetCommOption(CommunicationOption.OptionType.ScaleType,        Convert.ToInt16(row[fieldIndex++].ToString()));
+			unit.SetCommOption(CommunicationOption.OptionType.KP_INITIAL_FEEDING_LINE,        Convert.ToInt16(row[fieldIndex++].ToString()));
+			unit.SetCommOption(CommunicationOption.OptionType.KP_ENDING_FEEDING_LINE,   Convert.ToInt16(row[fieldIndex++].ToString()));
+			unit.SetCommOption(CommunicationOption.OptionType.INITIAL_FEEDING_LINE_ON_SLIP,		   Convert.ToInt16(row[fieldIndex++].ToString()));
 
 			return unit;
 		}
@@ -159,17 +159,17 @@ namespace Main.Program
 				sqlData.Add(dataTable.Columns[fieldIndex++].ColumnName, _regid.ToString());
 			}
 
-			sqlData.Add(dataTable.Columns[fieldIndex++].ColumnName, _unit.GetCommOption(_id, CommunicationOption.OptionType.BAUD_RATE).ToString());
-			sqlData.Add(dataTable.Columns[fieldIndex++].ColumnName, _unit.GetCommOption(_id, CommunicationOption.OptionType.FORMAT).ToString());
-			sqlData.Add(dataTable.Columns[fieldIndex++].ColumnName, _unit.GetCommOption(_id, CommunicationOption.OptionType.MODE).ToString());
-			sqlData.Add(dataTable.Columns[fieldIndex++].ColumnName, _unit.GetCommOption(_id, CommunicationOption.OptionType.PROTOCOL).ToString());
-			sqlData.Add(dataTable.Columns[fieldIndex++].ColumnName, _unit.GetCommOption(_id, CommunicationOption.OptionType.REMOTE_MODE).ToString());
-			sqlData.Add(dataTable.Columns[fieldIndex++].ColumnName, _unit.GetCommOption(_id, CommunicationOption.OptionType.CRC_SIZE).ToString());
-			sqlData.Add(dataTable.Columns[fieldIndex++].ColumnName, _unit.GetCommOption(_id, CommunicationOption.OptionType.ACK01).ToString());
-			sqlData.Add(dataTable.Columns[fieldIndex++].ColumnName, _unit.GetCommOption(_id, CommunicationOption.OptionType.CTS).ToString());
-			sqlData.Add(dataTable.Columns[fieldIndex++].ColumnName, _unit.GetCommOption(_id, CommunicationOption.OptionType.DSR).ToString());
-			sqlData.Add(dataTable.Columns[fieldIndex++].ColumnName, _unit.GetCommOption(_id, CommunicationOption.OptionType.LRC_TYPE).ToString());
-			sqlData.Add(dataTable.Columns[fieldIndex++].ColumnName, _unit.GetCommOption(_id, CommunicationOption.OptionType.DTR).ToString());
+			sqlData.Add(dataTable.Columns[fieldIndex++].ColumnName, _unit.GetCommOption(_id, CommunicationOption.OptionType.BaudRate).ToString());
+			sqlData.Add(dataTable.Columns[fieldIndex++].ColumnName, _unit.GetCommOption(_id, CommunicationOption.OptionType.Parity).ToString());
+			sqlData.Add(dataTable.Columns[fieldIndex++].ColumnName, _unit.GetCommOption(_id, CommunicationOption.OptionType.DataBit).ToString());
+			sqlData.Add(dataTable.Columns[fieldIndex++].ColumnName, _unit.GetCommOption(_id, CommunicationOption.OptionType.StopBit).ToString());
+			sqlData.Add(dataTable.Columns[fieldIndex++].ColumnName, _unit.GetCommOption(_id, CommunicationOption.OptionType.Device).ToString());
+			sqlData.Add(dataTable.Columns[fieldIndex++].ColumnName, _unit.GetCommOption(_id, CommunicationOption.OptionType.PrtType).ToString());
+			sqlData.Add(dataTable.Columns[fieldIndex++].ColumnName, _unit.GetCommOption(_id, CommunicationOption.OptionType.DspType).ToString());
+			sqlData.Add(dataTable.Columns[fieldIndex++].ColumnName, _unit.GetCommOption(_id, CommunicationOption.OptionType.ScaleType).ToString());
+			sqlData.Add(dataTable.Columns[fieldIndex++].ColumnName, _unit.GetCommOption(_id, CommunicationOption.OptionType.KP_INITIAL_FEEDING_LINE).ToString());
+			sqlData.Add(dataTable.Columns[fieldIndex++].ColumnName, _unit.GetCommOption(_id, CommunicationOption.OptionType.KP_ENDING_FEEDING_LINE).ToString());
+			sqlData.Add(dataTable.Columns[fieldIndex++].ColumnName, _unit.GetCommOption(_id, CommunicationOption.OptionType.INITIAL_FEEDING_LINE_ON_SLIP).ToString());
 
 			return sqlData;
 		}
@@ -592,7 +592,7 @@ namespace Main.Program
 		{
 			try
 			{
-				if (_direct == ConstDefine.CommDirection.UG)
+				if (_direct == ConstDefine.CommDirection.UPLOAD)
 				{
 					EcrData<Miscellaneous> dataBuf = new EcrData<Miscellaneous>();
 

@@ -147,7 +147,7 @@ namespace Main.Program
         {
             string path = AppLib_UI.GetResourcePath(SelectedEcr.Model);
             CommC comm = new CommC(path + "/mnm.pgm", 1);
-            MixAndMatchM.PgmUpDown(comm, SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UP);
+            MixAndMatchM.PgmUpDown(comm, SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UPLOAD);
         }
         private void createWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
@@ -270,7 +270,7 @@ namespace Main.Program
 
         public void UpDown()
         {
-            if (View.CommDirection == ConstDefine.CommDirection.DOWN && valueChanged &&
+            if (View.CommDirection == ConstDefine.CommDirection.DOWNLOAD && valueChanged &&
                 MainFormV.ShowQuestionMsg(DescList.MSG_Q_SAVED) == DialogResult.Yes)
             {
                 BackgroundWorker saveDownWorker = new BackgroundWorker();
@@ -318,7 +318,7 @@ namespace Main.Program
                 }
 
                 MixAndMatchM.PgmUpDown(comm, SelectedEcr.StoreId, SelectedEcr.RegId, View.CommDirection);
-                if (View.CommDirection == ConstDefine.CommDirection.UP)
+                if (View.CommDirection == ConstDefine.CommDirection.UPLOAD)
                 {
                     CommResult(DescList.MSG_UPLOADED);
                 }

@@ -3,7 +3,6 @@ using Common.EcrData;
 using Common.EcrData.Program;
 using Main.MainForm;
 using Main.AppLibrary;
-using Main.Model;
 using Main.Resources.Language;
 using Main.Communication;
 using System;
@@ -14,8 +13,6 @@ using System.Windows.Forms;
 
 namespace Main.Program
 {
-    delegate void GetCommResult(string s);
-
     class NluC
     {
         EcrInfo SelectedEcr;

@@ -142,6 +142,7 @@ namespace Main.Program
                                 comm.CommandText = db.GetInsertQuery(tableName, addData);
                                 comm.ExecuteNonQuery();
                             }
+                            tranX.Commit();
                         }
                         catch
                         {
@@ -149,7 +150,6 @@ namespace Main.Program
                         }
                         finally
                         {
-                            tranX.Commit();
                             conn.Close();
                         }
 
@@ -230,7 +230,7 @@ namespace Main.Program
         {
             try
             {
-                if (_direct == ConstDefine.CommDirection.Up)
+                if (_direct == ConstDefine.CommDirection.UPLOAD)
                 {
                     EcrData<Nlu> dataBuf = new EcrData<Nlu>();
 

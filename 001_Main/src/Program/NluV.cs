@@ -93,20 +93,20 @@ namespace Main.Program
             int x = 0;
             int y = 0;
 
-            Back = AppLib_UI.CreateButtons(splitContainer1.Panel1, x++, y, ConstDefine.BtnList.BACK, btnBack_Click
+            Back = AppLib_UI.CreateButtons(splitContainer1.Panel1, x++, y, ConstDefine.BtnList.Back, btnBack_Click
                 , btnBack_MouseEnter, btnBack_MouseLeave);
-            Up = AppLib_UI.CreateButtons(splitContainer1.Panel1, x++, y, ConstDefine.BtnList.UP, btnUp_Click
+            Up = AppLib_UI.CreateButtons(splitContainer1.Panel1, x++, y, ConstDefine.BtnList.Up, btnUp_Click
                 , btnUp_MouseEnter, btnUp_MouseLeave);
-            Down = AppLib_UI.CreateButtons(splitContainer1.Panel1, x++, y, ConstDefine.BtnList.DOWN, btnDown_Click
+            Down = AppLib_UI.CreateButtons(splitContainer1.Panel1, x++, y, ConstDefine.BtnList.Down, btnDown_Click
                 , btnDown_MouseEnter, btnDown_MouseLeave);
-            Save = AppLib_UI.CreateButtons(splitContainer1.Panel1, x++, y, ConstDefine.BtnList.SAVE, btnSave_Click
+            Save = AppLib_UI.CreateButtons(splitContainer1.Panel1, x++, y, ConstDefine.BtnList.Save, btnSave_Click
                 , btnSave_MouseEnter, btnSave_MouseLeave);
 
-            Help = AppLib_UI.CreateButtons(splitContainer1.Panel1, x, y++, ConstDefine.BtnList.HELP, btnHelp_Click
+            Help = AppLib_UI.CreateButtons(splitContainer1.Panel1, x, y++, ConstDefine.BtnList.Help, btnHelp_Click
                 , btnHelp_MouseEnter, btnHelp_MouseLeave);
-            Favorite = AppLib_UI.CreateButtons(splitContainer1.Panel1, x, y++, ConstDefine.BtnList.FAVORITE, btnFavor_Click
+            Favorite = AppLib_UI.CreateButtons(splitContainer1.Panel1, x, y++, ConstDefine.BtnList.Favorite, btnFavor_Click
                 , btnFavor_MouseEnter, btnFavor_MouseLeave);
-            Home = AppLib_UI.CreateButtons(splitContainer1.Panel1, x, y++, ConstDefine.BtnList.HOME, btnHome_Click
+            Home = AppLib_UI.CreateButtons(splitContainer1.Panel1, x, y++, ConstDefine.BtnList.Home, btnHome_Click
                 , btnHome_MouseEnter, btnHome_MouseLeave);
 
             dgvList.MultiSelect = false;
@@ -169,12 +169,12 @@ namespace Main.Program
         private void btnBack_Click(object sender, EventArgs e) { mainFormV.ShowChildForm(MainFormV.FormList.ProgramEdit); }
         private void btnUp_Click(object sender, EventArgs e)
         {
-            CommDirection = ConstDefine.CommDirection.UP;
+            CommDirection = ConstDefine.CommDirection.UPLOAD;
             Controller.UpDown();
         }
         private void btnDown_Click(object sender, EventArgs e)
         {
-            CommDirection = ConstDefine.CommDirection.DOWN;
+            CommDirection = ConstDefine.CommDirection.DOWNLOAD;
             Controller.UpDown();
         }
         private void btnSave_Click(object sender, EventArgs e) { Controller.Save(); }

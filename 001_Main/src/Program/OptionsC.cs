@@ -2761,7 +2761,7 @@ namespace Main.Program
         private void createWorker_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
         {
             string sPath = AppLibrary.AppLib_UI.GetResourcePath(SelectedEcr.Model);
-            OptionsM.PgmUpDown(new Communication.CommC(sPath + "/options.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UP);
+            OptionsM.PgmUpDown(new Communication.CommC(sPath + "/options.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UPLOAD);
         }
 
         private void createWorker_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
@@ -3086,7 +3086,7 @@ namespace Main.Program
 
         public void UpDown()
         {
-            if (View.CommDirection == ConstDefine.CommDirection.DOWN && valueChanged && MainForm.MainFormV.ShowQuestionMsg(Resources.Language.DescList.MSG_Q_SAVED) == DialogResult.Yes)
+            if (View.CommDirection == ConstDefine.CommDirection.DOWNLOAD && valueChanged && MainForm.MainFormV.ShowQuestionMsg(Resources.Language.DescList.MSG_Q_SAVED) == DialogResult.Yes)
             {
                 System.ComponentModel.BackgroundWorker saveDownWorker = new System.ComponentModel.BackgroundWorker();
                 saveDownWorker.DoWork += saveDownWorker_DoWork;
@@ -3127,7 +3127,7 @@ namespace Main.Program
 
                 OptionsM.PgmUpDown(commC, SelectedEcr.StoreId, SelectedEcr.RegId, View.CommDirection);
 
-                if (View.CommDirection == ConstDefine.CommDirection.UP)
+                if (View.CommDirection == ConstDefine.CommDirection.UPLOAD)
                     CommResult(Resources.Language.DescList.MSG_UPLOADED);
                 else
                     CommResult(Resources.Language.DescList.MSG_DOWNLOADED);

@@ -439,12 +439,12 @@ namespace Main.Program
         /// </summary>
         public static void PgmUpDown(CommC comm, int _storeid, int _regid, ConstDefine.CommDirection _direct)
         {
-            // UP reads from the register first and only then deletes and reinserts the stored
-            // rows, so a failed read leaves the database unchanged. DOWN loads the stored data
+            // UPLOAD reads from the register first and only then deletes and reinserts the stored
+            // rows, so a failed read leaves the database unchanged. DOWNLOAD loads the stored data
             // with GetAllData and sends it to the register as a single unit.
             try
             {
-                if (_direct == ConstDefine.CommDirection.UP)
+                if (_direct == ConstDefine.CommDirection.UPLOAD)
                 {
                     EcrData<Options> data = new EcrData<Options>();
                     comm.pgmUp(data);

@@ -450,8 +450,9 @@ namespace Main.Program
 
         public void CheckNoData(int _storeid, int _regid, ConstDefine.PgmDownCmdList _pgm)
         {
-            string resourcePath = AppLib_UI.GetResourcePath(SelectedEcr.Model);
-            string keyboardfilename = string.Empty;
+            EcrInfo regInfo = EcrInfo.GetRegInfo(_storeid, _regid);
+            string resourcePath = AppLib_UI.GetResourcePath(regInfo.Model);
+            string keyboardfilename = "keyboard.pgm";
 
             switch (_pgm)
             {
@@ -460,7 +461,7 @@ namespace Main.Program
                     {
                         //load local
                         CommC comC = new CommC(resourcePath + "/plu.pgm", 1);
-                        PluM.PgmUpDown(comC, _storeid, _regid, ConstDefine.CommDirection.LOCAL);
+                        PluM.PgmUpDown(comC, _storeid, _regid, ConstDefine.CommDirection.UPLOAD);
                     }
                     break;
 
@@ -468,7 +469,7 @@ namespace Main.Program
                     if (!GroupC.IsThereData(_storeid, _regid))
                     {
                         CommC comC = new CommC(resourcePath + "/group.pgm", 1);
-                        GroupM.PgmUpDown(comC, _storeid, _regid, ConstDefine.CommDirection.LOCAL);
+                        GroupM.PgmUpDown(comC, _storeid, _regid, ConstDefine.CommDirection.UPLOAD);
                     }
                     break;
 
@@ -476,7 +477,7 @@ namespace Main.Program
                     if (!TaxC.IsThereData(_storeid, _regid))
                     {
                         CommC comC = new CommC(resourcePath + "/tax.pgm", 1);
-                        TaxM.PgmUpDown(comC, _storeid, _regid, ConstDefine.CommDirection.LOCAL);
+                        TaxM.PgmUpDown(comC, _storeid, _regid, ConstDefine.CommDirection.UPLOAD);
                     }
                     break;
 
@@ -484,7 +485,7 @@ namespace Main.Program
                     if (!OptionsC.IsThereData(_storeid, _regid))
                     {
                         CommC comC = new CommC(resourcePath + "/options.pgm", 1);
-                        OptionsM.PgmUpDown(comC, _storeid, _regid, ConstDefine.CommDirection.LOCAL);
+                        OptionsM.PgmUpDown(comC, _storeid, _regid, ConstDefine.CommDirection.UPLOAD);
                     }
                     break;
 
@@ -492,7 +493,7 @@ namespace Main.Program
                     if (!TimeAndDateC.IsThereData(_storeid, _regid))
                     {
                         CommC comC = new CommC(resourcePath + "/time.pgm", 1);
-                        TimeAndDateM.PgmUpDown(comC, _storeid, _regid, ConstDefine.CommDirection.LOCAL);
+                        TimeAndDateM.PgmUpDown(comC, _storeid, _regid, ConstDefine.CommDirection.UPLOAD);
                     }
                     break;
 
@@ -500,7 +501,7 @@ namespace Main.Program
                     if (!FunctionKeyC.IsThereData(_storeid, _regid))
                     {
                         CommC comC = new CommC(resourcePath + "/function.pgm", 1);
-                        FunctionKeyM.PgmUpDown(comC, _storeid, _regid, ConstDefine.CommDirection.LOCAL);
+                        FunctionKeyM.PgmUpDown(comC, _storeid, _regid, ConstDefine.CommDirection.UPLOAD);
                     }
                     break;
 
@@ -508,19 +509,19 @@ namespace Main.Program
                     if (!ClerkC.IsThereData(_storeid, _regid))
                     {
                         CommC comC = new CommC(resourcePath + "/clerk.pgm", 1);
-                        ClerkM.PgmUpDown(comC, _storeid, _regid, ConstDefine.CommDirection.LOCAL);
+                        ClerkM.PgmUpDown(comC, _storeid, _regid, ConstDefine.CommDirection.UPLOAD);
                     }
                     break;
 
                 case ConstDefine.PgmDownCmdList.LOGODESC:
                     if (!LogoDescC.IsThereData(_storeid, _regid))
                     {
-                        CommC comC = new CommC(resourcePath + "/logodesc.pgm", 1);
-                        LogoDescM.PgmUpDown(comC, _storeid, _regid, ConstDefine.CommDirection.LOCAL);
+                        CommC comC = new CommC(resourcePath + (regInfo.Printer == "3INCH,1ST" ? "/logodesc_3inch.pgm" : "/logodesc.pgm"), 1);
+                        LogoDescM.PgmUpDown(comC, _storeid, _regid, ConstDefine.CommDirection.UPLOAD);
                         CommC comC1 = new CommC(resourcePath + "/finlogo.pgm", 1);
-                        LogoDescFinancialM.PgmUpDown(comC1, _storeid, _regid, ConstDefine.CommDirection.LOCAL);
+                        LogoDescFinancialM.PgmUpDown(comC1, _storeid, _regid, ConstDefine.CommDirection.UPLOAD);
                         CommC comC2 = new CommC(resourcePath + "/clklogo.pgm", 1);
-                        LogoDescClerkM.PgmUpDown(comC2, _storeid, _regid, ConstDefine.CommDirection.LOCAL);
+                        LogoDescClerkM.PgmUpDown(comC2, _storeid, _regid, ConstDefine.CommDirection.UPLOAD);
                     }
                     break;
 
@@ -530,10 +531,10 @@ namespace Main.Program
                         if (!PluC.IsThereData(_storeid, _regid))
                         {
                             CommC comC = new CommC(resourcePath + "/plu.pgm", 1);
-                            PluM.PgmUpDown(comC, _storeid, _regid, ConstDefine.CommDirection.LOCAL);
+                            PluM.PgmUpDown(comC, _storeid, _regid, ConstDefine.CommDirection.UPLOAD);
                         }
                         CommC comC1 = new CommC(resourcePath + "/stock.pgm", 1);
-                        StockM.PgmUpDown(comC1, _storeid, _regid, ConstDefine.CommDirection.LOCAL);
+                        StockM.PgmUpDown(comC1, _storeid, _regid, ConstDefine.CommDirection.UPLOAD);
                     }
                     break;
                 case ConstDefine.PgmDownCmdList.MACRO:
@@ -543,22 +544,22 @@ namespace Main.Program
                         if (!FunctionKeyC.IsThereData(_storeid, _regid))
                         {
                             CommC comC1 = new CommC(resourcePath + "/function.pgm", 1);
-                            FunctionKeyM.PgmUpDown(comC1, _storeid, _regid, ConstDefine.CommDirection.LOCAL);
+                            FunctionKeyM.PgmUpDown(comC1, _storeid, _regid, ConstDefine.CommDirection.UPLOAD);
                         }
 
                         if (!KeyboardLayoutC.IsThereData(_storeid, _regid))
                         {
-                            if (SelectedEcr.Model == "NR-500")
+                            if (regInfo.Model == "NR-500")
                             {
-                                keyboardfilename = SelectedEcr.Keyboard == "48KEY" ? "keyboard_48key.pgm" : "keyboard_90key.pgm";
+                                keyboardfilename = regInfo.Keyboard == "48KEY" ? "keyboard_48key.pgm" : "keyboard_90key.pgm";
                             }
 
                             CommC comC2 = new CommC(resourcePath + "/" + keyboardfilename, 1);
-                            KeyboardLayoutM.PgmUpDown(comC2, _storeid, _regid, ConstDefine.CommDirection.LOCAL);
+                            KeyboardLayoutM.PgmUpDown(comC2, _storeid, _regid, ConstDefine.CommDirection.UPLOAD);
                         }
 
                         CommC comC = new CommC(resourcePath + "/macro.pgm", 1);
-                        MacroM.PgmUpDown(comC, _storeid, _regid, ConstDefine.CommDirection.LOCAL);
+                        MacroM.PgmUpDown(comC, _storeid, _regid, ConstDefine.CommDirection.UPLOAD);
                     }
                     break;
 
@@ -566,7 +567,7 @@ namespace Main.Program
                     if (!PortC.IsThereData(_storeid, _regid))
                     {
                         CommC comC = new CommC(resourcePath + "/port.pgm", 1);
-                        PortM.PgmUpDown(comC, _storeid, _regid, ConstDefine.CommDirection.LOCAL);
+                        PortM.PgmUpDown(comC, _storeid, _regid, ConstDefine.CommDirection.UPLOAD);
                     }
                     break;
 
@@ -577,16 +578,16 @@ namespace Main.Program
                         if (!FunctionKeyC.IsThereData(_storeid, _regid))
                         {
                             CommC comC1 = new CommC(resourcePath + "/function.pgm", 1);
-                            FunctionKeyM.PgmUpDown(comC1, _storeid, _regid, ConstDefine.CommDirection.LOCAL);
+                            FunctionKeyM.PgmUpDown(comC1, _storeid, _regid, ConstDefine.CommDirection.UPLOAD);
                         }
 
-                        if (SelectedEcr.Model == "NR-500")
+                        if (regInfo.Model == "NR-500")
                         {
-                            keyboardfilename = SelectedEcr.Keyboard == "48KEY" ? "keyboard_48key.pgm" : "keyboard_90key.pgm";
+                            keyboardfilename = regInfo.Keyboard == "48KEY" ? "keyboard_48key.pgm" : "keyboard_90key.pgm";
                         }
 
                         CommC comC = new CommC(resourcePath + "/" + keyboardfilename, 1);
-                        KeyboardLayoutM.PgmUpDown(comC, _storeid, _regid, ConstDefine.CommDirection.LOCAL);
+                        KeyboardLayoutM.PgmUpDown(comC, _storeid, _regid, ConstDefine.CommDirection.UPLOAD);
                     }
                     break;
 
@@ -594,7 +595,7 @@ namespace Main.Program
                     if (!MixAndMatchC.IsThereData(_storeid, _regid))
                     {
                         CommC comC = new CommC(resourcePath + "/mnm.pgm", 1);
-                        MixAndMatchM.PgmUpDown(comC, _storeid, _regid, ConstDefine.CommDirection.LOCAL);
+                        MixAndMatchM.PgmUpDown(comC, _storeid, _regid, ConstDefine.CommDirection.UPLOAD);
                     }
                     break;
                 case ConstDefine.PgmDownCmdList.NLU:
@@ -603,11 +604,11 @@ namespace Main.Program
                         if (!PluC.IsThereData(_storeid, _regid))
                         {
                             CommC comC = new CommC(resourcePath + "/plu.pgm", 1);
-                            PluM.PgmUpDown(comC, _storeid, _regid, ConstDefine.CommDirection.LOCAL);
+                            PluM.PgmUpDown(comC, _storeid, _regid, ConstDefine.CommDirection.UPLOAD);
                         }
 
                         CommC comC1 = new CommC(resourcePath + "/nlu.pgm", 1);
-                        NluM.PgmUpDown(comC1, _storeid, _regid, ConstDefine.CommDirection.LOCAL);
+                        NluM.PgmUpDown(comC1, _storeid, _regid, ConstDefine.CommDirection.UPLOAD);
                     }
                     break;
             }

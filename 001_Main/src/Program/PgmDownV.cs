@@ -32,8 +32,6 @@ namespace Main.Program
 
             mainFormV = _mainFormV;
             Controller = new PgmDownC(this, mainFormV.selectedEcr);
-            Controller.UpdateDownProgramList();
-            Controller.UpdateRegisterList();
 
             Controller.CommResult += new GetCommResult(GetCommResult);
 
@@ -46,11 +44,11 @@ namespace Main.Program
 
             int x = 0, y = 0;
 
-            Back = AppLib_UI.CreateButtons(this.splitContainer1.Panel1, x++, y, ConstDefine.BtnList.CANCEL, btnBack_Click, btnBack_MouseEnter, btnBack_MouseLeave);
-            Down = AppLib_UI.CreateButtons(this.splitContainer1.Panel1, x++, y, ConstDefine.BtnList.DOWNLOAD, btnDown_Click, btnDown_MouseEnter, btnDown_MouseLeave);
+            Back = AppLib_UI.CreateButtons(this.splitContainer1.Panel1, x++, y, ConstDefine.BtnList.Back, btnBack_Click, btnBack_MouseEnter, btnBack_MouseLeave);
+            Down = AppLib_UI.CreateButtons(this.splitContainer1.Panel1, x++, y, ConstDefine.BtnList.Down, btnDown_Click, btnDown_MouseEnter, btnDown_MouseLeave);
 
-            Help = AppLib_UI.CreateButtons(this.splitContainer1.Panel1, x, y++, ConstDefine.BtnList.HELP, btnHelp_Click, btnHelp_MouseEnter, btnHelp_MouseLeave);
-            Favorite = AppLib_UI.CreateButtons(this.splitContainer1.Panel1, x, y++, ConstDefine.BtnList.FAVORITE, btnFavor_Click, btnFavor_MouseEnter, btnFavor_MouseLeave);
+            Help = AppLib_UI.CreateButtons(this.splitContainer1.Panel1, x, y++, ConstDefine.BtnList.Help, btnHelp_Click, btnHelp_MouseEnter, btnHelp_MouseLeave);
+            Favorite = AppLib_UI.CreateButtons(this.splitContainer1.Panel1, x, y++, ConstDefine.BtnList.Favorite, btnFavor_Click, btnFavor_MouseEnter, btnFavor_MouseLeave);
 
             dgvList.AllowUserToAddRows = false;
             dgvList.AllowUserToDeleteRows = false;
@@ -130,7 +128,7 @@ namespace Main.Program
 
         private void btnDown_Click(object sender, EventArgs e)
         {
-            Controller.CommPgmUpDown(ConstDefine.CommDirection.Download);
+            Controller.CommPgmUpDown(ConstDefine.CommDirection.DOWNLOAD);
         }
 
         private void btnHome_Click(object sender, EventArgs e)

@@ -10,15 +10,11 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using System.Windows.Forms.VisualStyles;
-using Common.Util;
 using Main.MainForm;
 using Main.Resources.Language;
 using Common.Define;
 using System.Data;
 using Main.AppLibrary;
-using Main.Model.Program;
-using Main.Model.Register;
-using Main.Model.Definition;
 
 namespace Main.Program
 {
@@ -196,12 +192,12 @@ namespace Main.Program
             int Row = 0;
             
             //Toolbar
-            Back = AppLib_UI.CreateButtons(splitContainer1.Panel1, Col++, Row, ConstDefine.BtnList.STD_BACK, new System.EventHandler(this.btnBack_Click), new System.EventHandler(this.btnBack_MouseEnter), new System.EventHandler(this.btnBack_MouseLeave));
-            Import = AppLib_UI.CreateButtons(splitContainer1.Panel1, Col++, Row, ConstDefine.BtnList.STD_IMPORT, new System.EventHandler(this.btnImport_Click), new System.EventHandler(this.btnImport_MouseEnter), new System.EventHandler(this.btnImport_MouseLeave));
-            Export = AppLib_UI.CreateButtons(splitContainer1.Panel1, Col++, Row, ConstDefine.BtnList.STD_EXPORT, new System.EventHandler(this.btnExport_Click), new System.EventHandler(this.btnExport_MouseEnter), new System.EventHandler(this.btnExport_MouseLeave));
-            Open = AppLib_UI.CreateButtons(splitContainer1.Panel1, Col++, Row, ConstDefine.BtnList.STD_OPEN, new System.EventHandler(this.btnFileOpen_Click), new System.EventHandler(this.btnOpen_MouseEnter), new System.EventHandler(this.btnOpen_MouseLeave));
-            Help = AppLib_UI.CreateButtons(splitContainer1.Panel1, Col, Row++, ConstDefine.BtnList.STD_HELP, new System.EventHandler(this.btnHelp_Click), new System.EventHandler(this.btnHelp_MouseEnter), new System.EventHandler(this.btnHelp_MouseLeave));
-            Favorite = AppLib_UI.CreateButtons(splitContainer1.Panel1, Col, Row++, ConstDefine.BtnList.STD_FAVOR, new System.EventHandler(this.btnFavor_Click), new System.EventHandler(this.btnFavor_MouseEnter), new System.EventHandler(this.btnFavor_MouseLeave));
+            Back = AppLib_UI.CreateButtons(splitContainer1.Panel1, Col++, Row, ConstDefine.BtnList.Back, new System.EventHandler(this.btnBack_Click), new System.EventHandler(this.btnBack_MouseEnter), new System.EventHandler(this.btnBack_MouseLeave));
+            Import = AppLib_UI.CreateButtons(splitContainer1.Panel1, Col++, Row, ConstDefine.BtnList.Import, new System.EventHandler(this.btnImport_Click), new System.EventHandler(this.btnImport_MouseEnter), new System.EventHandler(this.btnImport_MouseLeave));
+            Export = AppLib_UI.CreateButtons(splitContainer1.Panel1, Col++, Row, ConstDefine.BtnList.Export, new System.EventHandler(this.btnExport_Click), new System.EventHandler(this.btnExport_MouseEnter), new System.EventHandler(this.btnExport_MouseLeave));
+            Open = AppLib_UI.CreateButtons(splitContainer1.Panel1, Col++, Row, ConstDefine.BtnList.FileOpen, new System.EventHandler(this.btnFileOpen_Click), new System.EventHandler(this.btnOpen_MouseEnter), new System.EventHandler(this.btnOpen_MouseLeave));
+            Help = AppLib_UI.CreateButtons(splitContainer1.Panel1, Col, Row++, ConstDefine.BtnList.Help, new System.EventHandler(this.btnHelp_Click), new System.EventHandler(this.btnHelp_MouseEnter), new System.EventHandler(this.btnHelp_MouseLeave));
+            Favorite = AppLib_UI.CreateButtons(splitContainer1.Panel1, Col, Row++, ConstDefine.BtnList.Favorite, new System.EventHandler(this.btnFavor_Click), new System.EventHandler(this.btnFavor_MouseEnter), new System.EventHandler(this.btnFavor_MouseLeave));
             
             //Grid
             this.dgvList.AllowUserToAddRows = false;

@@ -24,17 +24,17 @@ namespace Main.Program
             { ConstDefine.PgmUpCmdList.GROUP, DescList.GROUP },
             { ConstDefine.PgmUpCmdList.TAX, DescList.TAX },
             { ConstDefine.PgmUpCmdList.OPTIONS, DescList.OPTIONS },
-            { ConstDefine.PgmUpCmdList.TIMEANDDATE, DescList.TIME_SCHEDULE },
-            { ConstDefine.PgmUpCmdList.FUNCTIONKEY, DescList.FUNCTION_KEY },
+            { ConstDefine.PgmUpCmdList.TIME_SCHEDULE, DescList.TIME_SCHEDULE },
+            { ConstDefine.PgmUpCmdList.FUNCTION_KEY, DescList.FUNCTION_KEY },
             { ConstDefine.PgmUpCmdList.CLERK, DescList.CLERK },
-            { ConstDefine.PgmUpCmdList.LOGODESC, DescList.LOGO_DESCRIPTION },
-            { ConstDefine.PgmUpCmdList.FINANCIALLOGO, DescList.FINANCIAL_REPORT_LOGO },
-            { ConstDefine.PgmUpCmdList.CLERKLOGO, DescList.CLERK_REPORT_LOGO },
+            { ConstDefine.PgmUpCmdList.LOGO_DESCRIPTION, DescList.LOGO_DESCRIPTION },
+            { ConstDefine.PgmUpCmdList.FINANCIAL_REPORT_LOGO, DescList.FINANCIAL_REPORT_LOGO },
+            { ConstDefine.PgmUpCmdList.CLERK_REPORT_LOGO, DescList.CLERK_REPORT_LOGO },
             { ConstDefine.PgmUpCmdList.STOCK, DescList.STOCK },
             { ConstDefine.PgmUpCmdList.NLU, DescList.NLU },
             { ConstDefine.PgmUpCmdList.MACRO, DescList.MACRO },
             { ConstDefine.PgmUpCmdList.PORT, DescList.PORT },
-            { ConstDefine.PgmUpCmdList.KEYBOARDLAYOUT, DescList.KEYBOARD_LAYOUT },
+            { ConstDefine.PgmUpCmdList.KEYBOARD_LAYOUT, DescList.KEYBOARD_LAYOUT },
             { ConstDefine.PgmUpCmdList.MIX_AND_MATCH, DescList.MIX_AND_MATCH },
             { ConstDefine.PgmUpCmdList.MEMORY_ALLOCATION, DescList.MEMORY_ALLOCATION },
         };
@@ -203,55 +203,55 @@ namespace Main.Program
                     switch ((ConstDefine.PgmUpCmdList)i)
                     {
                         case ConstDefine.PgmUpCmdList.PLU:
-                            PluM.PgmUpDown(new CommC(path + "/plu.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.EXPORT);
+                            PluM.PgmUpDown(new CommC(path + "/plu.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.DOWNLOAD);
                             break;
                         case ConstDefine.PgmUpCmdList.GROUP:
-                            GroupM.PgmUpDown(new CommC(path + "/group.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.EXPORT);
+                            GroupM.PgmUpDown(new CommC(path + "/group.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.DOWNLOAD);
                             break;
                         case ConstDefine.PgmUpCmdList.TAX:
-                            TaxM.PgmUpDown(new CommC(path + "/tax.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.EXPORT);
+                            TaxM.PgmUpDown(new CommC(path + "/tax.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.DOWNLOAD);
                             break;
                         case ConstDefine.PgmUpCmdList.OPTIONS:
-                            OptionsM.PgmUpDown(new CommC(path + "/options.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.EXPORT);
+                            OptionsM.PgmUpDown(new CommC(path + "/options.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.DOWNLOAD);
                             break;
-                        case ConstDefine.PgmUpCmdList.TIMEANDDATE:
-                            TimeAndDateM.PgmUpDown(new CommC(path + "/time.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.EXPORT);
+                        case ConstDefine.PgmUpCmdList.TIME_SCHEDULE:
+                            TimeAndDateM.PgmUpDown(new CommC(path + "/time.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.DOWNLOAD);
                             break;
-                        case ConstDefine.PgmUpCmdList.FUNCTIONKEY:
-                            FunctionKeyM.PgmUpDown(new CommC(path + "/function.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.EXPORT);
+                        case ConstDefine.PgmUpCmdList.FUNCTION_KEY:
+                            FunctionKeyM.PgmUpDown(new CommC(path + "/function.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.DOWNLOAD);
                             break;
                         case ConstDefine.PgmUpCmdList.CLERK:
-                            ClerkM.PgmUpDown(new CommC(path + "/clerk.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.EXPORT);
+                            ClerkM.PgmUpDown(new CommC(path + "/clerk.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.DOWNLOAD);
                             break;
-                        case ConstDefine.PgmUpCmdList.LOGODESC:
-                            LogoDescM.PgmUpDown(new CommC(path + "/logodesc.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.EXPORT);
+                        case ConstDefine.PgmUpCmdList.LOGO_DESCRIPTION:
+                            LogoDescM.PgmUpDown(new CommC(path + "/logodesc.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.DOWNLOAD);
                             break;
-                        case ConstDefine.PgmUpCmdList.FINANCIALLOGO:
-                            LogoDescFinancialM.PgmUpDown(new CommC(path + "/finlogo.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.EXPORT);
+                        case ConstDefine.PgmUpCmdList.FINANCIAL_REPORT_LOGO:
+                            LogoDescFinancialM.PgmUpDown(new CommC(path + "/finlogo.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.DOWNLOAD);
                             break;
-                        case ConstDefine.PgmUpCmdList.CLERKLOGO:
-                            LogoDescClerkM.PgmUpDown(new CommC(path + "/clklogo.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.EXPORT);
+                        case ConstDefine.PgmUpCmdList.CLERK_REPORT_LOGO:
+                            LogoDescClerkM.PgmUpDown(new CommC(path + "/clklogo.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.DOWNLOAD);
                             break;
                         case ConstDefine.PgmUpCmdList.STOCK:
-                            StockM.PgmUpDown(new CommC(path + "/stock.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.EXPORT);
+                            StockM.PgmUpDown(new CommC(path + "/stock.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.DOWNLOAD);
                             break;
                         case ConstDefine.PgmUpCmdList.NLU:
-                            NluM.PgmUpDown(new CommC(path + "/nlu.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.EXPORT);
+                            NluM.PgmUpDown(new CommC(path + "/nlu.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.DOWNLOAD);
                             break;  
                         case ConstDefine.PgmUpCmdList.PORT:
-                            PortM.PgmUpDown(new CommC(path + "/port.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.EXPORT);
+                            PortM.PgmUpDown(new CommC(path + "/port.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.DOWNLOAD);
                             break;
-                        case ConstDefine.PgmUpCmdList.KEYBOARDLAYOUT:
-                            KeyboardLayoutM.PgmUpDown(new CommC(path + "/keyboard.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.EXPORT);
+                        case ConstDefine.PgmUpCmdList.KEYBOARD_LAYOUT:
+                            KeyboardLayoutM.PgmUpDown(new CommC(path + "/keyboard.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.DOWNLOAD);
                             break;
                         case ConstDefine.PgmUpCmdList.MIX_AND_MATCH:
-                            MixAndMatchM.PgmUpDown(new CommC(path + "/mnm.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.EXPORT);
+                            MixAndMatchM.PgmUpDown(new CommC(path + "/mnm.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.DOWNLOAD);
                             break;
                         case ConstDefine.PgmUpCmdList.MACRO:
-                            MacroM.PgmUpDown(new CommC(path + "/macro.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.EXPORT);
+                            MacroM.PgmUpDown(new CommC(path + "/macro.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.DOWNLOAD);
                             break;
                         case ConstDefine.PgmUpCmdList.MEMORY_ALLOCATION:
-                            MemoryAllocationM.PgmUpDown(new CommC(path + "/info.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.EXPORT);
+                            MemoryAllocationM.PgmUpDown(new CommC(path + "/info.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.DOWNLOAD);
                             break;
                     }
                 }
@@ -323,14 +323,14 @@ namespace Main.Program
                                     MainFormV.ShowWarningMsg("options.pgm " + DescList.MSG_FILE_IS_NOT_EXIST);
                                 }
                                 break;
-                            case ConstDefine.PgmUpCmdList.TIMEANDDATE:
+                            case ConstDefine.PgmUpCmdList.TIME_SCHEDULE:
                                 if (!File.Exists(path + "/time.pgm"))
                                 {
                                     check = false;
                                     MainFormV.ShowWarningMsg("time.pgm " + DescList.MSG_FILE_IS_NOT_EXIST);
                                 }
                                 break;
-                            case ConstDefine.PgmUpCmdList.FUNCTIONKEY:
+                            case ConstDefine.PgmUpCmdList.FUNCTION_KEY:
                                 if (!File.Exists(path + "/function.pgm"))
                                 {
                                     check = false;
@@ -344,21 +344,21 @@ namespace Main.Program
                                     MainFormV.ShowWarningMsg("clerk.pgm " + DescList.MSG_FILE_IS_NOT_EXIST);
                                 }
                                 break;
-                            case ConstDefine.PgmUpCmdList.LOGODESC:
+                            case ConstDefine.PgmUpCmdList.LOGO_DESCRIPTION:
                                 if (!File.Exists(path + "/logodesc.pgm"))
                                 {
                                     check = false;
                                     MainFormV.ShowWarningMsg("logodesc.pgm " + DescList.MSG_FILE_IS_NOT_EXIST);
                                 }
                                 break;
-                            case ConstDefine.PgmUpCmdList.FINANCIALLOGO:
+                            case ConstDefine.PgmUpCmdList.FINANCIAL_REPORT_LOGO:
                                 if (!File.Exists(path + "/finlogo.pgm"))
                                 {
                                     check = false;
                                     MainFormV.ShowWarningMsg("finlogo.pgm " + DescList.MSG_FILE_IS_NOT_EXIST);
                                 }
                                 break;
-                            case ConstDefine.PgmUpCmdList.CLERKLOGO:
+                            case ConstDefine.PgmUpCmdList.CLERK_REPORT_LOGO:
                                 if (!File.Exists(path + "/clklogo.pgm"))
                                 {
                                     check = false;
@@ -379,7 +379,7 @@ namespace Main.Program
                                     MainFormV.ShowWarningMsg("port.pgm " + DescList.MSG_FILE_IS_NOT_EXIST);
                                 }
                                 break;
-                            case ConstDefine.PgmUpCmdList.KEYBOARDLAYOUT:
+                            case ConstDefine.PgmUpCmdList.KEYBOARD_LAYOUT:
                                 if (!File.Exists(path + "/keyboard.pgm"))
                                 {
                                     check = false;
@@ -443,52 +443,52 @@ namespace Main.Program
                     switch ((ConstDefine.PgmUpCmdList)i)
                     {
                         case ConstDefine.PgmUpCmdList.PLU:
-                            PluM.PgmUpDown(new CommC(path + "/plu.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.IMPORT);
+                            PluM.PgmUpDown(new CommC(path + "/plu.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UPLOAD);
                             break;
                         case ConstDefine.PgmUpCmdList.GROUP:
-                            GroupM.PgmUpDown(new CommC(path + "/group.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.IMPORT);
+                            GroupM.PgmUpDown(new CommC(path + "/group.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UPLOAD);
                             break;
                         case ConstDefine.PgmUpCmdList.TAX:
-                            TaxM.PgmUpDown(new CommC(path + "/tax.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.IMPORT);
+                            TaxM.PgmUpDown(new CommC(path + "/tax.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UPLOAD);
                             break;
                         case ConstDefine.PgmUpCmdList.OPTIONS:
-                            OptionsM.PgmUpDown(new CommC(path + "/options.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.IMPORT);
+                            OptionsM.PgmUpDown(new CommC(path + "/options.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UPLOAD);
                             break;
-                        case ConstDefine.PgmUpCmdList.TIMEANDDATE:
-                            TimeAndDateM.PgmUpDown(new CommC(path + "/time.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.IMPORT);
+                        case ConstDefine.PgmUpCmdList.TIME_SCHEDULE:
+                            TimeAndDateM.PgmUpDown(new CommC(path + "/time.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UPLOAD);
                             break;
-                        case ConstDefine.PgmUpCmdList.FUNCTIONKEY:
-                            FunctionKeyM.PgmUpDown(new CommC(path + "/function.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.IMPORT);
+                        case ConstDefine.PgmUpCmdList.FUNCTION_KEY:
+                            FunctionKeyM.PgmUpDown(new CommC(path + "/function.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UPLOAD);
                             break;
                         case ConstDefine.PgmUpCmdList.CLERK:
-                            ClerkM.PgmUpDown(new CommC(path + "/clerk.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.IMPORT);
+                            ClerkM.PgmUpDown(new CommC(path + "/clerk.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UPLOAD);
                             break;
-                        case ConstDefine.PgmUpCmdList.LOGODESC:
-                            LogoDescM.PgmUpDown(new CommC(path + "/logodesc.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.IMPORT);
+                        case ConstDefine.PgmUpCmdList.LOGO_DESCRIPTION:
+                            LogoDescM.PgmUpDown(new CommC(path + "/logodesc.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UPLOAD);
                             break;
-                        case ConstDefine.PgmUpCmdList.FINANCIALLOGO:
-                            LogoDescFinancialM.PgmUpDown(new CommC(path + "/finlogo.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.IMPORT);
+                        case ConstDefine.PgmUpCmdList.FINANCIAL_REPORT_LOGO:
+                            LogoDescFinancialM.PgmUpDown(new CommC(path + "/finlogo.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UPLOAD);
                             break;
-                        case ConstDefine.PgmUpCmdList.CLERKLOGO:
-                            LogoDescClerkM.PgmUpDown(new CommC(path + "/clklogo.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.IMPORT);
+                        case ConstDefine.PgmUpCmdList.CLERK_REPORT_LOGO:
+                            LogoDescClerkM.PgmUpDown(new CommC(path + "/clklogo.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UPLOAD);
                             break;
                         case ConstDefine.PgmUpCmdList.STOCK:
-                            StockM.PgmUpDown(new CommC(path + "/stock.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.IMPORT);
+                            StockM.PgmUpDown(new CommC(path + "/stock.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UPLOAD);
                             break;
                         case ConstDefine.PgmUpCmdList.PORT:
-                            PortM.PgmUpDown(new CommC(path + "/port.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.IMPORT);
+                            PortM.PgmUpDown(new CommC(path + "/port.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UPLOAD);
                             break;
-                        case ConstDefine.PgmUpCmdList.KEYBOARDLAYOUT:
-                            KeyboardLayoutM.PgmUpDown(new CommC(path + "/keyboard.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.IMPORT);
+                        case ConstDefine.PgmUpCmdList.KEYBOARD_LAYOUT:
+                            KeyboardLayoutM.PgmUpDown(new CommC(path + "/keyboard.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UPLOAD);
                             break;
                         case ConstDefine.PgmUpCmdList.MIX_AND_MATCH:
-                            MixAndMatchM.PgmUpDown(new CommC(path + "/mnm.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.IMPORT);
+                            MixAndMatchM.PgmUpDown(new CommC(path + "/mnm.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UPLOAD);
                             break;
                         case ConstDefine.PgmUpCmdList.MACRO:
-                            MacroM.PgmUpDown(new CommC(path + "/macro.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.IMPORT);
+                            MacroM.PgmUpDown(new CommC(path + "/macro.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UPLOAD);
                             break;
                         case ConstDefine.PgmUpCmdList.NLU:
-                            NluM.PgmUpDown(new CommC(path + "/nlu.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.IMPORT);
+                            NluM.PgmUpDown(new CommC(path + "/nlu.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UPLOAD);
                             break;
                     }
                 }

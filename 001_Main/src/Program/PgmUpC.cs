@@ -291,7 +291,7 @@ namespace Main.Program
             for (int i = 0; i < selectedRegid.Count; i++)
             {
                 int regid = selectedRegid[i];
-                thread[i] = new Thread(() => CommTask(regid, ConstDefine.CommDirection.DOWN));
+                thread[i] = new Thread(() => CommTask(regid, ConstDefine.CommDirection.UPLOAD));
                 thread[i].Start();
             }
             for (int i = 0; i < selectedRegid.Count; i++)

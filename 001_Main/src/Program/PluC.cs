@@ -3,7 +3,6 @@ using Common.EcrData;
 using Common.EcrData.Program;
 using Main.Communication;
 using Main.MainForm;
-using Main.Property;
 using Main.Resources.Language;
 using System;
 using System.Collections.Generic;

@@ -6,10 +6,8 @@ using Common;
 using Common.Define;
 using Common.EcrData;
 using Common.EcrData.Program;
-using Common.Communication;
 using System.Windows.Forms;
 using Main.Resources.Language;
-using Main.Resources.Language.Display;
 using Main;
 using Main.MainForm;
 using Main.Communication;
@@ -147,41 +145,42 @@ namespace Main.Program
                 plu.Description = row[PluColumns.DESC.ToString()].ToString();
                 plu.Price1 = (uint)Convert.ToUInt32(row[PluColumns.PRICE1.ToString()]);
                 plu.Price2 = (uint)Convert.ToUInt32(row[PluColumns.PRICE2.ToString()]);
-                plu.SetStatus(Plu.Status.Preset, (int)Convert.ToInt16(row[PluColumns.PRESET.ToString()]));
-                plu.SetStatus(Plu.Status.PresetOverRiding, (int)Convert.ToInt16(row[PluColumns.PRESET_OVERRIDE.ToString()]));
-                plu.SetStatus(Plu.Status.Taxable1, (int)Convert.ToInt16(row[PluColumns.TAXABLE1.ToString()]));
-                plu.SetStatus(Plu.Status.Taxable2, (int)Convert.ToInt16(row[PluColumns.TAXABLE2.ToString()]));
-                plu.SetStatus(Plu.Status.Taxable3, (int)Convert.ToInt16(row[PluColumns.TAXABLE3.ToString()]));
-                plu.SetStatus(Plu.Status.Taxable4, (int)Convert.ToInt16(row[PluColumns.TAXABLE4.ToString()]));
+                plu.SetStatus(Plu.Status.PRESET, (int)Convert.ToInt16(row[PluColumns.PRESET.ToString()]));
+                plu.SetStatus(Plu.Status.PRESET_OVERRIDE, (int)Convert.ToInt16(row[PluColumns.PRESET_OVERRIDE.ToString()]));
+                plu.SetStatus(Plu.Status.TAXABLE_BY_RATE1, (int)Convert.ToInt16(row[PluColumns.TAXABLE1.ToString()]));
+                plu.SetStatus(Plu.Status.TAXABLE_BY_RATE2, (int)Convert.ToInt16(row[PluColumns.TAXABLE2.ToString()]));
+                plu.SetStatus(Plu.Status.TAXABLE_BY_RATE3, (int)Convert.ToInt16(row[PluColumns.TAXABLE3.ToString()]));
+                plu.SetStatus(Plu.Status.TAXABLE_BY_RATE4, (int)Convert.ToInt16(row[PluColumns.TAXABLE4.ToString()]));
                 plu.SetGroup(1, (int)Convert.ToInt16(row[PluColumns.GROUP1.ToString()].ToString()));
                 plu.SetGroup(2, (int)Convert.ToInt16(row[PluColumns.GROUP2.ToString()].ToString()));
                 plu.SetGroup(3, (int)Convert.ToInt16(row[PluColumns.GROUP3.ToString()].ToString()));
-                plu.SetStatus(Plu.Status.MinusItem, (int)Convert.ToInt16(row[PluColumns.NEGATIVE_ITEM.ToString()]));
-                plu.SetStatus(Plu.Status.CashItem, (int)Convert.ToInt16(row[PluColumns.HASH.ToString()]));
-                plu.SetStatus(Plu.Status.UnRepeatEntryItem, (int)Convert.ToInt16(row[PluColumns.SINGLE_ITEM.ToString()]));
-                plu.SetStatus(Plu.Status.NonAddCompItem, (int)Convert.ToInt16(row[PluColumns.NONADD_COMP.ToString()]));
-                plu.SetStatus(Plu.Status.GallonageItem, (int)Convert.ToInt16(row[PluColumns.GALLONAGE_ITEM.ToString()]));
-                plu.SetStatus(Plu.Status.InventoryItem, (int)Convert.ToInt16(row[PluColumns.INVENTORY_ITEM.ToString()]));
-                plu.SetStatus(Plu.Status.DisableItem, (int)Convert.ToInt16(row[PluColumns.DISABLE.ToString()]));
-                plu.SetStatus(Plu.Status.ScalableItem, (int)Convert.ToInt16(row[PluColumns.SCALABLE.ToString()]));
-                plu.SetStatus(Plu.Status.AutoScaleItem, (int)Convert.ToInt16(row[PluColumns.AUTO_SCALE.ToString()]));
-                plu.SetStatus(Plu.Status.CondimentItem, (int)Convert.ToInt16(row[PluColumns.CONDIMENT.ToString()]));
-                plu.SetStatus(Plu.Status.CompCondEntryItem, (int)Convert.ToInt16(row[PluColumns.COMP_COND_ENTRY.ToString()]));
-                plu.SetStatus(Plu.Status.PrintOnRececipt, (int)Convert.ToInt16(row[PluColumns.PRT_ON_RCPT.ToString()]));
-                plu.SetStatus(Plu.Status.DisplayPlu, (int)Convert.ToInt16(row[PluColumns.DISPLAY_PLU.ToString()]));
-                plu.SetStatus(Plu.Status.PrintOnCheck, (int)Convert.ToInt16(row[PluColumns.PRT_ON_CHK.ToString()]));
-                plu.SetStatus(Plu.Status.PrintPriceOnRececipt, (int)Convert.ToInt16(row[PluColumns.PRT_PRICE_ON_RCPT.ToString()]));
-                plu.SetStatus(Plu.Status.PrintPriceOnCheck, (int)Convert.ToInt16(row[PluColumns.PRT_PRICE_ON_CHK.ToString()]));
-                plu.SetStatus(Plu.Status.DisablePromotion, (int)Convert.ToInt16(row[PluColumns.DISABLE_PROMO.ToString()]));
-                plu.SetStatus(Plu.Status.CountNotResetItem, (int)Convert.ToInt16(row[PluColumns.CNT_NOT_RESET.ToString()]));
-                plu.SetStatus(Plu.Status.PresetOverrideMgrLvl, (int)Convert.ToInt16(row[PluColumns.PRESET_OVER_MGR.ToString()]));
-                plu.SetStatus(Plu.Status.DsbleRtnVoid, (int)Convert.ToInt16(row[PluColumns.DISABLE_RTN_VOID.ToString()]));
-                plu.SetStatus(Plu.Status.PriceChangeItem, (int)Convert.ToInt16(row[PluColumns.PRICE_CHG_ITEM.ToString()]));
-                plu.SetStatus(Plu.Status.AllowDiscount, (int)Convert.ToInt16(row[PluColumns.ALLOW_DISCOUNTS.ToString()]));
-                plu.SetStatus(Plu.Status.PrintOnJournal, (int)Convert.ToInt16(row[PluColumns.PRT_ON_JRN.ToString()]));
-                plu.SetStatus(Plu.Status.PrintPriceOnJournal, (int)Convert.ToInt16(row[PluColumns.PRT_PRICE_ON_JRN.ToString()]));
-                plu.SetStatus(Plu.Status.AutoTare, (int)Convert.ToInt16(row[PluColumns.AUTO_TARE.ToString()]));
-                plu.SetStatus(Plu.Status.MixMatch, (int)Convert.ToInt16(row[PluColumns.MIX_MATCH.ToString()]));
+                plu.SetStatus(Plu.Status.FOOD_STAMP_ELIGIBLE, (int)Convert.ToInt16(row[PluColumns.FOOD_STAMP_ELIGIBLE.ToString()]));
+                plu.SetStatus(Plu.Status.NEGATIVE_ITEM, (int)Convert.ToInt16(row[PluColumns.NEGATIVE_ITEM.ToString()]));
+                plu.SetStatus(Plu.Status.HASH, (int)Convert.ToInt16(row[PluColumns.HASH.ToString()]));
+                plu.SetStatus(Plu.Status.SINGLE_ITEM, (int)Convert.ToInt16(row[PluColumns.SINGLE_ITEM.ToString()]));
+                plu.SetStatus(Plu.Status.NON_ADD_COMP, (int)Convert.ToInt16(row[PluColumns.NONADD_COMP.ToString()]));
+                plu.SetStatus(Plu.Status.GALLONAGE_ITEM, (int)Convert.ToInt16(row[PluColumns.GALLONAGE_ITEM.ToString()]));
+                plu.SetStatus(Plu.Status.INVENTORY_ITEM, (int)Convert.ToInt16(row[PluColumns.INVENTORY_ITEM.ToString()]));
+                plu.SetStatus(Plu.Status.DISABLE, (int)Convert.ToInt16(row[PluColumns.DISABLE.ToString()]));
+                plu.SetStatus(Plu.Status.SCALABLE, (int)Convert.ToInt16(row[PluColumns.SCALABLE.ToString()]));
+                plu.SetStatus(Plu.Status.AUTO_SCALE, (int)Convert.ToInt16(row[PluColumns.AUTO_SCALE.ToString()]));
+                plu.SetStatus(Plu.Status.CONDIMENT, (int)Convert.ToInt16(row[PluColumns.CONDIMENT.ToString()]));
+                plu.SetStatus(Plu.Status.COMPULSORY_CONDIMENT_ENTRY, (int)Convert.ToInt16(row[PluColumns.COMP_COND_ENTRY.ToString()]));
+                plu.SetStatus(Plu.Status.PRINT_ON_RECEIPT, (int)Convert.ToInt16(row[PluColumns.PRT_ON_RCPT.ToString()]));
+                plu.SetStatus(Plu.Status.DISPLAY_PLU, (int)Convert.ToInt16(row[PluColumns.DISPLAY_PLU.ToString()]));
+                plu.SetStatus(Plu.Status.PRINT_ON_CHECK, (int)Convert.ToInt16(row[PluColumns.PRT_ON_CHK.ToString()]));
+                plu.SetStatus(Plu.Status.PRINT_PRICE_ON_RECEIPT, (int)Convert.ToInt16(row[PluColumns.PRT_PRICE_ON_RCPT.ToString()]));
+                plu.SetStatus(Plu.Status.PRINT_PRICE_ON_CHECK, (int)Convert.ToInt16(row[PluColumns.PRT_PRICE_ON_CHK.ToString()]));
+                plu.SetStatus(Plu.Status.DISABLE_PROMO, (int)Convert.ToInt16(row[PluColumns.DISABLE_PROMO.ToString()]));
+                plu.SetStatus(Plu.Status.COUNTER_NOT_RESET, (int)Convert.ToInt16(row[PluColumns.CNT_NOT_RESET.ToString()]));
+                plu.SetStatus(Plu.Status.PRESET_OVERRIDE_IN_MGR_CONTROL, (int)Convert.ToInt16(row[PluColumns.PRESET_OVER_MGR.ToString()]));
+                plu.SetStatus(Plu.Status.DISABLE_RETURN_AND_VOID, (int)Convert.ToInt16(row[PluColumns.DISABLE_RTN_VOID.ToString()]));
+                plu.SetStatus(Plu.Status.PRICE_CHANGE_ITEM, (int)Convert.ToInt16(row[PluColumns.PRICE_CHG_ITEM.ToString()]));
+                plu.SetStatus(Plu.Status.ALLOW_DISCOUNTS, (int)Convert.ToInt16(row[PluColumns.ALLOW_DISCOUNTS.ToString()]));
+                plu.SetStatus(Plu.Status.PRINT_ON_JOURNAL, (int)Convert.ToInt16(row[PluColumns.PRT_ON_JRN.ToString()]));
+                plu.SetStatus(Plu.Status.PRINT_PRICE_ON_JOURNAL, (int)Convert.ToInt16(row[PluColumns.PRT_PRICE_ON_JRN.ToString()]));
+                plu.SetStatus(Plu.Status.AUTO_TARE, (int)Convert.ToInt16(row[PluColumns.AUTO_TARE.ToString()]));
+                plu.SetStatus(Plu.Status.MIX_AND_MATCH, (int)Convert.ToInt16(row[PluColumns.MIX_MATCH.ToString()]));
                 plu.PluLinkCode = (ulong)Convert.ToUInt64(row[PluColumns.LINK_PLU.ToString()]);
                 plu.Quantity1 = (ushort)Convert.ToUInt16(row[PluColumns.QUANTITY1.ToString()]);
                 plu.Quantity2 = (ushort)Convert.ToUInt16(row[PluColumns.QUANTITY2.ToString()]);
@@ -213,41 +212,42 @@ namespace Main.Program
                 plu.Description = row[PluColumns.DESC.ToString()].ToString();
                 plu.Price1 = (uint)Convert.ToUInt32(row[PluColumns.PRICE1.ToString()]);
                 plu.Price2 = (uint)Convert.ToUInt32(row[PluColumns.PRICE2.ToString()]);
-                plu.SetStatus(Plu.Status.Preset, (int)Convert.ToInt16(row[PluColumns.PRESET.ToString()]));
-                plu.SetStatus(Plu.Status.PresetOverRiding, (int)Convert.ToInt16(row[PluColumns.PRESET_OVERRIDE.ToString()]));
-                plu.SetStatus(Plu.Status.Taxable1, (int)Convert.ToInt16(row[PluColumns.TAXABLE1.ToString()]));
-                plu.SetStatus(Plu.Status.Taxable2, (int)Convert.ToInt16(row[PluColumns.TAXABLE2.ToString()]));
-                plu.SetStatus(Plu.Status.Taxable3, (int)Convert.ToInt16(row[PluColumns.TAXABLE3.ToString()]));
-                plu.SetStatus(Plu.Status.Taxable4, (int)Convert.ToInt16(row[PluColumns.TAXABLE4.ToString()]));
+                plu.SetStatus(Plu.Status.PRESET, (int)Convert.ToInt16(row[PluColumns.PRESET.ToString()]));
+                plu.SetStatus(Plu.Status.PRESET_OVERRIDE, (int)Convert.ToInt16(row[PluColumns.PRESET_OVERRIDE.ToString()]));
+                plu.SetStatus(Plu.Status.TAXABLE_BY_RATE1, (int)Convert.ToInt16(row[PluColumns.TAXABLE1.ToString()]));
+                plu.SetStatus(Plu.Status.TAXABLE_BY_RATE2, (int)Convert.ToInt16(row[PluColumns.TAXABLE2.ToString()]));
+                plu.SetStatus(Plu.Status.TAXABLE_BY_RATE3, (int)Convert.ToInt16(row[PluColumns.TAXABLE3.ToString()]));
+                plu.SetStatus(Plu.Status.TAXABLE_BY_RATE4, (int)Convert.ToInt16(row[PluColumns.TAXABLE4.ToString()]));
                 plu.SetGroup(1, (int)Convert.ToInt16(row[PluColumns.GROUP1.ToString()].ToString()));
                 plu.SetGroup(2, (int)Convert.ToInt16(row[PluColumns.GROUP2.ToString()].ToString()));
                 plu.SetGroup(3, (int)Convert.ToInt16(row[PluColumns.GROUP3.ToString()].ToString()));
-                plu.SetStatus(Plu.Status.MinusItem, (int)Convert.ToInt16(row[PluColumns.NEGATIVE_ITEM.ToString()]));
-                plu.SetStatus(Plu.Status.CashItem, (int)Convert.ToInt16(row[PluColumns.HASH.ToString()]));
-                plu.SetStatus(Plu.Status.UnRepeatEntryItem, (int)Convert.ToInt16(row[PluColumns.SINGLE_ITEM.ToString()]));
-                plu.SetStatus(Plu.Status.NonAddCompItem, (int)Convert.ToInt16(row[PluColumns.NONADD_COMP.ToString()]));
-                plu.SetStatus(Plu.Status.GallonageItem, (int)Convert.ToInt16(row[PluColumns.GALLONAGE_ITEM.ToString()]));
-                plu.SetStatus(Plu.Status.InventoryItem, (int)Convert.ToInt16(row[PluColumns.INVENTORY_ITEM.ToString()]));
-                plu.SetStatus(Plu.Status.DisableItem, (int)Convert.ToInt16(row[PluColumns.DISABLE.ToString()]));
-                plu.SetStatus(Plu.Status.ScalableItem, (int)Convert.ToInt16(row[PluColumns.SCALABLE.ToString()]));
-                plu.SetStatus(Plu.Status.AutoScaleItem, (int)Convert.ToInt16(row[PluColumns.AUTO_SCALE.ToString()]));
-                plu.SetStatus(Plu.Status.CondimentItem, (int)Convert.ToInt16(row[PluColumns.CONDIMENT.ToString()]));
-                plu.SetStatus(Plu.Status.CompCondEntryItem, (int)Convert.ToInt16(row[PluColumns.COMP_COND_ENTRY.ToString()]));
-                plu.SetStatus(Plu.Status.PrintOnRececipt, (int)Convert.ToInt16(row[PluColumns.PRT_ON_RCPT.ToString()]));
-                plu.SetStatus(Plu.Status.DisplayPlu, (int)Convert.ToInt16(row[PluColumns.DISPLAY_PLU.ToString()]));
-                plu.SetStatus(Plu.Status.PrintOnCheck, (int)Convert.ToInt16(row[PluColumns.PRT_ON_CHK.ToString()]));
-                plu.SetStatus(Plu.Status.PrintPriceOnRececipt, (int)Convert.ToInt16(row[PluColumns.PRT_PRICE_ON_RCPT.ToString()]));
-                plu.SetStatus(Plu.Status.PrintPriceOnCheck, (int)Convert.ToInt16(row[PluColumns.PRT_PRICE_ON_CHK.ToString()]));
-                plu.SetStatus(Plu.Status.DisablePromotion, (int)Convert.ToInt16(row[PluColumns.DISABLE_PROMO.ToString()]));
-                plu.SetStatus(Plu.Status.CountNotResetItem, (int)Convert.ToInt16(row[PluColumns.CNT_NOT_RESET.ToString()]));
-                plu.SetStatus(Plu.Status.PresetOverrideMgrLvl, (int)Convert.ToInt16(row[PluColumns.PRESET_OVER_MGR.ToString()]));
-                plu.SetStatus(Plu.Status.DsbleRtnVoid, (int)Convert.ToInt16(row[PluColumns.DISABLE_RTN_VOID.ToString()]));
-                plu.SetStatus(Plu.Status.PriceChangeItem, (int)Convert.ToInt16(row[PluColumns.PRICE_CHG_ITEM.ToString()]));
-                plu.SetStatus(Plu.Status.AllowDiscount, (int)Convert.ToInt16(row[PluColumns.ALLOW_DISCOUNTS.ToString()]));
-                plu.SetStatus(Plu.Status.PrintOnJournal, (int)Convert.ToInt16(row[PluColumns.PRT_ON_JRN.ToString()]));
-                plu.SetStatus(Plu.Status.PrintPriceOnJournal, (int)Convert.ToInt16(row[PluColumns.PRT_PRICE_ON_JRN.ToString()]));
-                plu.SetStatus(Plu.Status.AutoTare, (int)Convert.ToInt16(row[PluColumns.AUTO_TARE.ToString()]));
-                plu.SetStatus(Plu.Status.MixMatch, (int)Convert.ToInt16(row[PluColumns.MIX_MATCH.ToString()]));
+                plu.SetStatus(Plu.Status.FOOD_STAMP_ELIGIBLE, (int)Convert.ToInt16(row[PluColumns.FOOD_STAMP_ELIGIBLE.ToString()]));
+                plu.SetStatus(Plu.Status.NEGATIVE_ITEM, (int)Convert.ToInt16(row[PluColumns.NEGATIVE_ITEM.ToString()]));
+                plu.SetStatus(Plu.Status.HASH, (int)Convert.ToInt16(row[PluColumns.HASH.ToString()]));
+                plu.SetStatus(Plu.Status.SINGLE_ITEM, (int)Convert.ToInt16(row[PluColumns.SINGLE_ITEM.ToString()]));
+                plu.SetStatus(Plu.Status.NON_ADD_COMP, (int)Convert.ToInt16(row[PluColumns.NONADD_COMP.ToString()]));
+                plu.SetStatus(Plu.Status.GALLONAGE_ITEM, (int)Convert.ToInt16(row[PluColumns.GALLONAGE_ITEM.ToString()]));
+                plu.SetStatus(Plu.Status.INVENTORY_ITEM, (int)Convert.ToInt16(row[PluColumns.INVENTORY_ITEM.ToString()]));
+                plu.SetStatus(Plu.Status.DISABLE, (int)Convert.ToInt16(row[PluColumns.DISABLE.ToString()]));
+                plu.SetStatus(Plu.Status.SCALABLE, (int)Convert.ToInt16(row[PluColumns.SCALABLE.ToString()]));
+                plu.SetStatus(Plu.Status.AUTO_SCALE, (int)Convert.ToInt16(row[PluColumns.AUTO_SCALE.ToString()]));
+                plu.SetStatus(Plu.Status.CONDIMENT, (int)Convert.ToInt16(row[PluColumns.CONDIMENT.ToString()]));
+                plu.SetStatus(Plu.Status.COMPULSORY_CONDIMENT_ENTRY, (int)Convert.ToInt16(row[PluColumns.COMP_COND_ENTRY.ToString()]));
+                plu.SetStatus(Plu.Status.PRINT_ON_RECEIPT, (int)Convert.ToInt16(row[PluColumns.PRT_ON_RCPT.ToString()]));
+                plu.SetStatus(Plu.Status.DISPLAY_PLU, (int)Convert.ToInt16(row[PluColumns.DISPLAY_PLU.ToString()]));
+                plu.SetStatus(Plu.Status.PRINT_ON_CHECK, (int)Convert.ToInt16(row[PluColumns.PRT_ON_CHK.ToString()]));
+                plu.SetStatus(Plu.Status.PRINT_PRICE_ON_RECEIPT, (int)Convert.ToInt16(row[PluColumns.PRT_PRICE_ON_RCPT.ToString()]));
+                plu.SetStatus(Plu.Status.PRINT_PRICE_ON_CHECK, (int)Convert.ToInt16(row[PluColumns.PRT_PRICE_ON_CHK.ToString()]));
+                plu.SetStatus(Plu.Status.DISABLE_PROMO, (int)Convert.ToInt16(row[PluColumns.DISABLE_PROMO.ToString()]));
+                plu.SetStatus(Plu.Status.COUNTER_NOT_RESET, (int)Convert.ToInt16(row[PluColumns.CNT_NOT_RESET.ToString()]));
+                plu.SetStatus(Plu.Status.PRESET_OVERRIDE_IN_MGR_CONTROL, (int)Convert.ToInt16(row[PluColumns.PRESET_OVER_MGR.ToString()]));
+                plu.SetStatus(Plu.Status.DISABLE_RETURN_AND_VOID, (int)Convert.ToInt16(row[PluColumns.DISABLE_RTN_VOID.ToString()]));
+                plu.SetStatus(Plu.Status.PRICE_CHANGE_ITEM, (int)Convert.ToInt16(row[PluColumns.PRICE_CHG_ITEM.ToString()]));
+                plu.SetStatus(Plu.Status.ALLOW_DISCOUNTS, (int)Convert.ToInt16(row[PluColumns.ALLOW_DISCOUNTS.ToString()]));
+                plu.SetStatus(Plu.Status.PRINT_ON_JOURNAL, (int)Convert.ToInt16(row[PluColumns.PRT_ON_JRN.ToString()]));
+                plu.SetStatus(Plu.Status.PRINT_PRICE_ON_JOURNAL, (int)Convert.ToInt16(row[PluColumns.PRT_PRICE_ON_JRN.ToString()]));
+                plu.SetStatus(Plu.Status.AUTO_TARE, (int)Convert.ToInt16(row[PluColumns.AUTO_TARE.ToString()]));
+                plu.SetStatus(Plu.Status.MIX_AND_MATCH, (int)Convert.ToInt16(row[PluColumns.MIX_MATCH.ToString()]));
                 plu.PluLinkCode = (ulong)Convert.ToUInt64(row[PluColumns.LINK_PLU.ToString()]);
                 plu.Quantity1 = (ushort)Convert.ToUInt16(row[PluColumns.QUANTITY1.ToString()]);
                 plu.Quantity2 = (ushort)Convert.ToUInt16(row[PluColumns.QUANTITY2.ToString()]);
@@ -275,7 +275,7 @@ namespace Main.Program
             Dictionary<string, string> dic = new Dictionary<string, string>();
             string value = string.Empty;
 
-            if (_addType == SQLiteDatabase.AddType.AllData)
+            if (_addType == SQLiteDatabase.AddType.INSERT)
             {
                 dic.Add(PluColumns.ID.ToString(), _id.ToString());
                 dic.Add(PluColumns.STORE_ID.ToString(), _storeid.ToString());
@@ -285,41 +285,42 @@ namespace Main.Program
             dic.Add(PluColumns.DESC.ToString(), _unit.Description.ToString().Replace("'", "''"));
             dic.Add(PluColumns.PRICE1.ToString(), _unit.Price1.ToString());
             dic.Add(PluColumns.PRICE2.ToString(), _unit.Price2.ToString());
-            dic.Add(PluColumns.PRESET.ToString(), _unit.GetStatus(Plu.Status.Preset).ToString() != null ? _unit.GetStatus(Plu.Status.Preset).ToString() : DBNull.Value.ToString());
-            dic.Add(PluColumns.PRESET_OVERRIDE.ToString(), _unit.GetStatus(Plu.Status.PresetOverRiding).ToString() != null ? _unit.GetStatus(Plu.Status.PresetOverRiding).ToString() : DBNull.Value.ToString());
-            dic.Add(PluColumns.TAXABLE1.ToString(), _unit.GetStatus(Plu.Status.Taxable1).ToString() != null ? _unit.GetStatus(Plu.Status.Taxable1).ToString() : DBNull.Value.ToString());
-            dic.Add(PluColumns.TAXABLE2.ToString(), _unit.GetStatus(Plu.Status.Taxable2).ToString() != null ? _unit.GetStatus(Plu.Status.Taxable2).ToString() : DBNull.Value.ToString());
-            dic.Add(PluColumns.TAXABLE3.ToString(), _unit.GetStatus(Plu.Status.Taxable3).ToString() != null ? _unit.GetStatus(Plu.Status.Taxable3).ToString() : DBNull.Value.ToString());
-            dic.Add(PluColumns.TAXABLE4.ToString(), _unit.GetStatus(Plu.Status.Taxable4).ToString() != null ? _unit.GetStatus(Plu.Status.Taxable4).ToString() : DBNull.Value.ToString());
+            dic.Add(PluColumns.PRESET.ToString(), _unit.GetStatus(Plu.Status.PRESET).ToString() != null ? _unit.GetStatus(Plu.Status.PRESET).ToString() : DBNull.Value.ToString());
+            dic.Add(PluColumns.PRESET_OVERRIDE.ToString(), _unit.GetStatus(Plu.Status.PRESET_OVERRIDE).ToString() != null ? _unit.GetStatus(Plu.Status.PRESET_OVERRIDE).ToString() : DBNull.Value.ToString());
+            dic.Add(PluColumns.TAXABLE1.ToString(), _unit.GetStatus(Plu.Status.TAXABLE_BY_RATE1).ToString() != null ? _unit.GetStatus(Plu.Status.TAXABLE_BY_RATE1).ToString() : DBNull.Value.ToString());
+            dic.Add(PluColumns.TAXABLE2.ToString(), _unit.GetStatus(Plu.Status.TAXABLE_BY_RATE2).ToString() != null ? _unit.GetStatus(Plu.Status.TAXABLE_BY_RATE2).ToString() : DBNull.Value.ToString());
+            dic.Add(PluColumns.TAXABLE3.ToString(), _unit.GetStatus(Plu.Status.TAXABLE_BY_RATE3).ToString() != null ? _unit.GetStatus(Plu.Status.TAXABLE_BY_RATE3).ToString() : DBNull.Value.ToString());
+            dic.Add(PluColumns.TAXABLE4.ToString(), _unit.GetStatus(Plu.Status.TAXABLE_BY_RATE4).ToString() != null ? _unit.GetStatus(Plu.Status.TAXABLE_BY_RATE4).ToString() : DBNull.Value.ToString());
             dic.Add(PluColumns.GROUP1.ToString(), _unit.GetGroup(1).ToString());
             dic.Add(PluColumns.GROUP2.ToString(), _unit.GetGroup(2).ToString());
             dic.Add(PluColumns.GROUP3.ToString(), _unit.GetGroup(3).ToString());
-            dic.Add(PluColumns.NEGATIVE_ITEM.ToString(), _unit.GetStatus(Plu.Status.MinusItem).ToString() != null ? _unit.GetStatus(Plu.Status.MinusItem).ToString() : DBNull.Value.ToString());
-            dic.Add(PluColumns.HASH.ToString(), _unit.GetStatus(Plu.Status.CashItem).ToString() != null ? _unit.GetStatus(Plu.Status.CashItem).ToString() : DBNull.Value.ToString());
-            dic.Add(PluColumns.SINGLE_ITEM.ToString(), _unit.GetStatus(Plu.Status.UnRepeatEntryItem).ToString() != null ? _unit.GetStatus(Plu.Status.UnRepeatEntryItem).ToString() : DBNull.Value.ToString());
-            dic.Add(PluColumns.NONADD_COMP.ToString(), _unit.GetStatus(Plu.Status.NonAddCompItem).ToString() != null ? _unit.GetStatus(Plu.Status.NonAddCompItem).ToString() : DBNull.Value.ToString());
-            dic.Add(PluColumns.GALLONAGE_ITEM.ToString(), _unit.GetStatus(Plu.Status.GallonageItem).ToString() != null ? _unit.GetStatus(Plu.Status.GallonageItem).ToString() : DBNull.Value.ToString());
-            dic.Add(PluColumns.INVENTORY_ITEM.ToString(), _unit.GetStatus(Plu.Status.InventoryItem).ToString() != null ? _unit.GetStatus(Plu.Status.InventoryItem).ToString() : DBNull.Value.ToString());
-            dic.Add(PluColumns.DISABLE.ToString(), _unit.GetStatus(Plu.Status.DisableItem).ToString() != null ? _unit.GetStatus(Plu.Status.DisableItem).ToString() : DBNull.Value.ToString());
-            dic.Add(PluColumns.SCALABLE.ToString(), _unit.GetStatus(Plu.Status.ScalableItem).ToString() != null ? _unit.GetStatus(Plu.Status.ScalableItem).ToString() : DBNull.Value.ToString());
-            dic.Add(PluColumns.AUTO_SCALE.ToString(), _unit.GetStatus(Plu.Status.AutoScaleItem).ToString() != null ? _unit.GetStatus(Plu.Status.AutoScaleItem).ToString() : DBNull.Value.ToString());
-            dic.Add(PluColumns.CONDIMENT.ToString(), _unit.GetStatus(Plu.Status.CondimentItem).ToString() != null ? _unit.GetStatus(Plu.Status.CondimentItem).ToString() : DBNull.Value.ToString());
-            dic.Add(PluColumns.COMP_COND_ENTRY.ToString(), _unit.GetStatus(Plu.Status.CompCondEntryItem).ToString() != null ? _unit.GetStatus(Plu.Status.CompCondEntryItem).ToString() : DBNull.Value.ToString());
-            dic.Add(PluColumns.PRT_ON_RCPT.ToString(), _unit.GetStatus(Plu.Status.PrintOnRececipt).ToString() != null ? _unit.GetStatus(Plu.Status.PrintOnRececipt).ToString() : DBNull.Value.ToString());
-            dic.Add(PluColumns.DISPLAY_PLU.ToString(), _unit.GetStatus(Plu.Status.DisplayPlu).ToString() != null ? _unit.GetStatus(Plu.Status.DisplayPlu).ToString() : DBNull.Value.ToString());
-            dic.Add(PluColumns.PRT_ON_CHK.ToString(), _unit.GetStatus(Plu.Status.PrintOnCheck).ToString() != null ? _unit.GetStatus(Plu.Status.PrintOnCheck).ToString() : DBNull.Value.ToString());
-            dic.Add(PluColumns.PRT_PRICE_ON_RCPT.ToString(), _unit.GetStatus(Plu.Status.PrintPriceOnRececipt).ToString() != null ? _unit.GetStatus(Plu.Status.PrintPriceOnRececipt).ToString() : DBNull.Value.ToString());
-            dic.Add(PluColumns.PRT_PRICE_ON_CHK.ToString(), _unit.GetStatus(Plu.Status.PrintPriceOnCheck).ToString() != null ? _unit.GetStatus(Plu.Status.PrintPriceOnCheck).ToString() : DBNull.Value.ToString());
-            dic.Add(PluColumns.DISABLE_PROMO.ToString(), _unit.GetStatus(Plu.Status.DisablePromotion).ToString() != null ? _unit.GetStatus(Plu.Status.DisablePromotion).ToString() : DBNull.Value.ToString());
-            dic.Add(PluColumns.CNT_NOT_RESET.ToString(), _unit.GetStatus(Plu.Status.CountNotResetItem).ToString() != null ? _unit.GetStatus(Plu.Status.CountNotResetItem).ToString() : DBNull.Value.ToString());
-            dic.Add(PluColumns.PRESET_OVER_MGR.ToString(), _unit.GetStatus(Plu.Status.PresetOverrideMgrLvl).ToString() != null ? _unit.GetStatus(Plu.Status.PresetOverrideMgrLvl).ToString() : DBNull.Value.ToString());
-            dic.Add(PluColumns.DISABLE_RTN_VOID.ToString(), _unit.GetStatus(Plu.Status.DsbleRtnVoid).ToString() != null ? _unit.GetStatus(Plu.Status.DsbleRtnVoid).ToString() : DBNull.Value.ToString());
-            dic.Add(PluColumns.PRICE_CHG_ITEM.ToString(), _unit.GetStatus(Plu.Status.PriceChangeItem).ToString() != null ? _unit.GetStatus(Plu.Status.PriceChangeItem).ToString() : DBNull.Value.ToString());
-            dic.Add(PluColumns.ALLOW_DISCOUNTS.ToString(), _unit.GetStatus(Plu.Status.AllowDiscount).ToString() != null ? _unit.GetStatus(Plu.Status.AllowDiscount).ToString() : DBNull.Value.ToString());
-            dic.Add(PluColumns.PRT_ON_JRN.ToString(), _unit.GetStatus(Plu.Status.PrintOnJournal).ToString() != null ? _unit.GetStatus(Plu.Status.PrintOnJournal).ToString() : DBNull.Value.ToString());
-            dic.Add(PluColumns.PRT_PRICE_ON_JRN.ToString(), _unit.GetStatus(Plu.Status.PrintPriceOnJournal).ToString() != null ? _unit.GetStatus(Plu.Status.PrintPriceOnJournal).ToString() : DBNull.Value.ToString());
-            dic.Add(PluColumns.AUTO_TARE.ToString(), _unit.GetStatus(Plu.Status.AutoTare).ToString());
-            dic.Add(PluColumns.MIX_MATCH.ToString(), _unit.GetStatus(Plu.Status.MixMatch).ToString());
+            dic.Add(PluColumns.FOOD_STAMP_ELIGIBLE.ToString(), _unit.GetStatus(Plu.Status.FOOD_STAMP_ELIGIBLE).ToString());
+            dic.Add(PluColumns.NEGATIVE_ITEM.ToString(), _unit.GetStatus(Plu.Status.NEGATIVE_ITEM).ToString() != null ? _unit.GetStatus(Plu.Status.NEGATIVE_ITEM).ToString() : DBNull.Value.ToString());
+            dic.Add(PluColumns.HASH.ToString(), _unit.GetStatus(Plu.Status.HASH).ToString() != null ? _unit.GetStatus(Plu.Status.HASH).ToString() : DBNull.Value.ToString());
+            dic.Add(PluColumns.SINGLE_ITEM.ToString(), _unit.GetStatus(Plu.Status.SINGLE_ITEM).ToString() != null ? _unit.GetStatus(Plu.Status.SINGLE_ITEM).ToString() : DBNull.Value.ToString());
+            dic.Add(PluColumns.NONADD_COMP.ToString(), _unit.GetStatus(Plu.Status.NON_ADD_COMP).ToString() != null ? _unit.GetStatus(Plu.Status.NON_ADD_COMP).ToString() : DBNull.Value.ToString());
+            dic.Add(PluColumns.GALLONAGE_ITEM.ToString(), _unit.GetStatus(Plu.Status.GALLONAGE_ITEM).ToString() != null ? _unit.GetStatus(Plu.Status.GALLONAGE_ITEM).ToString() : DBNull.Value.ToString());
+            dic.Add(PluColumns.INVENTORY_ITEM.ToString(), _unit.GetStatus(Plu.Status.INVENTORY_ITEM).ToString() != null ? _unit.GetStatus(Plu.Status.INVENTORY_ITEM).ToString() : DBNull.Value.ToString());
+            dic.Add(PluColumns.DISABLE.ToString(), _unit.GetStatus(Plu.Status.DISABLE).ToString() != null ? _unit.GetStatus(Plu.Status.DISABLE).ToString() : DBNull.Value.ToString());
+            dic.Add(PluColumns.SCALABLE.ToString(), _unit.GetStatus(Plu.Status.SCALABLE).ToString() != null ? _unit.GetStatus(Plu.Status.SCALABLE).ToString() : DBNull.Value.ToString());
+            dic.Add(PluColumns.AUTO_SCALE.ToString(), _unit.GetStatus(Plu.Status.AUTO_SCALE).ToString() != null ? _unit.GetStatus(Plu.Status.AUTO_SCALE).ToString() : DBNull.Value.ToString());
+            dic.Add(PluColumns.CONDIMENT.ToString(), _unit.GetStatus(Plu.Status.CONDIMENT).ToString() != null ? _unit.GetStatus(Plu.Status.CONDIMENT).ToString() : DBNull.Value.ToString());
+            dic.Add(PluColumns.COMP_COND_ENTRY.ToString(), _unit.GetStatus(Plu.Status.COMPULSORY_CONDIMENT_ENTRY).ToString() != null ? _unit.GetStatus(Plu.Status.COMPULSORY_CONDIMENT_ENTRY).ToString() : DBNull.Value.ToString());
+            dic.Add(PluColumns.PRT_ON_RCPT.ToString(), _unit.GetStatus(Plu.Status.PRINT_ON_RECEIPT).ToString() != null ? _unit.GetStatus(Plu.Status.PRINT_ON_RECEIPT).ToString() : DBNull.Value.ToString());
+            dic.Add(PluColumns.DISPLAY_PLU.ToString(), _unit.GetStatus(Plu.Status.DISPLAY_PLU).ToString() != null ? _unit.GetStatus(Plu.Status.DISPLAY_PLU).ToString() : DBNull.Value.ToString());
+            dic.Add(PluColumns.PRT_ON_CHK.ToString(), _unit.GetStatus(Plu.Status.PRINT_ON_CHECK).ToString() != null ? _unit.GetStatus(Plu.Status.PRINT_ON_CHECK).ToString() : DBNull.Value.ToString());
+            dic.Add(PluColumns.PRT_PRICE_ON_RCPT.ToString(), _unit.GetStatus(Plu.Status.PRINT_PRICE_ON_RECEIPT).ToString() != null ? _unit.GetStatus(Plu.Status.PRINT_PRICE_ON_RECEIPT).ToString() : DBNull.Value.ToString());
+            dic.Add(PluColumns.PRT_PRICE_ON_CHK.ToString(), _unit.GetStatus(Plu.Status.PRINT_PRICE_ON_CHECK).ToString() != null ? _unit.GetStatus(Plu.Status.PRINT_PRICE_ON_CHECK).ToString() : DBNull.Value.ToString());
+            dic.Add(PluColumns.DISABLE_PROMO.ToString(), _unit.GetStatus(Plu.Status.DISABLE_PROMO).ToString() != null ? _unit.GetStatus(Plu.Status.DISABLE_PROMO).ToString() : DBNull.Value.ToString());
+            dic.Add(PluColumns.CNT_NOT_RESET.ToString(), _unit.GetStatus(Plu.Status.COUNTER_NOT_RESET).ToString() != null ? _unit.GetStatus(Plu.Status.COUNTER_NOT_RESET).ToString() : DBNull.Value.ToString());
+            dic.Add(PluColumns.PRESET_OVER_MGR.ToString(), _unit.GetStatus(Plu.Status.PRESET_OVERRIDE_IN_MGR_CONTROL).ToString() != null ? _unit.GetStatus(Plu.Status.PRESET_OVERRIDE_IN_MGR_CONTROL).ToString() : DBNull.Value.ToString());
+            dic.Add(PluColumns.DISABLE_RTN_VOID.ToString(), _unit.GetStatus(Plu.Status.DISABLE_RETURN_AND_VOID).ToString() != null ? _unit.GetStatus(Plu.Status.DISABLE_RETURN_AND_VOID).ToString() : DBNull.Value.ToString());
+            dic.Add(PluColumns.PRICE_CHG_ITEM.ToString(), _unit.GetStatus(Plu.Status.PRICE_CHANGE_ITEM).ToString() != null ? _unit.GetStatus(Plu.Status.PRICE_CHANGE_ITEM).ToString() : DBNull.Value.ToString());
+            dic.Add(PluColumns.ALLOW_DISCOUNTS.ToString(), _unit.GetStatus(Plu.Status.ALLOW_DISCOUNTS).ToString() != null ? _unit.GetStatus(Plu.Status.ALLOW_DISCOUNTS).ToString() : DBNull.Value.ToString());
+            dic.Add(PluColumns.PRT_ON_JRN.ToString(), _unit.GetStatus(Plu.Status.PRINT_ON_JOURNAL).ToString() != null ? _unit.GetStatus(Plu.Status.PRINT_ON_JOURNAL).ToString() : DBNull.Value.ToString());
+            dic.Add(PluColumns.PRT_PRICE_ON_JRN.ToString(), _unit.GetStatus(Plu.Status.PRINT_PRICE_ON_JOURNAL).ToString() != null ? _unit.GetStatus(Plu.Status.PRINT_PRICE_ON_JOURNAL).ToString() : DBNull.Value.ToString());
+            dic.Add(PluColumns.AUTO_TARE.ToString(), _unit.GetStatus(Plu.Status.AUTO_TARE).ToString());
+            dic.Add(PluColumns.MIX_MATCH.ToString(), _unit.GetStatus(Plu.Status.MIX_AND_MATCH).ToString());
             dic.Add(PluColumns.LINK_PLU.ToString(), _unit.PluLinkCode.ToString());
             dic.Add(PluColumns.QUANTITY1.ToString(), _unit.Quantity1.ToString());
             dic.Add(PluColumns.QUANTITY2.ToString(), _unit.Quantity2.ToString());
@@ -344,7 +345,7 @@ namespace Main.Program
                 using (SQLiteTransaction tran = conn.BeginTransaction())
                     try
                     {
-                        Dictionary<string, string> setData = AddData(SQLiteDatabase.AddType.AllData, _plu, _storeid, _regid, _id);
+                        Dictionary<string, string> setData = AddData(SQLiteDatabase.AddType.INSERT, _plu, _storeid, _regid, _id);
 
                         cmd.CommandText = db.GetInsertQuery(tableName, setData);
                         cmd.ExecuteNonQuery();
@@ -379,7 +380,7 @@ namespace Main.Program
                     {
                         for (int i = 0; i < _dataBuf.UnitCount; i++)
                         {
-                            Dictionary<string, string> setData = AddData(SQLiteDatabase.AddType.AllData, _dataBuf.DataUnit[i], _storeid, _regid, i);
+                            Dictionary<string, string> setData = AddData(SQLiteDatabase.AddType.INSERT, _dataBuf.DataUnit[i], _storeid, _regid, i);
 
                             cmd.CommandText = db.GetInsertQuery(tableName, setData);
                             cmd.ExecuteNonQuery();
@@ -454,7 +455,7 @@ namespace Main.Program
                 {
                     try
                     {
-                        Dictionary<string, string> setData = AddData(SQLiteDatabase.AddType.PartialData, _unit, _storeid, _regid, _id);
+                        Dictionary<string, string> setData = AddData(SQLiteDatabase.AddType.UPDATE, _unit, _storeid, _regid, _id);
                         string whereString = string.Format("STORE_ID={0} AND REG_ID={1} AND ID={2}", _storeid, _regid, _id);
 
                         cmd.CommandText = db.GetUpdateQuery(tableName, setData, whereString);
@@ -552,7 +553,7 @@ namespace Main.Program
         {
             try
             {
-                if (_direct == ConstDefine.CommDirection.Uploading)
+                if (_direct == ConstDefine.CommDirection.UPLOAD)
                 {
                     EcrData<Plu> readBuf = new EcrData<Plu>();
                     comm.pgmUp(readBuf);
@@ -604,16 +605,16 @@ namespace Main.Program
             plu.PluLinkCode = 0;
             plu.LastSoldDate = 0;
             plu.MinimunStock = 0;
-            plu.SetStatus(Plu.Status.Preset, 1);
-            plu.SetStatus(Plu.Status.PresetOverRiding, 1);
-            plu.SetStatus(Plu.Status.PrintOnRececipt, 1);
-            plu.SetStatus(Plu.Status.DisplayPlu, 1);
-            plu.SetStatus(Plu.Status.PrintOnCheck, 1);
-            plu.SetStatus(Plu.Status.PrintPriceOnRececipt, 1);
-            plu.SetStatus(Plu.Status.PrintPriceOnCheck, 1);
-            plu.SetStatus(Plu.Status.AllowDiscount, 1);
-            plu.SetStatus(Plu.Status.PrintOnJournal, 1);
-            plu.SetStatus(Plu.Status.PrintPriceOnJournal, 1);
+            plu.SetStatus(Plu.Status.PRESET, 1);
+            plu.SetStatus(Plu.Status.PRESET_OVERRIDE, 1);
+            plu.SetStatus(Plu.Status.PRINT_ON_RECEIPT, 1);
+            plu.SetStatus(Plu.Status.DISPLAY_PLU, 1);
+            plu.SetStatus(Plu.Status.PRINT_ON_CHECK, 1);
+            plu.SetStatus(Plu.Status.PRINT_PRICE_ON_RECEIPT, 1);
+            plu.SetStatus(Plu.Status.PRINT_PRICE_ON_CHECK, 1);
+            plu.SetStatus(Plu.Status.ALLOW_DISCOUNTS, 1);
+            plu.SetStatus(Plu.Status.PRINT_ON_JOURNAL, 1);
+            plu.SetStatus(Plu.Status.PRINT_PRICE_ON_JOURNAL, 1);
 
             return plu;
         }

@@ -146,7 +146,7 @@ namespace Main.Program
                         case CommunicationOption.OptionType.KP_INITIAL_FEEDING_LINE:
                         case CommunicationOption.OptionType.KP_ENDING_FEEDING_LINE:
                         case CommunicationOption.OptionType.INITIAL_FEEDING_LINE_ON_SLIP:
-                        case CommunicationOption.OptionType.PRINT_LINE_ON_HARD_CHECK:
+                        case CommunicationOption.OptionType.PrintLineOnHardCheckError:
                             this.View.dgvOption[1, formIndex++].Value = TempBuf.DataUnit[_index].GetCommOption(type).ToString();
                             break;
                         default:
@@ -183,7 +183,7 @@ namespace Main.Program
             PortM.PgmUpDown(new CommC( path + "/port.pgm", 1),
                                             SelectedEcr.StoreId,
                                             SelectedEcr.RegId,
-                                            ConstDefine.CommDirection.SET);
+                                            ConstDefine.CommDirection.UPLOAD);
             
         }
 
@@ -237,7 +237,7 @@ namespace Main.Program
                         case CommunicationOption.OptionType.KP_INITIAL_FEEDING_LINE:
                         case CommunicationOption.OptionType.KP_ENDING_FEEDING_LINE:
                         case CommunicationOption.OptionType.INITIAL_FEEDING_LINE_ON_SLIP:
-                        case CommunicationOption.OptionType.PRINT_LINE_ON_HARD_CHECK:
+                        case CommunicationOption.OptionType.PrintLineOnHardCheckError:
                             TempBuf.DataUnit[selectedIndex].SetCommOption(type, Convert.ToInt16(this.View.dgvOption[1, i].Value));
                             break;
                         default:
@@ -318,7 +318,7 @@ namespace Main.Program
 
         public void UpDown()
         {
-            if (this.View.CommDirection == ConstDefine.CommDirection.GET &&
+            if (this.View.CommDirection == ConstDefine.CommDirection.DOWNLOAD &&
                 valueChanged &&
                 MainForm.MainFormV.ShowQuestionMsg(DescList.MSG_Q_SAVED) == DialogResult.Yes)
             {
@@ -356,7 +356,7 @@ namespace Main.Program
 
             try
             {
-                if (SelectedEcr.CommType == ConstDefine.COMM_TYPE.SERIAL.ToString())
+                if (SelectedEcr.CommType == ConstDefine.CommType.SERIAL.ToString())
                 {
                     comm = new CommC(SelectedEcr.CommPort, SelectedEcr.BaudRate);
                 }
@@ -370,7 +370,7 @@ namespace Main.Program
                                                  SelectedEcr.RegId,
                                                  this.View.CommDirection);
 
-                if (this.View.CommDirection == ConstDefine.CommDirection.SET)
+                if (this.View.CommDirection == ConstDefine.CommDirection.UPLOAD)
                     this.CommResult(DescList.MSG_UPLOADED);
                 else
                     this.CommResult(DescList.MSG_DOWNLOADED);
@@ -383,7 +383,7 @@ namespace Main.Program
             {
                 try
                 {
-                    if (SelectedEcr.CommType == ConstDefine.COMM_TYPE.SERIAL.ToString())
+                    if (SelectedEcr.CommType == ConstDefine.CommType.SERIAL.ToString())
                     {
                         comm.Dispose();
                     }

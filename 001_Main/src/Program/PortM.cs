@@ -5,10 +5,8 @@ using System.Data.SQLite;
 using Common;
 using Main;
 using Main.MainForm;
-using Main.MdiForm;
 using Main.Resources.Language;
 using Common.Define;
-using Common.BinConvert;
 using Common.EcrData;
 using Common.EcrData.Program;
 
@@ -68,9 +66,9 @@ namespace Main.Program
                 unit.SetCommOption(CommunicationOption.OptionType.PrtType, Convert.ToInt16(row[idx++].ToString()));
                 unit.SetCommOption(CommunicationOption.OptionType.DspType, Convert.ToInt16(row[idx++].ToString()));
                 unit.SetCommOption(CommunicationOption.OptionType.ScaleType, Convert.ToInt16(row[idx++].ToString()));
-                unit.SetCommOption(CommunicationOption.OptionType.KpInitFeedline, Convert.ToInt16(row[idx++].ToString()));
-                unit.SetCommOption(CommunicationOption.OptionType.KpEndFeedLine, Convert.ToInt16(row[idx++].ToString()));
-                unit.SetCommOption(CommunicationOption.OptionType.InitFeedLineSlip, Convert.ToInt16(row[idx++].ToString()));
+                unit.SetCommOption(CommunicationOption.OptionType.KP_INITIAL_FEEDING_LINE, Convert.ToInt16(row[idx++].ToString()));
+                unit.SetCommOption(CommunicationOption.OptionType.KP_ENDING_FEEDING_LINE, Convert.ToInt16(row[idx++].ToString()));
+                unit.SetCommOption(CommunicationOption.OptionType.INITIAL_FEEDING_LINE_ON_SLIP, Convert.ToInt16(row[idx++].ToString()));
                 unit.SetCommOption(CommunicationOption.OptionType.Eft, Convert.ToInt16(row[idx++].ToString()));
                 unit.SetCommOption(CommunicationOption.OptionType.PrintLineOnHardCheckError, Convert.ToInt16(row[idx++].ToString()));
                 result.AddUnit(unit);
@@ -98,9 +96,9 @@ namespace Main.Program
             unit.SetCommOption(CommunicationOption.OptionType.PrtType, Convert.ToInt16(row[idx++].ToString()));
             unit.SetCommOption(CommunicationOption.OptionType.DspType, Convert.ToInt16(row[idx++].ToString()));
             unit.SetCommOption(CommunicationOption.OptionType.ScaleType, Convert.ToInt16(row[idx++].ToString()));
-            unit.SetCommOption(CommunicationOption.OptionType.KpInitFeedline, Convert.ToInt16(row[idx++].ToString()));
-            unit.SetCommOption(CommunicationOption.OptionType.KpEndFeedLine, Convert.ToInt16(row[idx++].ToString()));
-            unit.SetCommOption(CommunicationOption.OptionType.InitFeedLineSlip, Convert.ToInt16(row[idx++].ToString()));
+            unit.SetCommOption(CommunicationOption.OptionType.KP_INITIAL_FEEDING_LINE, Convert.ToInt16(row[idx++].ToString()));
+            unit.SetCommOption(CommunicationOption.OptionType.KP_ENDING_FEEDING_LINE, Convert.ToInt16(row[idx++].ToString()));
+            unit.SetCommOption(CommunicationOption.OptionType.INITIAL_FEEDING_LINE_ON_SLIP, Convert.ToInt16(row[idx++].ToString()));
             unit.SetCommOption(CommunicationOption.OptionType.Eft, Convert.ToInt16(row[idx++].ToString()));
             unit.SetCommOption(CommunicationOption.OptionType.PrintLineOnHardCheckError, Convert.ToInt16(row[idx++].ToString()));
 
@@ -120,7 +118,7 @@ namespace Main.Program
             int idx;
 
             /* ID, STORE_ID, REG_ID, device, pr_type, baudrate, .... 으로 COLUMN 구성 */            
-            if (_addType == SQLiteDatabase.AddType.Insert)
+            if (_addType == SQLiteDatabase.AddType.INSERT)
             {
                 idx = Convert.ToInt16(PortM.PortColumns.ID);  
                 data.Add(dt.Columns[idx++].ColumnName, _id.ToString());
@@ -140,9 +138,9 @@ namespace Main.Program
             data.Add(dt.Columns[idx++].ColumnName, _unit.GetCommOption(CommunicationOption.OptionType.PrtType).ToString());
             data.Add(dt.Columns[idx++].ColumnName, _unit.GetCommOption(CommunicationOption.OptionType.DspType).ToString());
             data.Add(dt.Columns[idx++].ColumnName, _unit.GetCommOption(CommunicationOption.OptionType.ScaleType).ToString());
-            data.Add(dt.Columns[idx++].ColumnName, _unit.GetCommOption(CommunicationOption.OptionType.KpInitFeedline).ToString());
-            data.Add(dt.Columns[idx++].ColumnName, _unit.GetCommOption(CommunicationOption.OptionType.KpEndFeedLine).ToString());
-            data.Add(dt.Columns[idx++].ColumnName, _unit.GetCommOption(CommunicationOption.OptionType.InitFeedLineSlip).ToString());
+            data.Add(dt.Columns[idx++].ColumnName, _unit.GetCommOption(CommunicationOption.OptionType.KP_INITIAL_FEEDING_LINE).ToString());
+            data.Add(dt.Columns[idx++].ColumnName, _unit.GetCommOption(CommunicationOption.OptionType.KP_ENDING_FEEDING_LINE).ToString());
+            data.Add(dt.Columns[idx++].ColumnName, _unit.GetCommOption(CommunicationOption.OptionType.INITIAL_FEEDING_LINE_ON_SLIP).ToString());
             data.Add(dt.Columns[idx++].ColumnName, _unit.GetCommOption(CommunicationOption.OptionType.Eft).ToString());
             data.Add(dt.Columns[idx++].ColumnName, _unit.GetCommOption(CommunicationOption.OptionType.PrintLineOnHardCheckError).ToString());
             return data;
@@ -162,7 +160,7 @@ namespace Main.Program
                         {
                             for (int i = 0; i < _dataBuf.DataUnit.Count; i++)
                             {
-                                Dictionary<string, string> dic = AddData(SQLiteDatabase.AddType.Insert, _dataBuf.DataUnit[i], _storeid, _regid, i);
+                                Dictionary<string, string> dic = AddData(SQLiteDatabase.AddType.INSERT, _dataBuf.DataUnit[i], _storeid, _regid, i);
                                 sql_cmd.CommandText = db.GetInsertQuery(tableName, dic);
 
                                 sql_cmd.ExecuteNonQuery();
@@ -192,7 +190,7 @@ namespace Main.Program
                 {
                     try
                     {
-                        Dictionary<string, string> dic = AddData(SQLiteDatabase.AddType.Update, _unit, _storeid, _regid, _id);
+                        Dictionary<string, string> dic = AddData(SQLiteDatabase.AddType.UPDATE, _unit, _storeid, _regid, _id);
                         string where = string.Format("STORE_ID={0} AND REG_ID={1} AND ID={2}", _storeid, _regid, _id);
                         sql_cmd.CommandText = db.GetUpdateQuery(tableName, dic, where);
 
@@ -247,7 +245,7 @@ namespace Main.Program
         {
             try
             {
-                if (_direct == ConstDefine.CommDirection.Up)
+                if (_direct == ConstDefine.CommDirection.UPLOAD)
                 {
                     EcrData<CommunicationOption> dataBuf = new EcrData<CommunicationOption>();
                     comm.pgmUp(dataBuf);

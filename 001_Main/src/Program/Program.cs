@@ -190,7 +190,7 @@ namespace Main.Program
         {
             try
             {
-                if (_direct == ConstDefine.CommDirection.UP)
+                if (_direct == ConstDefine.CommDirection.UPLOAD)
                 {
                     EcrData<MixAndMatch> dataBuf = new EcrData<MixAndMatch>();
 
@@ -258,25 +258,25 @@ namespace Main.Program
         {
             LogoDescription dataBuf = new LogoDescription();
 
-            DataTable table = SelectTable(_storeid, _regid, LogoDescription.LogoType.RECEIPT);
+            DataTable table = SelectTable(_storeid, _regid, LogoDescription.LogoType.PREAMBLE);
             for (int i = 0; i < table.Rows.Count; i++)
             {
                 DataRow row = table.Rows[i];
-                dataBuf.SetLogoDesc(LogoDescription.LogoType.RECEIPT, i, row["DESC"].ToString());
+                dataBuf.SetLogoDesc(LogoDescription.LogoType.PREAMBLE, i, row["DESC"].ToString());
             }
 
-            table = SelectTable(_storeid, _regid, LogoDescription.LogoType.WLANE);
+            table = SelectTable(_storeid, _regid, LogoDescription.LogoType.POSTAMBLE);
             for (int i = 0; i < table.Rows.Count; i++)
             {
                 DataRow row = table.Rows[i];
-                dataBuf.SetLogoDesc(LogoDescription.LogoType.WLANE, i, row["DESC"].ToString());
+                dataBuf.SetLogoDesc(LogoDescription.LogoType.POSTAMBLE, i, row["DESC"].ToString());
             }
 
-            table = SelectTable(_storeid, _regid, LogoDescription.LogoType.JOURNAL);
+            table = SelectTable(_storeid, _regid, LogoDescription.LogoType.ENDORSEMENT);
             for (int i = 0; i < table.Rows.Count; i++)
             {
                 DataRow row = table.Rows[i];
-                dataBuf.SetLogoDesc(LogoDescription.LogoType.JOURNAL, i, row["DESC"].ToString());
+                dataBuf.SetLogoDesc(LogoDescription.LogoType.ENDORSEMENT, i, row["DESC"].ToString());
             }
             
             return dataBuf;
@@ -286,25 +286,25 @@ namespace Main.Program
         {
             LogoDescription3Inch dataBuf = new LogoDescription3Inch();
             
-            DataTable table = SelectTable(_storeid, _regid, LogoDescription.LogoType.RECEIPT);
+            DataTable table = SelectTable(_storeid, _regid, LogoDescription.LogoType.PREAMBLE);
             for (int i = 0; i < table.Rows.Count; i++)
             {
                 DataRow row = table.Rows[i];
-                dataBuf.SetLogoDesc(LogoDescription3Inch.LogoType.RECEIPT, i, row["DESC"].ToString());
+                dataBuf.SetLogoDesc(LogoDescription3Inch.LogoType.PREAMBLE, i, row["DESC"].ToString());
             }
 
-            table = SelectTable(_storeid, _regid, LogoDescription.LogoType.WLANE);
+            table = SelectTable(_storeid, _regid, LogoDescription.LogoType.POSTAMBLE);
             for (int i = 0; i < table.Rows.Count; i++)
             {
                 DataRow row = table.Rows[i];
-                dataBuf.SetLogoDesc(LogoDescription3Inch.LogoType.WLANE, i, row["DESC"].ToString());
+                dataBuf.SetLogoDesc(LogoDescription3Inch.LogoType.POSTAMBLE, i, row["DESC"].ToString());
             }
 
-            table = SelectTable(_storeid, _regid, LogoDescription.LogoType.JOURNAL);
+            table = SelectTable(_storeid, _regid, LogoDescription.LogoType.ENDORSEMENT);
             for (int i = 0; i < table.Rows.Count; i++)
             {
                 DataRow row = table.Rows[i];
-                dataBuf.SetLogoDesc(LogoDescription3Inch.LogoType.JOURNAL, i, row["DESC"].ToString());
+                dataBuf.SetLogoDesc(LogoDescription3Inch.LogoType.ENDORSEMENT, i, row["DESC"].ToString());
             }
 
             return dataBuf;
@@ -365,27 +365,27 @@ namespace Main.Program
                             {
                                 for (int i = 0; i < 6; i++)
                                 {
-                                    string desc = dataBuf.GetLogoDesc(LogoDescription.LogoType.RECEIPT, i);
+                                    string desc = dataBuf.GetLogoDesc(LogoDescription.LogoType.PREAMBLE, i);
 
-                                    Dictionary<string, string> dic = AddData(AddType.INSERT, _storeid, _regid, i, LogoDescription.LogoType.RECEIPT, desc);
+                                    Dictionary<string, string> dic = AddData(AddType.INSERT, _storeid, _regid, i, LogoDescription.LogoType.PREAMBLE, desc);
 
                                     cmd.CommandText = db.GetInsertQuery(tableName, dic);
                                     cmd.ExecuteNonQuery();
                                 }
                                 for (int i = 0; i < 6; i++)
                                 {
-                                    string desc = dataBuf.GetLogoDesc(LogoDescription.LogoType.WLANE, i);
+                                    string desc = dataBuf.GetLogoDesc(LogoDescription.LogoType.POSTAMBLE, i);
 
-                                    Dictionary<string, string> dic = AddData(AddType.INSERT, _storeid, _regid, i, LogoDescription.LogoType.WLANE, desc);
+                                    Dictionary<string, string> dic = AddData(AddType.INSERT, _storeid, _regid, i, LogoDescription.LogoType.POSTAMBLE, desc);
 
                                     cmd.CommandText = db.GetInsertQuery(tableName, dic);
                                     cmd.ExecuteNonQuery();
                                 }
                                 for (int i = 0; i < 10; i++)
                                 {
-                                    string desc = dataBuf.GetLogoDesc(LogoDescription.LogoType.JOURNAL, i);
+                                    string desc = dataBuf.GetLogoDesc(LogoDescription.LogoType.ENDORSEMENT, i);
 
-                                    Dictionary<string, string> dic = AddData(AddType.INSERT, _storeid, _regid, i, LogoDescription.LogoType.JOURNAL, desc);
+                                    Dictionary<string, string> dic = AddData(AddType.INSERT, _storeid, _regid, i, LogoDescription.LogoType.ENDORSEMENT, desc);
 
                                     cmd.CommandText = db.GetInsertQuery(tableName, dic);
                                     cmd.ExecuteNonQuery();
@@ -421,27 +421,27 @@ namespace Main.Program
                             {
                                 for (int i = 0; i < 6; i++)
                                 {
-                                    string desc = dataBuf.GetLogoDesc(LogoDescription3Inch.LogoType.RECEIPT, i);
+                                    string desc = dataBuf.GetLogoDesc(LogoDescription3Inch.LogoType.PREAMBLE, i);
 
-                                    Dictionary<string, string> dic = AddData(AddType.INSERT, _storeid, _regid, i, LogoDescription.LogoType.RECEIPT, desc);
+                                    Dictionary<string, string> dic = AddData(AddType.INSERT, _storeid, _regid, i, LogoDescription.LogoType.PREAMBLE, desc);
 
                                     cmd.CommandText = db.GetInsertQuery(tableName, dic);
                                     cmd.ExecuteNonQuery();
                                 }
                                 for (int i = 0; i < 6; i++)
                                 {
-                                    string desc = dataBuf.GetLogoDesc(LogoDescription3Inch.LogoType.WLANE, i);
+                                    string desc = dataBuf.GetLogoDesc(LogoDescription3Inch.LogoType.POSTAMBLE, i);
 
-                                    Dictionary<string, string> dic = AddData(AddType.INSERT, _storeid, _regid, i, LogoDescription.LogoType.WLANE, desc);
+                                    Dictionary<string, string> dic = AddData(AddType.INSERT, _storeid, _regid, i, LogoDescription.LogoType.POSTAMBLE, desc);
 
                                     cmd.CommandText = db.GetInsertQuery(tableName, dic);
                                     cmd.ExecuteNonQuery();
                                 }
                                 for (int i = 0; i < 10; i++)
                                 {
-                                    string desc = dataBuf.GetLogoDesc(LogoDescription3Inch.LogoType.JOURNAL, i);
+                                    string desc = dataBuf.GetLogoDesc(LogoDescription3Inch.LogoType.ENDORSEMENT, i);
 
-                                    Dictionary<string, string> dic = AddData(AddType.INSERT, _storeid, _regid, i, LogoDescription.LogoType.JOURNAL, desc);
+                                    Dictionary<string, string> dic = AddData(AddType.INSERT, _storeid, _regid, i, LogoDescription.LogoType.ENDORSEMENT, desc);
 
                                     cmd.CommandText = db.GetInsertQuery(tableName, dic);
                                     cmd.ExecuteNonQuery();
@@ -518,7 +518,7 @@ namespace Main.Program
             EcrInfo ecrInfo = EcrInfo.GetRegInfo(_storeid, _regid);
             try
             {
-                if (_direct == ConstDefine.CommDirection.UP)
+                if (_direct == ConstDefine.CommDirection.UPLOAD)
                 {
                     if (ecrInfo.Printer == "3INCH,1ST")
                     {
@@ -545,23 +545,23 @@ namespace Main.Program
                     {
                         EcrData<LogoDescription3Inch> dataBuf = new EcrData<LogoDescription3Inch>();
                         LogoDescription3Inch logo = new LogoDescription3Inch();
-                        DataTable table = SelectTable(_storeid, _regid, LogoDescription.LogoType.RECEIPT);
-                        DataTable table2 = SelectTable(_storeid, _regid, LogoDescription.LogoType.WLANE);
-                        DataTable table3 = SelectTable(_storeid, _regid, LogoDescription.LogoType.JOURNAL);
+                        DataTable table = SelectTable(_storeid, _regid, LogoDescription.LogoType.PREAMBLE);
+                        DataTable table2 = SelectTable(_storeid, _regid, LogoDescription.LogoType.POSTAMBLE);
+                        DataTable table3 = SelectTable(_storeid, _regid, LogoDescription.LogoType.ENDORSEMENT);
                         for (int i = 0; i < table.Rows.Count; i++)
                         {
-                            string desc = GetOneData(_storeid, _regid, i, LogoDescription.LogoType.RECEIPT);
-                            logo.SetLogoDesc(LogoDescription3Inch.LogoType.RECEIPT, i, desc);
+                            string desc = GetOneData(_storeid, _regid, i, LogoDescription.LogoType.PREAMBLE);
+                            logo.SetLogoDesc(LogoDescription3Inch.LogoType.PREAMBLE, i, desc);
                         }
                         for (int i = 0; i < table2.Rows.Count; i++)
                         {
-                            string desc = GetOneData(_storeid, _regid, i, LogoDescription.LogoType.WLANE);
-                            logo.SetLogoDesc(LogoDescription3Inch.LogoType.WLANE, i, desc);
+                            string desc = GetOneData(_storeid, _regid, i, LogoDescription.LogoType.POSTAMBLE);
+                            logo.SetLogoDesc(LogoDescription3Inch.LogoType.POSTAMBLE, i, desc);
                         }
                         for (int i = 0; i < table3.Rows.Count; i++)
                         {
-                            string desc = GetOneData(_storeid, _regid, i, LogoDescription.LogoType.JOURNAL);
-                            logo.SetLogoDesc(LogoDescription3Inch.LogoType.JOURNAL, i, desc);
+                            string desc = GetOneData(_storeid, _regid, i, LogoDescription.LogoType.ENDORSEMENT);
+                            logo.SetLogoDesc(LogoDescription3Inch.LogoType.ENDORSEMENT, i, desc);
                         }
 
                         dataBuf.AddUnit(logo);
@@ -571,23 +571,23 @@ namespace Main.Program
                     {
                         EcrData<LogoDescription> dataBuf = new EcrData<LogoDescription>();
                         LogoDescription logo = new LogoDescription();
-                        DataTable table = SelectTable(_storeid, _regid, LogoDescription.LogoType.RECEIPT);
-                        DataTable table2 = SelectTable(_storeid, _regid, LogoDescription.LogoType.WLANE);
-                        DataTable table3 = SelectTable(_storeid, _regid, LogoDescription.LogoType.JOURNAL);
+                        DataTable table = SelectTable(_storeid, _regid, LogoDescription.LogoType.PREAMBLE);
+                        DataTable table2 = SelectTable(_storeid, _regid, LogoDescription.LogoType.POSTAMBLE);
+                        DataTable table3 = SelectTable(_storeid, _regid, LogoDescription.LogoType.ENDORSEMENT);
                         for (int i = 0; i < table.Rows.Count; i++)
                         {
-                            string desc = GetOneData(_storeid, _regid, i, LogoDescription.LogoType.RECEIPT);
-                            logo.SetLogoDesc(LogoDescription.LogoType.RECEIPT, i, desc);
+                            string desc = GetOneData(_storeid, _regid, i, LogoDescription.LogoType.PREAMBLE);
+                            logo.SetLogoDesc(LogoDescription.LogoType.PREAMBLE, i, desc);
                         }
                         for (int i = 0; i < table2.Rows.Count; i++)
                         {
-                            string desc = GetOneData(_storeid, _regid, i, LogoDescription.LogoType.WLANE);
-                            logo.SetLogoDesc(LogoDescription.LogoType.WLANE, i, desc);
+                            string desc = GetOneData(_storeid, _regid, i, LogoDescription.LogoType.POSTAMBLE);
+                            logo.SetLogoDesc(LogoDescription.LogoType.POSTAMBLE, i, desc);
                         }
                         for (int i = 0; i < table3.Rows.Count; i++)
                         {
-                            string desc = GetOneData(_storeid, _regid, i, LogoDescription.LogoType.JOURNAL);
-                            logo.SetLogoDesc(LogoDescription.LogoType.JOURNAL, i, desc);
+                            string desc = GetOneData(_storeid, _regid, i, LogoDescription.LogoType.ENDORSEMENT);
+                            logo.SetLogoDesc(LogoDescription.LogoType.ENDORSEMENT, i, desc);
                         }
 
                         dataBuf.AddUnit(logo);

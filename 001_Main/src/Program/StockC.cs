@@ -63,7 +63,7 @@ namespace Main.Program
 		{
 			if (IsThereData(SelectedEcr.StoreId, SelectedEcr.RegId))
 			{
-				ThemeInfo.SetAllControlsVisible(View.splitContainer1.Panel2, visible: true);
+				ThemeInfo.SetAllControlsVisible(View.splitContainer1.Panel2, value: true);
 				TempBuf = StockM.GetAllDataFromPluTable(SelectedEcr.StoreId, SelectedEcr.RegId);
 				UpdateDgvList();
 				UpdateDgvOption();
@@ -71,7 +71,7 @@ namespace Main.Program
 			}
 			else
 			{
-				ThemeInfo.SetAllControlsVisible(View.splitContainer1.Panel2, visible: false);
+				ThemeInfo.SetAllControlsVisible(View.splitContainer1.Panel2, value: false);
 				CreateDefaultData();
 			}
 		}
@@ -152,7 +152,7 @@ namespace Main.Program
 			}
 			else
 			{
-				ThemeInfo.SetAllControlsVisible(View.splitContainer1.Panel2, visible: true);
+				ThemeInfo.SetAllControlsVisible(View.splitContainer1.Panel2, value: true);
 				LoadForm();
 				MainFormV.ClosePlzWait();
 			}

@@ -205,7 +205,7 @@ namespace Main.Program
                                 cmd.CommandText = db.GetInsertQuery(tableName, sqlParam);
                                 cmd.ExecuteNonQuery();
                             }
-
+                            dbTrans.Commit();
                         }
                         catch
                         {
@@ -213,7 +213,6 @@ namespace Main.Program
                         }
                         finally
                         {
-                            dbTrans.Commit();
                             db_connection.Close();
                         }
 
@@ -290,7 +289,7 @@ namespace Main.Program
         {
             try
             {
-                if (_direct == ConstDefine.CommDirection.SET)
+                if (_direct == ConstDefine.CommDirection.UPLOAD)
                 {
                     EcrData<Stock> dataBuf = new EcrData<Stock>();
 

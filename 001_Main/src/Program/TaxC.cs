@@ -126,9 +126,9 @@ namespace Main.Program
                 string[] ComboList = ControlsTable[j];
                 View.dgvOption[1, j++].Value = ComboList[(int)(TempBuf.DataUnit[_index].TaxKind) + 3];
 
-                View.dgvOption[1, j++].Value = Convert.ToBoolean(TempBuf.DataUnit[_index].GetGst(Tax.Gst.GST1));
-                View.dgvOption[1, j++].Value = Convert.ToBoolean(TempBuf.DataUnit[_index].GetGst(Tax.Gst.GST2));
-                View.dgvOption[1, j++].Value = Convert.ToBoolean(TempBuf.DataUnit[_index].GetGst(Tax.Gst.GST3));
+                View.dgvOption[1, j++].Value = Convert.ToBoolean(TempBuf.DataUnit[_index].GetGst(Tax.Gst.GST_1));
+                View.dgvOption[1, j++].Value = Convert.ToBoolean(TempBuf.DataUnit[_index].GetGst(Tax.Gst.GST_2));
+                View.dgvOption[1, j++].Value = Convert.ToBoolean(TempBuf.DataUnit[_index].GetGst(Tax.Gst.GST_3));
 
                 if (_index == 0)
                 {
@@ -166,7 +166,7 @@ namespace Main.Program
         {
             string path = AppLib_UI.GetResourcePath(SelectedEcr.Model);
             CommC comm = new CommC(path + "/tax.pgm", 1);
-            TaxM.PgmUpDown(comm, SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UP);
+            TaxM.PgmUpDown(comm, SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UPLOAD);
         }
         private void createWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
@@ -207,9 +207,9 @@ namespace Main.Program
 
                 TempBuf.DataUnit[rowIndex].TaxKind = AppLib_UI.GetComboItemIndex(ControlsTable[j], View.dgvOption[1, j++].Value.ToString());
 
-                TempBuf.DataUnit[rowIndex].SetGst(Tax.Gst.GST1, Convert.ToInt16(Convert.ToBoolean(View.dgvOption[1, j++].Value)));
-                TempBuf.DataUnit[rowIndex].SetGst(Tax.Gst.GST2, Convert.ToInt16(Convert.ToBoolean(View.dgvOption[1, j++].Value)));
-                TempBuf.DataUnit[rowIndex].SetGst(Tax.Gst.GST3, Convert.ToInt16(Convert.ToBoolean(View.dgvOption[1, j++].Value)));
+                TempBuf.DataUnit[rowIndex].SetGst(Tax.Gst.GST_1, Convert.ToInt16(Convert.ToBoolean(View.dgvOption[1, j++].Value)));
+                TempBuf.DataUnit[rowIndex].SetGst(Tax.Gst.GST_2, Convert.ToInt16(Convert.ToBoolean(View.dgvOption[1, j++].Value)));
+                TempBuf.DataUnit[rowIndex].SetGst(Tax.Gst.GST_3, Convert.ToInt16(Convert.ToBoolean(View.dgvOption[1, j++].Value)));
 
                 // DGV Refresh
                 View.dgvList[1, rowIndex].Value = TempBuf.DataUnit[rowIndex].Description;
@@ -294,7 +294,7 @@ namespace Main.Program
 
         public void UpDown()
         {
-            if (View.CommDirection == ConstDefine.CommDirection.DOWN && valueChanged &&
+            if (View.CommDirection == ConstDefine.CommDirection.DOWNLOAD && valueChanged &&
                 MainFormV.ShowQuestionMsg(DescList.MSG_Q_SAVED) == DialogResult.Yes)
             {
                 BackgroundWorker saveDownWorker = new BackgroundWorker();
@@ -341,7 +341,7 @@ namespace Main.Program
                     comm = new CommC(SelectedEcr.IPAddr, SelectedEcr.MacAddr, AcceptServer.password);
                 }
                 TaxM.PgmUpDown(comm, SelectedEcr.StoreId, SelectedEcr.RegId, View.CommDirection);
-                if (View.CommDirection == ConstDefine.CommDirection.UP)
+                if (View.CommDirection == ConstDefine.CommDirection.UPLOAD)
                 {
                     CommResult(DescList.MSG_UPLOADED);
                 }
@@ -383,7 +383,7 @@ namespace Main.Program
             {
                 MainFormV.ClosePlzWait(commResult, MessageBoxIcon.Information);
                 LoadForm();
-                if (View.CommDirection == ConstDefine.CommDirection.DOWN)
+                if (View.CommDirection == ConstDefine.CommDirection.DOWNLOAD)
                 {
                     View.dgvOption.Rows[3].Visible = false;
                     View.dgvOption.Rows[4].Visible = false;

@@ -9,6 +9,7 @@
  */
 using Common;
 using Common.Define;
+using Common.EcrData;
 using Common.EcrData.Program;
 using Main.Communication;
 using Main.MainForm;
@@ -303,14 +304,14 @@ namespace Main.Program
         }
 
         /// <summary>
-        /// Copies the tax table between register and database in the direction given: UP reads from
+        /// Copies the tax table between register and database in the direction given: UPLOAD reads from
         /// the register, anything else sends to it.
         /// </summary>
         public static void PgmUpDown(CommC comm, int _storeid, int _regid, ConstDefine.CommDirection _direct)
         {
             try
             {
-                if (_direct == ConstDefine.CommDirection.UP)
+                if (_direct == ConstDefine.CommDirection.UPLOAD)
                 {
                     EcrData<Tax> dataBuf = new EcrData<Tax>();
 

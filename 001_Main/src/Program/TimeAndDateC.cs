@@ -200,7 +200,7 @@ namespace Main.Program
         private void createWorker_DoWork(object sender, DoWorkEventArgs e)
         {
             string resourcePath = AppLib_UI.GetResourcePath(SelectedEcr.Model);
-            TimeAndDateM.PgmUpDown(new CommC(resourcePath + "/time.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UP);
+            TimeAndDateM.PgmUpDown(new CommC(resourcePath + "/time.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UPLOAD);
         }
 
         private void createWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
@@ -352,7 +352,7 @@ namespace Main.Program
 
         public void UpDown()
         {
-            if (View.CommDirection == ConstDefine.CommDirection.DOWN && valueChanged == true)
+            if (View.CommDirection == ConstDefine.CommDirection.DOWNLOAD && valueChanged == true)
             {
                 if (MainFormV.ShowQuestionMsg(DescList.MSG_Q_SAVED) == DialogResult.Yes)
                 {
@@ -407,7 +407,7 @@ namespace Main.Program
 
                 TimeAndDateM.PgmUpDown(_comm, SelectedEcr.StoreId, SelectedEcr.RegId, View.CommDirection);
 
-                if (View.CommDirection == ConstDefine.CommDirection.UP)
+                if (View.CommDirection == ConstDefine.CommDirection.UPLOAD)
                 {
                     CommResult(DescList.MSG_UPLOADED);
                 }

@@ -6,7 +6,6 @@ using Common.protocolLow;
 using Common;
 using Main.Communication;
 using Main.Resources.Language;
-using Main.TransactionModes.ProgramMode;
 using System;
 using System.Collections.Generic;
 using System.Data.SQLite;
@@ -246,7 +245,7 @@ namespace Main.Program
                             {
                                 Dictionary<string, string> value = null;
 
-                                for (int iStep = 0 ; iStep <= Convert.ToUInt16(TimeAndDate.Type.pgmBackup) ; iStep++)
+                                for (int iStep = 0 ; iStep <= Convert.ToUInt16(TimeAndDate.Type.RepBackup) ; iStep++)
                                 {
                                     TimeSchedule tempUnit = new TimeSchedule();
 
@@ -363,7 +362,7 @@ namespace Main.Program
             try
             {
                 //Program up.
-                if(_direct == ConstDefine.CommDirection.Up)
+                if(_direct == ConstDefine.CommDirection.UPLOAD)
                 {
                     EcrData<TimeAndDate> dataBuf = new EcrData<TimeAndDate>();
                     

@@ -221,9 +221,10 @@ namespace Main.Report
                         }
                         catch
                         {
-                            // Any failing row undoes every row of the batch. The exception stops
-                            // here and does not reach ReportUp, which then returns normally.
+                            // Any failing row undoes every row of the batch, and the exception
+                            // goes on to ReportUp, which reports it.
                             trans.Rollback();
+                            throw;
                         }
                         finally
                         {

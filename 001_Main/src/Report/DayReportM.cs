@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Common;
 using System.Data;
 using Common.Define;
-using Main.DayReport.View;
 using Common.EcrData.Report;
 using System.Data.SQLite;
 using Main.Resources.Language;
@@ -36,7 +35,7 @@ namespace Main.Report
 
                 switch (_rptInfo.Type)
                 {
-                    case ConstDefine.RptType.X:
+                    case ConstDefine.RptType.X2:
                         // X 리포트 데이터 송수신
                         EcrData<DayReportX2> dataBuf = new EcrData<DayReportX2>();
                         _comm.pgmUp(dataBuf);
@@ -45,7 +44,7 @@ namespace Main.Report
                         InsertData(dataBuf, _storeid, _regid, _rptInfo.Type, timeFormat);
                         
                         break;
-                    case ConstDefine.RptType.Z:
+                    case ConstDefine.RptType.Z2:
                         // Z 리포트 데이터 송수신
                         EcrData<DayReportZ2> dataBuf2 = new EcrData<DayReportZ2>();
                         _comm.pgmUp(dataBuf2);
@@ -129,6 +128,7 @@ namespace Main.Report
                     {
                         tr.Rollback();
                         failed = true;
+                        throw;
                     }
                     finally
                     {

@@ -35,7 +35,7 @@ namespace Main.Report
 
                 switch (_rptInfo.Type)
                 {
-                    case Common.Define.ConstDefine.RptType.DAILY:
+                    case Common.Define.ConstDefine.RptType.X1:
                         if (ecrInfo.Printer == "3INCH,1ST")
                         {
                             var PLURpt = new Common.EcrData.EcrData<Common.EcrData.Report.EjReport3InchX1>();
@@ -51,7 +51,7 @@ namespace Main.Report
 
                         break;
 
-                    case Common.Define.ConstDefine.RptType.MONTHLY:
+                    case Common.Define.ConstDefine.RptType.Z1:
                         if (ecrInfo.Printer == "3INCH,1ST")
                         {
                             var PLURpt = new Common.EcrData.EcrData<Common.EcrData.Report.EjReport3InchZ1>();
@@ -122,6 +122,7 @@ namespace Main.Report
                         catch
                         {
                             trans.Rollback();
+                            throw;
                         }
                         finally
                         {
@@ -168,6 +169,7 @@ namespace Main.Report
                         catch
                         {
                             trans.Rollback();
+                            throw;
                         }
                         finally
                         {

@@ -98,14 +98,15 @@ namespace Main.Report
                                 command.CommandText = db.GetInsertQuery(tableName, dicTrans);
                                 command.ExecuteNonQuery();
                             }
+                            rollbackFunc.Commit();
                         }
                         catch
                         {
                             rollbackFunc.Rollback();
+                            throw;
                         }
                         finally
                         {
-                            rollbackFunc.Commit();
                             conn.Close();
                         }
                     }

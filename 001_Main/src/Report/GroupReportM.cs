@@ -99,6 +99,7 @@ namespace Main.Report
                         catch
                         {
                             transaction.Rollback();
+                            throw;
                         }
                         finally
                         {

@@ -95,6 +95,7 @@ namespace Main.Report
                         catch
                         {
                             transaction.Rollback();
+                            throw;
                         }
                         finally
                         {

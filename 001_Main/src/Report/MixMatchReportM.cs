@@ -117,6 +117,7 @@ namespace Main.Report
                         catch
                         {
                             transaction.Rollback();
+                            throw;
                         }
                         finally
                         {

@@ -32,12 +32,12 @@ namespace Main.Report
                 }
                 switch (_rptInfo.Type)
                 {
-                    case ConstDefine.RptType.X:
+                    case ConstDefine.RptType.X1:
                         EcrData<OpenTableReportX1> dataBufX = new EcrData<OpenTableReportX1>();
                         _comm.pgmUp(dataBufX);
                         InsertData(dataBufX, _storeid, _regid, _rptInfo.Type, formatDateTime);
                         break;
-                    case ConstDefine.RptType.Z:
+                    case ConstDefine.RptType.Z1:
                         EcrData<OpenTableReportZ1> dataBufZ = new EcrData<OpenTableReportZ1>();
                         _comm.pgmUp(dataBufZ);
                         InsertData(dataBufZ, _storeid, _regid, _rptInfo.Type, formatDateTime);
@@ -91,6 +91,7 @@ namespace Main.Report
                     catch
                     {
                         transaction.Rollback();
+                        throw;
                     }
                     finally
                     {

@@ -128,6 +128,7 @@ namespace Main.Report
                         catch
                         {
                             Trans.Rollback();
+                            throw;
                         }
                         finally
                         {

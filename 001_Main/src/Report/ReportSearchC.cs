@@ -191,10 +191,10 @@ namespace Main.Report
                     case ConstDefine.RptCmdList.Group:
                         GroupReportM.DeleteData(SelectedEcr.StoreId, SelectedEcr.RegId, rptList[index].Type.ToString(), rptList[index].DateTime);
                         break;
-                    case ConstDefine.RptCmdList.Day:
+                    case ConstDefine.RptCmdList.DayReport:
                         DayReportM.DeleteData(SelectedEcr.StoreId, SelectedEcr.RegId, rptList[index].Type.ToString(), rptList[index].DateTime);
                         break;
-                    case ConstDefine.RptCmdList.Stock:
+                    case ConstDefine.RptCmdList.StockReport:
                         StockReportM.DeleteData(SelectedEcr.StoreId, SelectedEcr.RegId, rptList[index].Type.ToString(), rptList[index].DateTime);
                         break;
                     case ConstDefine.RptCmdList.TrainingFinancial:
@@ -206,22 +206,22 @@ namespace Main.Report
                     case ConstDefine.RptCmdList.MinimumStock:
                         MinimumStockReportM.DeleteData(SelectedEcr.StoreId, SelectedEcr.RegId, rptList[index].Type.ToString(), rptList[index].DateTime);
                         break;
-                    case ConstDefine.RptCmdList.Best10:
+                    case ConstDefine.RptCmdList.BestByQuantity:
                         BestWorstReportM.DeleteData(SelectedEcr.StoreId, SelectedEcr.RegId, rptList[index], rptList[index].Type.ToString(), rptList[index].DateTime);
                         break;
-                    case ConstDefine.RptCmdList.Worst10:
+                    case ConstDefine.RptCmdList.WorstByQuantity:
                         BestWorstReportM.DeleteData(SelectedEcr.StoreId, SelectedEcr.RegId, rptList[index], rptList[index].Type.ToString(), rptList[index].DateTime);
                         break;
-                    case ConstDefine.RptCmdList.Best10Cost:
+                    case ConstDefine.RptCmdList.BestByValue:
                         BestWorstReportM.DeleteData(SelectedEcr.StoreId, SelectedEcr.RegId, rptList[index], rptList[index].Type.ToString(), rptList[index].DateTime);
                         break;
-                    case ConstDefine.RptCmdList.Worst10Cost:
+                    case ConstDefine.RptCmdList.WorstByValue:
                         BestWorstReportM.DeleteData(SelectedEcr.StoreId, SelectedEcr.RegId, rptList[index], rptList[index].Type.ToString(), rptList[index].DateTime);
                         break;
-                    case ConstDefine.RptCmdList.Electric_Journal:
+                    case ConstDefine.RptCmdList.ElectronicJournal:
                         EjReportM.DeleteData(SelectedEcr.StoreId, SelectedEcr.RegId, rptList[index].Type.ToString(), rptList[index].DateTime);
                         break;
-                    case ConstDefine.RptCmdList.Void_Transaction:
+                    case ConstDefine.RptCmdList.VoidTransaction:
                         VoidReportM.DeleteData(SelectedEcr.StoreId, SelectedEcr.RegId, rptList[index].Type.ToString(), rptList[index].DateTime);
                         break;
                     case ConstDefine.RptCmdList.OpenTable:
@@ -309,10 +309,10 @@ namespace Main.Report
                     case ConstDefine.RptCmdList.Group: // Group Report
                         GroupReportM.ReportUp(comm, SelectedEcr.StoreId, SelectedEcr.RegId, _rptInfo);
                         break;
-                    case ConstDefine.RptCmdList.Day:    // Day Report
+                    case ConstDefine.RptCmdList.DayReport:    // Day Report
                         DayReportM.ReportUp(comm, SelectedEcr.StoreId, SelectedEcr.RegId, _rptInfo);
                         break;
-                    case ConstDefine.RptCmdList.Stock:  // Stock Report
+                    case ConstDefine.RptCmdList.StockReport:  // Stock Report
                         StockReportM.ReportUp(comm, SelectedEcr.StoreId, SelectedEcr.RegId, _rptInfo);
                         break;
                     case ConstDefine.RptCmdList.TrainingFinancial:  // Training Mode Financial
@@ -324,25 +324,25 @@ namespace Main.Report
                     case ConstDefine.RptCmdList.MinimumStock:   // Minimum Order List
                         MinimumStockReportM.ReportUp(comm, SelectedEcr.StoreId, SelectedEcr.RegId, _rptInfo);
                         break;
-                    case ConstDefine.RptCmdList.Best10:   // Best 10
-                        BestWorstReportM.ReportUp(comm, SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.RptCmdList.Best10, _rptInfo);
+                    case ConstDefine.RptCmdList.BestByQuantity:   // Best 10
+                        BestWorstReportM.ReportUp(comm, SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.RptCmdList.BestByQuantity, _rptInfo);
                         break;
-                    case ConstDefine.RptCmdList.Worst10:   // Worst 10
-                        BestWorstReportM.ReportUp(comm, SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.RptCmdList.Worst10, _rptInfo);
+                    case ConstDefine.RptCmdList.WorstByQuantity:   // Worst 10
+                        BestWorstReportM.ReportUp(comm, SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.RptCmdList.WorstByQuantity, _rptInfo);
                         break;
-                    case ConstDefine.RptCmdList.Best10Cost:   // Best 10 Cost
-                        BestWorstReportM.ReportUp(comm, SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.RptCmdList.Best10Cost, _rptInfo);
+                    case ConstDefine.RptCmdList.BestByValue:   // Best 10 Cost
+                        BestWorstReportM.ReportUp(comm, SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.RptCmdList.BestByValue, _rptInfo);
                         break;
-                    case ConstDefine.RptCmdList.Worst10Cost:   // Worst 10 Cost
-                        BestWorstReportM.ReportUp(comm, SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.RptCmdList.Worst10Cost, _rptInfo);
+                    case ConstDefine.RptCmdList.WorstByValue:   // Worst 10 Cost
+                        BestWorstReportM.ReportUp(comm, SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.RptCmdList.WorstByValue, _rptInfo);
                         break;
-                    case ConstDefine.RptCmdList.Void_Transaction:   // Void Transaction
+                    case ConstDefine.RptCmdList.VoidTransaction:   // Void Transaction
                         VoidReportM.ReportUp(comm, SelectedEcr.StoreId, SelectedEcr.RegId, _rptInfo);
                         break;
                     case ConstDefine.RptCmdList.OpenTable:   // OpenTable
                         OpenTableReportM.ReportUp(comm, SelectedEcr.StoreId, SelectedEcr.RegId, _rptInfo);
                         break;
-                    case ConstDefine.RptCmdList.Electric_Journal:    //Electric Journal
+                    case ConstDefine.RptCmdList.ElectronicJournal:    //Electric Journal
                         EjReportM.ReportUp(comm, SelectedEcr.StoreId, SelectedEcr.RegId, _rptInfo);
                         break;
                     default:

@@ -20,87 +20,87 @@ namespace Main.Report
 
 				switch( _report ) {
 					#region - Financial Report -
-					case ConstDefine.RptCmdList.FINANCIAL:
+					case ConstDefine.RptCmdList.Financial:
 						strTableName = "TB_REP_FINANCIAL";
 						break;
 					#endregion
 					#region - Time Zone Report -
-					case ConstDefine.RptCmdList.TIMEZONE:
+					case ConstDefine.RptCmdList.Time:
 						strTableName = "TB_REP_TIME";
 						break;
 					#endregion
 					#region - PLU Report -
-					case ConstDefine.RptCmdList.PLU:
+					case ConstDefine.RptCmdList.Plu:
 						strTableName = "TB_REP_PLU";
 						break;
 					#endregion
 					#region - Clerk Report -
-					case ConstDefine.RptCmdList.CLERK:
+					case ConstDefine.RptCmdList.Clerk:
 						strTableName = "TB_REP_CLERK";
 						break;
 					#endregion
 					#region - Group Report -
-					case ConstDefine.RptCmdList.GROUP:
+					case ConstDefine.RptCmdList.Group:
 						strTableName = "TB_REP_GROUP";
 						break;
 					#endregion
 					#region - Daily Report -
-					case ConstDefine.RptCmdList.DAILY:
+					case ConstDefine.RptCmdList.DayReport:
 						strTableName = "TB_REP_DAY";
 						break;
 					#endregion
 					#region - Stock Report -
-					case ConstDefine.RptCmdList.STOCK:
+					case ConstDefine.RptCmdList.StockReport:
 						strTableName = "TB_REP_STOCK";
 						break;
 					#endregion
 					#region - Training Financial Report -
-					case ConstDefine.RptCmdList.TRAINING:
+					case ConstDefine.RptCmdList.TrainingFinancial:
 						strTableName = "TB_REP_TRAIN_FINANCIAL";
 						break;
 					#endregion
 					#region - Muliple number of Total Report -
-					case ConstDefine.RptCmdList.MNM:
+					case ConstDefine.RptCmdList.MixMatch:
 						strTableName = "TB_REP_MNM";
 						break;
 					#endregion
 					#region - Minimum Stock Report -
-					case ConstDefine.RptCmdList.MINSTOCK:
+					case ConstDefine.RptCmdList.MinimumStock:
 						strTableName = "TB_REP_MIN_STOCK";
 						break;
 					#endregion
                     #region - E Journal Report -
-                    case ConstDefine.RptCmdList.ELECTRONIC_JOURNAL:
+                    case ConstDefine.RptCmdList.ElectronicJournal:
                         strTableName = "TB_REP_EJ";
                         break;
                     #endregion
                     #region - Open check Report -
-                    case ConstDefine.RptCmdList.OPENTABLE:
+                    case ConstDefine.RptCmdList.OpenTable:
                         strTableName = "TB_REP_OPEN_TABLE";
                         break;
                     #endregion
 					#region - Void Report -
-					case ConstDefine.RptCmdList.VOID:
+					case ConstDefine.RptCmdList.VoidTransaction:
 						strTableName = "TB_REP_VOID";
 						break;
                     #endregion
                     #region - Best By Value -
-                    case ConstDefine.RptCmdList.BESTBYVALUE:
+                    case ConstDefine.RptCmdList.BestByValue:
                         strTableName = "TB_REP_BESTBYVALUE";
                         break;
                     #endregion
                     #region - Best By Quantity -
-                    case ConstDefine.RptCmdList.BESTBYQUANTITY:
+                    case ConstDefine.RptCmdList.BestByQuantity:
                         strTableName = "TB_REP_BESTBYQUANTITY";
                         break;
                     #endregion
                     #region - Worst By Value -
-                    case ConstDefine.RptCmdList.WORSTBYVALUE:
+                    case ConstDefine.RptCmdList.WorstByValue:
                         strTableName = "TB_REP_WORSTBYVALUE";
                         break;
                     #endregion
                     #region - Worst By Quantity -
-                    case ConstDefine.RptCmdList.WORSTBYQUANTITY:
+                    case ConstDefine.RptCmdList.WorstByQuantity:
                         strTableName = "TB_REP_WORSTBYQUANTITY";
                         break;
                     #endregion
@@ -167,8 +167,8 @@ namespace Main.Report
 					" WHERE TYPE = '" + _type.ToString() +
 					"'   AND STORE_ID = " + _store_id +
 					"   AND REG_ID = " + _regid +
-					"   AND DATE_TIME >= datetime('" + EscapeSql( _fromdate ) + " 00:00:01')" +
-					"   AND DATE_TIME < datetime('" + EscapeSql( _todate ) + " 23:59:59') " +
+					"   AND DATE_TIME >= datetime('" + EscapeSql( _fromdate ) + " 00:00:00')" +
+					"   AND DATE_TIME <= datetime('" + EscapeSql( _todate ) + " 23:59:59') " +
 					" GROUP BY DATE_TIME ORDER BY DATE_TIME DESC;";
 			dt = db.GetDataTable( strQuery );
 
@@ -187,8 +187,8 @@ namespace Main.Report
 					" WHERE TYPE = '" + _type.ToString() +
 					"'   AND STORE_ID = " + _store_id +
 					"   AND REG_ID = " + _regid +
-					"   AND DATE_TIME >= datetime('1900-01-01 " + EscapeSql( _fromtime ) + "')" +
-					"   AND DATE_TIME < datetime('2900-01-01 " + EscapeSql( _totime ) + "') " +
+					"   AND time(DATE_TIME) >= time('" + EscapeSql( _fromtime ) + "')" +
+					"   AND time(DATE_TIME) <= time('" + EscapeSql( _totime ) + "') " +
 					" GROUP BY DATE_TIME ORDER BY DATE_TIME DESC;";
 			dt = db.GetDataTable( strQuery );
 

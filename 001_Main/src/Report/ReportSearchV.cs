@@ -3,12 +3,9 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Drawing;
 using System.ComponentModel;
-using DbConnect;
 using System.IO;
-using Main.Base;
 using Common;
 using Main.Resources.Language;
-using Main.Resources.Resource;
 using Common.Define;
 using Main.AppLibrary;
 using Main.BaseForm;
@@ -323,9 +320,9 @@ namespace Main.Report
             int y_pos = 0;
             Back      = AppLib_UI.CreateButtons(splitContainer1.Panel1, x_pos++, y_pos, ConstDefine.BtnList.Back, btnBack_Click, btnBack_MouseEnter, btnBack_MouseLeave);
             Search    = AppLib_UI.CreateButtons(splitContainer1.Panel1, x_pos++, y_pos, ConstDefine.BtnList.Search, btnSearch_Click, btnSearch_MouseEnter, btnSearch_MouseLeave);
-            View      = AppLib_UI.CreateButtons(splitContainer1.Panel1, x_pos++, y_pos, ConstDefine.BtnList.BtnView, btnView_Click, btnView_MouseEnter, btnView_MouseLeave);
+            View      = AppLib_UI.CreateButtons(splitContainer1.Panel1, x_pos++, y_pos, ConstDefine.BtnList.View, btnView_Click, btnView_MouseEnter, btnView_MouseLeave);
             Up        = AppLib_UI.CreateButtons(splitContainer1.Panel1, x_pos++, y_pos, ConstDefine.BtnList.Up, btnUp_Click, btnUp_MouseEnter, btnUp_MouseLeave);
-            Open      = AppLib_UI.CreateButtons(splitContainer1.Panel1, x_pos++, y_pos, ConstDefine.BtnList.Open, btnFileOpen_Click, btnOpen_MouseEnter, btnOpen_MouseLeave);
+            Open      = AppLib_UI.CreateButtons(splitContainer1.Panel1, x_pos++, y_pos, ConstDefine.BtnList.FileOpen, btnFileOpen_Click, btnOpen_MouseEnter, btnOpen_MouseLeave);
             Remove    = AppLib_UI.CreateButtons(splitContainer1.Panel1, x_pos++, y_pos, ConstDefine.BtnList.Remove, btnRemove_Click, btnRemove_MouseEnter, btnRemove_MouseLeave);
             Help      = AppLib_UI.CreateButtons(splitContainer1.Panel1, x_pos, y_pos++, ConstDefine.BtnList.Help, btnHelp_Click, btnHelp_MouseEnter, btnHelp_MouseLeave);
             Favorite  = AppLib_UI.CreateButtons(splitContainer1.Panel1, x_pos, y_pos++, ConstDefine.BtnList.Favorite, btnFavor_Click, btnFavor_MouseEnter, btnFavor_MouseLeave);
@@ -528,7 +525,7 @@ namespace Main.Report
                 this.rpttype  = rptInfo.Type.ToString();
 
                 this.cmbRptList.SelectedIndex = (int)rptInfo.Report;
-                this.cmbRptType.SelectedIndex = (int)rptInfo.Type;
+                this.cmbRptType.Text = rptInfo.Type.ToString();
 
                 Controller.SearchReport();
 
@@ -577,32 +574,31 @@ namespace Main.Report
             ConstDefine.RptCmdList cmd = (ConstDefine.RptCmdList)this.cmbRptList.SelectedIndex;
 
             this.cmbRptType.Items.Clear();
-            if (cmd == ConstDefine.RptCmdList.AttainmentRate)
+            if (cmd == ConstDefine.RptCmdList.DayReport)
             {
-                this.cmbRptType.Items.Add(ConstDefine.RptType.Actual.ToString());
-                this.cmbRptType.Items.Add(ConstDefine.RptType.Forecast.ToString());
+                this.cmbRptType.Items.Add(ConstDefine.RptType.X2.ToString());
+                this.cmbRptType.Items.Add(ConstDefine.RptType.Z2.ToString());
             }
-            else if ((cmd == ConstDefine.RptCmdList.VolumeList) || (cmd == ConstDefine.RptCmdList.Outofbalance))
+            else if ((cmd == ConstDefine.RptCmdList.StockReport) || (cmd == ConstDefine.RptCmdList.OpenTable))
             {
-                this.cmbRptType.Items.Add(ConstDefine.RptType.Plan.ToString());
-                this.cmbRptType.Items.Add(ConstDefine.RptType.Apply.ToString());
+                this.cmbRptType.Items.Add(ConstDefine.RptType.X1.ToString());
+                this.cmbRptType.Items.Add(ConstDefine.RptType.Z1.ToString());
             }
-            else if ((cmd == ConstDefine.RptCmdList.Volume) || (cmd == ConstDefine.RptCmdList.Profit) || (cmd == ConstDefine.RptCmdList.CreditLimit) ||
-                (cmd == ConstDefine.RptCmdList.CollectAccount))
+            else if ((cmd >= ConstDefine.RptCmdList.BestByValue) && (cmd <= ConstDefine.RptCmdList.WorstByQuantity))
             {
-                this.cmbRptType.Items.Add(ConstDefine.RptType.Plan.ToString());
-                this.cmbRptType.Items.Add(ConstDefine.RptType.Actual.ToString());
+                this.cmbRptType.Items.Add(ConstDefine.RptType.X1.ToString());
+                this.cmbRptType.Items.Add(ConstDefine.RptType.X2.ToString());
             }
-            else if ((cmd == ConstDefine.RptCmdList.Aging) || (cmd == ConstDefine.RptCmdList.Production))
+            else if ((cmd == ConstDefine.RptCmdList.MinimumStock) || (cmd == ConstDefine.RptCmdList.ElectronicJournal))
             {
-                this.cmbRptType.Items.Add(ConstDefine.RptType.Plan.ToString());
+                this.cmbRptType.Items.Add(ConstDefine.RptType.X1.ToString());
             }
             else
             {
-                this.cmbRptType.Items.Add(ConstDefine.RptType.Plan.ToString());
-                this.cmbRptType.Items.Add(ConstDefine.RptType.Actual.ToString());
-                this.cmbRptType.Items.Add(ConstDefine.RptType.Apply.ToString());
-                this.cmbRptType.Items.Add(ConstDefine.RptType.Forecast.ToString());
+                this.cmbRptType.Items.Add(ConstDefine.RptType.X1.ToString());
+                this.cmbRptType.Items.Add(ConstDefine.RptType.X2.ToString());
+                this.cmbRptType.Items.Add(ConstDefine.RptType.Z1.ToString());
+                this.cmbRptType.Items.Add(ConstDefine.RptType.Z2.ToString());
             }
            
             this.cmbRptType.SelectedIndex = 0;

@@ -76,16 +76,16 @@ namespace Main.Report
             {RptCmdList.Group, DescList.GROUP},
             {RptCmdList.DayReport, DescList.DAY},
             {RptCmdList.StockReport, DescList.STOCK},
-            {RptCmdList.TrainFinancial, DescList.TRAIN_FINANCIAL},
+            {RptCmdList.TrainingFinancial, DescList.TRAIN_FINANCIAL},
             {RptCmdList.MixMatch, DescList.MIX_AND_MATCH},
             {RptCmdList.MinimumStock, DescList.MINIMUM_STOCK},
-            {RptCmdList.BestPluSale, DescList.BEST_PLU_SALE},
-            {RptCmdList.BestPluQty, DescList.BEST_PLU_QTY},
-            {RptCmdList.WorstPluSale, DescList.WORST_PLU_SALE},
-            {RptCmdList.WorstPluQty, DescList.WORST_PLU_QTY},
-            {RptCmdList.Ej, DescList.EJ},
+            {RptCmdList.BestByValue, DescList.BEST_PLU_SALE},
+            {RptCmdList.BestByQuantity, DescList.BEST_PLU_QTY},
+            {RptCmdList.WorstByValue, DescList.WORST_PLU_SALE},
+            {RptCmdList.WorstByQuantity, DescList.WORST_PLU_QTY},
+            {RptCmdList.ElectronicJournal, DescList.EJ},
             {RptCmdList.OpenTable, DescList.OPEN_TABLE},
-            {RptCmdList.Void, DescList.VOID}
+            {RptCmdList.VoidTransaction, DescList.VOID}
         };
 
         public DatagridViewCheckBoxHeaderCell rptHeader = new DatagridViewCheckBoxHeaderCell();
@@ -163,11 +163,11 @@ namespace Main.Report
                             RptCmdList cmdlist = (RptCmdList)i;
                             if (cmdlist == RptCmdList.DayReport)
                             {
-                                View.dgvList[RPTCOL_TYPE, i].Value = RptType.RESET.ToString();
+                                View.dgvList[RPTCOL_TYPE, i].Value = RptType.X2.ToString();
                             }
                             else
                             {
-                                View.dgvList[RPTCOL_TYPE, i].Value = RptType.X.ToString();
+                                View.dgvList[RPTCOL_TYPE, i].Value = RptType.X1.ToString();
                             }
                             
                         }
@@ -197,29 +197,29 @@ namespace Main.Report
 
             if (_cmdList == RptCmdList.DayReport)
             {
-                chk.Items.Add(RptType.RESET.ToString());
-                chk.Items.Add(RptType.Z_CLEAR.ToString());
+                chk.Items.Add(RptType.X2.ToString());
+                chk.Items.Add(RptType.Z2.ToString());
             }
             else if (_cmdList == RptCmdList.StockReport || _cmdList == RptCmdList.OpenTable)
             {
-                chk.Items.Add(RptType.X.ToString());
-                chk.Items.Add(RptType.Z.ToString());
+                chk.Items.Add(RptType.X1.ToString());
+                chk.Items.Add(RptType.Z1.ToString());
             }
-            else if (_cmdList >= RptCmdList.BestPluSale && _cmdList <= RptCmdList.WorstPluQty)
+            else if (_cmdList >= RptCmdList.BestByValue && _cmdList <= RptCmdList.WorstByQuantity)
             {
-                chk.Items.Add(RptType.X.ToString());
-                chk.Items.Add(RptType.RESET.ToString());
+                chk.Items.Add(RptType.X1.ToString());
+                chk.Items.Add(RptType.X2.ToString());
             }
-            else if (_cmdList == RptCmdList.MinimumStock || _cmdList == RptCmdList.Ej)
+            else if (_cmdList == RptCmdList.MinimumStock || _cmdList == RptCmdList.ElectronicJournal)
             {
-                chk.Items.Add(RptType.X.ToString());
+                chk.Items.Add(RptType.X1.ToString());
             }
             else
             {
-                chk.Items.Add(RptType.X.ToString());
-                chk.Items.Add(RptType.RESET.ToString());
-                chk.Items.Add(RptType.Z.ToString());
-                chk.Items.Add(RptType.Z_CLEAR.ToString());
+                chk.Items.Add(RptType.X1.ToString());
+                chk.Items.Add(RptType.X2.ToString());
+                chk.Items.Add(RptType.Z1.ToString());
+                chk.Items.Add(RptType.Z2.ToString());
             }
 
             return chk;
@@ -428,7 +428,7 @@ namespace Main.Report
             CommC ecrcomm = null;
             //-- report setup
             ReportInfo reportinfo = new ReportInfo();
-            reportinfo.Type = RptType.X;
+            reportinfo.Type = RptType.X1;
 
             try
             {
@@ -474,7 +474,7 @@ namespace Main.Report
                             case RptCmdList.StockReport:
                                 StockReportM.ReportUp(ecrcomm, SelectedEcr.StoreId, _regid, reportinfo);
                                 break;
-                            case RptCmdList.TrainFinancial:
+                            case RptCmdList.TrainingFinancial:
                                 TrainFinancialReportM.ReportUp(ecrcomm, SelectedEcr.StoreId, _regid, reportinfo);
                                 break;
                             case RptCmdList.MixMatch:
@@ -483,25 +483,25 @@ namespace Main.Report
                             case RptCmdList.MinimumStock:
                                 MinimumStockReportM.ReportUp(ecrcomm, SelectedEcr.StoreId, _regid, reportinfo);
                                 break;
-                            case RptCmdList.BestPluSale:
-                                BestWorstReportM.ReportUp(ecrcomm, SelectedEcr.StoreId, _regid, RptCmdList.BestPluSale, reportinfo);
+                            case RptCmdList.BestByValue:
+                                BestWorstReportM.ReportUp(ecrcomm, SelectedEcr.StoreId, _regid, RptCmdList.BestByValue, reportinfo);
                                 break;
-                            case RptCmdList.BestPluQty:
-                                BestWorstReportM.ReportUp(ecrcomm, SelectedEcr.StoreId, _regid, RptCmdList.BestPluQty, reportinfo);
+                            case RptCmdList.BestByQuantity:
+                                BestWorstReportM.ReportUp(ecrcomm, SelectedEcr.StoreId, _regid, RptCmdList.BestByQuantity, reportinfo);
                                 break;
-                            case RptCmdList.WorstPluSale:
-                                BestWorstReportM.ReportUp(ecrcomm, SelectedEcr.StoreId, _regid, RptCmdList.WorstPluSale, reportinfo);
+                            case RptCmdList.WorstByValue:
+                                BestWorstReportM.ReportUp(ecrcomm, SelectedEcr.StoreId, _regid, RptCmdList.WorstByValue, reportinfo);
                                 break;
-                            case RptCmdList.WorstPluQty:
-                                BestWorstReportM.ReportUp(ecrcomm, SelectedEcr.StoreId, _regid, RptCmdList.WorstPluQty, reportinfo);
+                            case RptCmdList.WorstByQuantity:
+                                BestWorstReportM.ReportUp(ecrcomm, SelectedEcr.StoreId, _regid, RptCmdList.WorstByQuantity, reportinfo);
                                 break;
-                            case RptCmdList.Void:
+                            case RptCmdList.VoidTransaction:
                                 VoidReportM.ReportUp(ecrcomm, SelectedEcr.StoreId, _regid, reportinfo);
                                 break;
                             case RptCmdList.OpenTable:
                                 OpenTableReportM.ReportUp(ecrcomm, SelectedEcr.StoreId, _regid, reportinfo);
                                 break;
-                            case RptCmdList.Ej:
+                            case RptCmdList.ElectronicJournal:
                                 EjReportM.ReportUp(ecrcomm, SelectedEcr.StoreId, _regid, reportinfo);
                                 break;
                         }

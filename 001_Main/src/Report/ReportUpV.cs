@@ -80,7 +80,7 @@ namespace Main.Report
             // Backボタン設定
             this.Back = AppLib_UI.CreateButtons(
                             this.splitContainer1.Panel1, c++, r,
-                            ConstDefine.BtnList.B16_Return,
+                            ConstDefine.BtnList.Back,
                             this.btnBack_Click,
                             this.btnBack_MouseEnter,
                             this.btnBack_MouseLeave);
@@ -88,7 +88,7 @@ namespace Main.Report
             // Upボタン設定
             this.Up = AppLib_UI.CreateButtons(
                             this.splitContainer1.Panel1, c++, r,
-                            ConstDefine.BtnList.B17_Up,
+                            ConstDefine.BtnList.Up,
                             this.btnUp_Click,
                             this.btnUp_MouseEnter,
                             this.btnUp_MouseLeave);
@@ -96,7 +96,7 @@ namespace Main.Report
             // Searchボタン設定
             this.Search = AppLib_UI.CreateButtons(
                             this.splitContainer1.Panel1, c++, r,
-                            ConstDefine.BtnList.CE_Search,
+                            ConstDefine.BtnList.Search,
                             this.btnSearch_Click,
                             this.btnSearch_MouseEnter,
                             this.btnSearch_MouseLeave);
@@ -104,7 +104,7 @@ namespace Main.Report
             // Helpボタン設定
             this.Help = AppLib_UI.CreateButtons(
                             this.splitContainer1.Panel1, c, r++,
-                            ConstDefine.BtnList.DD_Help,
+                            ConstDefine.BtnList.Help,
                             this.btnHelp_Click,
                             this.btnHelp_MouseEnter,
                             this.btnHelp_MouseLeave);
@@ -112,7 +112,7 @@ namespace Main.Report
             // Favoriteボタン設定
             this.Favorite = AppLib_UI.CreateButtons(
                             this.splitContainer1.Panel1, c, r++,
-                            ConstDefine.BtnList.A1_Favorite,
+                            ConstDefine.BtnList.Favorite,
                             this.btnFavor_Click,
                             this.btnFavor_MouseEnter,
                             this.btnFavor_MouseLeave);
@@ -340,13 +340,13 @@ namespace Main.Report
             string command = string.Empty;
             string type = string.Empty;
 
-            // More than one selected row maps to the all-reports command with no type, while
+            // More than one selected row maps to the first report kind and type, while
             // otherwise the command and type are read as text from the first selected row's list
             // and type cells.
             if (this.dgvList.SelectedRows.Count > 1)
             {
-                command = ConstDefine.RptCmdList.ZR_All.ToString();
-                type = ConstDefine.RptType.NO_TYPE.ToString();
+                command = ConstDefine.RptCmdList.Financial.ToString();
+                type = ConstDefine.RptType.X1.ToString();
             }
             else
             {
@@ -401,14 +401,14 @@ namespace Main.Report
 
                 ConstDefine.RptCmdList itemName = (ConstDefine.RptCmdList)e.RowIndex;
 
-                // ZVX rows default to type L, and every other report defaults to NO_TYPE.
-                if (itemName == ConstDefine.RptCmdList.ZVX)
+                // Day rows default to type X2 and every other report to X1, as UpdateReportList sets them.
+                if (itemName == ConstDefine.RptCmdList.DayReport)
                 {
-                    this.dgvList[2, e.RowIndex].Value = ConstDefine.RptType.L.ToString();
+                    this.dgvList[2, e.RowIndex].Value = ConstDefine.RptType.X2.ToString();
                 }
                 else
                 {
-                    this.dgvList[2, e.RowIndex].Value = ConstDefine.RptType.NO_TYPE.ToString();
+                    this.dgvList[2, e.RowIndex].Value = ConstDefine.RptType.X1.ToString();
                 }
 
                 // 全て選択があるので、どこか一つでもチェックがなくなったら、このボタンのチェックを解除する

@@ -51,7 +51,7 @@ namespace Main.Report
         {
             string SelectedComboBoxText = string.Empty;
 
-            if (rptInfo.Report == ConstDefine.RptCmdList.CLK)
+            if (rptInfo.Report == ConstDefine.RptCmdList.Clerk)
             {
                 DataTable dt = ClerkReportM.SelectClkDescTable(SelectedEcr.StoreId, SelectedEcr.RegId, rptInfo);
 
@@ -74,23 +74,23 @@ namespace Main.Report
             {
                 switch (rptInfo.Report)
                 {
-                    case ConstDefine.RptCmdList.FIN: UpdateFinancialReport(); break;
-                    case ConstDefine.RptCmdList.PLU: UpdatePluReport(); break;
-                    case ConstDefine.RptCmdList.TIM: UpdateTimeReport(); break;
-                    case ConstDefine.RptCmdList.DAY: UpdateDayReport(); break;
-                    case ConstDefine.RptCmdList.STK: UpdateStockReport(); break;
-                    case ConstDefine.RptCmdList.CLK: UpdateClerkReport(); break;
-                    case ConstDefine.RptCmdList.GRP: UpdateGroupReport(); break;
-                    case ConstDefine.RptCmdList.TRN: UpdateTrainFinancialReport(); break;
-                    case ConstDefine.RptCmdList.MNM: UpdateMnmReport(); break;
-                    case ConstDefine.RptCmdList.MIN: UpdateMinStockReport(); break;
-                    case ConstDefine.RptCmdList.BBV:
-                    case ConstDefine.RptCmdList.BBQ:
-                    case ConstDefine.RptCmdList.WBV:
-                    case ConstDefine.RptCmdList.WBQ: UpdateBestWorstReport(); break;
-                    case ConstDefine.RptCmdList.EJ: UpdateEjReport(); break;
-                    case ConstDefine.RptCmdList.TBL: UpdateOpenTableReport(); break;
-                    case ConstDefine.RptCmdList.VOD: UpdateVoidReport(); break;
+                    case ConstDefine.RptCmdList.Financial: UpdateFinancialReport(); break;
+                    case ConstDefine.RptCmdList.Plu: UpdatePluReport(); break;
+                    case ConstDefine.RptCmdList.Time: UpdateTimeReport(); break;
+                    case ConstDefine.RptCmdList.DayReport: UpdateDayReport(); break;
+                    case ConstDefine.RptCmdList.StockReport: UpdateStockReport(); break;
+                    case ConstDefine.RptCmdList.Clerk: UpdateClerkReport(); break;
+                    case ConstDefine.RptCmdList.Group: UpdateGroupReport(); break;
+                    case ConstDefine.RptCmdList.TrainingFinancial: UpdateTrainFinancialReport(); break;
+                    case ConstDefine.RptCmdList.MixMatch: UpdateMnmReport(); break;
+                    case ConstDefine.RptCmdList.MinimumStock: UpdateMinStockReport(); break;
+                    case ConstDefine.RptCmdList.BestByValue:
+                    case ConstDefine.RptCmdList.BestByQuantity:
+                    case ConstDefine.RptCmdList.WorstByValue:
+                    case ConstDefine.RptCmdList.WorstByQuantity: UpdateBestWorstReport(); break;
+                    case ConstDefine.RptCmdList.ElectronicJournal: UpdateEjReport(); break;
+                    case ConstDefine.RptCmdList.OpenTable: UpdateOpenTableReport(); break;
+                    case ConstDefine.RptCmdList.VoidTransaction: UpdateVoidReport(); break;
                 }
             }
             catch (Exception ex)
@@ -125,7 +125,7 @@ namespace Main.Report
                 dt = LogoDescFinancialM.SelectTable(SelectedEcr.StoreId, SelectedEcr.RegId);
                 if (dt.Rows.Count == 0)
                 {
-                    LogoDescFinancialM.PgmUpDown(Comm = new CommC(resourcePath + "/finlogo.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.DOWN);
+                    LogoDescFinancialM.PgmUpDown(Comm = new CommC(resourcePath + "/finlogo.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UPLOAD);
                 }
 
                 dt = FinancialReportM.SelectReport(SelectedEcr.StoreId, SelectedEcr.RegId, rptInfo);
@@ -282,7 +282,7 @@ namespace Main.Report
                 dt = LogoDescFinancialM.SelectTable(SelectedEcr.StoreId, SelectedEcr.RegId);
                 if (dt.Rows.Count == 0)
                 {
-                    LogoDescFinancialM.PgmUpDown(Comm = new CommC(resourcePath + "/finlogo.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.DOWN);
+                    LogoDescFinancialM.PgmUpDown(Comm = new CommC(resourcePath + "/finlogo.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UPLOAD);
                 }
 
                 dt = TrainFinancialReportM.SelectReport(SelectedEcr.StoreId, SelectedEcr.RegId, rptInfo);
@@ -516,7 +516,7 @@ namespace Main.Report
                 if (dt.Rows.Count == 0)
                 {
                     //logpgm 다운
-                    LogoDescClerkM.PgmUpDown(Comm = new CommC(resourcePath + "/clklogo.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.DOWN);
+                    LogoDescClerkM.PgmUpDown(Comm = new CommC(resourcePath + "/clklogo.pgm", 1), SelectedEcr.StoreId, SelectedEcr.RegId, ConstDefine.CommDirection.UPLOAD);
 
                     try
                     {
@@ -760,72 +760,72 @@ namespace Main.Report
             switch (prefix)
             {
                 case "FIN":
-                    rptInfo.Report = ConstDefine.RptCmdList.FIN;
-                    rptInfo.Type = ConstDefine.RptType.X;
+                    rptInfo.Report = ConstDefine.RptCmdList.Financial;
+                    rptInfo.Type = ConstDefine.RptType.X1;
                     break;
                 case "TIM":
-                    rptInfo.Report = ConstDefine.RptCmdList.TIM;
-                    rptInfo.Type = ConstDefine.RptType.X;
+                    rptInfo.Report = ConstDefine.RptCmdList.Time;
+                    rptInfo.Type = ConstDefine.RptType.X1;
                     break;
                 case "PLU":
-                    rptInfo.Report = ConstDefine.RptCmdList.PLU;
-                    rptInfo.Type = ConstDefine.RptType.X;
+                    rptInfo.Report = ConstDefine.RptCmdList.Plu;
+                    rptInfo.Type = ConstDefine.RptType.X1;
                     break;
                 case "CLK":
-                    rptInfo.Report = ConstDefine.RptCmdList.CLK;
-                    rptInfo.Type = ConstDefine.RptType.X;
+                    rptInfo.Report = ConstDefine.RptCmdList.Clerk;
+                    rptInfo.Type = ConstDefine.RptType.X1;
                     break;
                 case "GRP":
-                    rptInfo.Report = ConstDefine.RptCmdList.GRP;
-                    rptInfo.Type = ConstDefine.RptType.X;
+                    rptInfo.Report = ConstDefine.RptCmdList.Group;
+                    rptInfo.Type = ConstDefine.RptType.X1;
                     break;
                 case "DAY":
-                    rptInfo.Report = ConstDefine.RptCmdList.DAY;
-                    rptInfo.Type = ConstDefine.RptType.Z;
+                    rptInfo.Report = ConstDefine.RptCmdList.DayReport;
+                    rptInfo.Type = ConstDefine.RptType.Z2;
                     break;
                 case "STK":
-                    rptInfo.Report = ConstDefine.RptCmdList.STK;
-                    rptInfo.Type = ConstDefine.RptType.X;
+                    rptInfo.Report = ConstDefine.RptCmdList.StockReport;
+                    rptInfo.Type = ConstDefine.RptType.X1;
                     break;
                 case "TRN":
-                    rptInfo.Report = ConstDefine.RptCmdList.TRN;
-                    rptInfo.Type = ConstDefine.RptType.X;
+                    rptInfo.Report = ConstDefine.RptCmdList.TrainingFinancial;
+                    rptInfo.Type = ConstDefine.RptType.X1;
                     break;
                 case "MNM":
-                    rptInfo.Report = ConstDefine.RptCmdList.MNM;
-                    rptInfo.Type = ConstDefine.RptType.X;
+                    rptInfo.Report = ConstDefine.RptCmdList.MixMatch;
+                    rptInfo.Type = ConstDefine.RptType.X1;
                     break;
                 case "MIN":
-                    rptInfo.Report = ConstDefine.RptCmdList.MIN;
-                    rptInfo.Type = ConstDefine.RptType.X;
+                    rptInfo.Report = ConstDefine.RptCmdList.MinimumStock;
+                    rptInfo.Type = ConstDefine.RptType.X1;
                     break;
                 case "BBV":
-                    rptInfo.Report = ConstDefine.RptCmdList.BBV;
-                    rptInfo.Type = ConstDefine.RptType.X;
+                    rptInfo.Report = ConstDefine.RptCmdList.BestByValue;
+                    rptInfo.Type = ConstDefine.RptType.X1;
                     break;
                 case "BBQ":
-                    rptInfo.Report = ConstDefine.RptCmdList.BBQ;
-                    rptInfo.Type = ConstDefine.RptType.X;
+                    rptInfo.Report = ConstDefine.RptCmdList.BestByQuantity;
+                    rptInfo.Type = ConstDefine.RptType.X1;
                     break;
                 case "WBV":
-                    rptInfo.Report = ConstDefine.RptCmdList.WBV;
-                    rptInfo.Type = ConstDefine.RptType.X;
+                    rptInfo.Report = ConstDefine.RptCmdList.WorstByValue;
+                    rptInfo.Type = ConstDefine.RptType.X1;
                     break;
                 case "WBQ":
-                    rptInfo.Report = ConstDefine.RptCmdList.WBQ;
-                    rptInfo.Type = ConstDefine.RptType.X;
+                    rptInfo.Report = ConstDefine.RptCmdList.WorstByQuantity;
+                    rptInfo.Type = ConstDefine.RptType.X1;
                     break;
                 case "EJ_":
-                    rptInfo.Report = ConstDefine.RptCmdList.EJ;
-                    rptInfo.Type = ConstDefine.RptType.X;
+                    rptInfo.Report = ConstDefine.RptCmdList.ElectronicJournal;
+                    rptInfo.Type = ConstDefine.RptType.X1;
                     break;
                 case "TBL":
-                    rptInfo.Report = ConstDefine.RptCmdList.TBL;
-                    rptInfo.Type = ConstDefine.RptType.X;
+                    rptInfo.Report = ConstDefine.RptCmdList.OpenTable;
+                    rptInfo.Type = ConstDefine.RptType.X1;
                     break;
                 case "VOD":
-                    rptInfo.Report = ConstDefine.RptCmdList.VOD;
-                    rptInfo.Type = ConstDefine.RptType.X;
+                    rptInfo.Report = ConstDefine.RptCmdList.VoidTransaction;
+                    rptInfo.Type = ConstDefine.RptType.X1;
                     break;
             }
 

@@ -43,7 +43,7 @@ namespace Main.Report
             int y = 0;
             Back = AppLib_UI.CreateButtons(splitContainer1.Panel1, x++, y, ConstDefine.BtnList.Back, this.btnBack_Click, btnBack_MouseEnter, btnBack_MouseLeave);
             Excel = AppLib_UI.CreateButtons(splitContainer1.Panel1, x++, y, ConstDefine.BtnList.Excel, this.btnExcel_Click, btnExcel_MouseEnter, btnExcel_MouseLeave);
-            Print = AppLib_UI.CreateButtons(splitContainer1.Panel1, x++, y, ConstDefine.BtnList.Print, this.btnPrint_Click, btnPrint_MouseEnter, btnPrint_MouseLeave);
+            Print = AppLib_UI.CreateButtons(splitContainer1.Panel1, x++, y, ConstDefine.BtnList.IPrint, this.btnPrint_Click, btnPrint_MouseEnter, btnPrint_MouseLeave);
             Help = AppLib_UI.CreateButtons(splitContainer1.Panel1, x, y++, ConstDefine.BtnList.Help, this.btnHelp_Click, btnHelp_MouseEnter, btnHelp_MouseLeave);
             Home = AppLib_UI.CreateButtons(splitContainer1.Panel1, x, y++, ConstDefine.BtnList.Home, this.btnHome_Click, btnHome_MouseEnter, btnHome_MouseLeave);
 
@@ -57,7 +57,7 @@ namespace Main.Report
             dgvList.ColumnHeadersDefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleCenter;
             dgvList.BorderStyle = BorderStyle.None;
 
-            grpClerk.Visible = _rptInfo.Report == ConstDefine.RptCmdList.ClerkReport;
+            grpClerk.Visible = _rptInfo.Report == ConstDefine.RptCmdList.Clerk;
 
             string strFileName = _rptInfo.DateTime.Replace(":", "");
             strFileName = strFileName.Replace("-", "");
@@ -81,7 +81,7 @@ namespace Main.Report
             int x = 0;
             int y = 0;
             AppLib_UI.CreateButtons(splitContainer1.Panel1, x++, y, ConstDefine.BtnList.Back, this.btnBack_Click);
-            AppLib_UI.CreateButtons(splitContainer1.Panel1, x++, y, ConstDefine.BtnList.Print, this.btnPrint_Click);
+            AppLib_UI.CreateButtons(splitContainer1.Panel1, x++, y, ConstDefine.BtnList.IPrint, this.btnPrint_Click);
             AppLib_UI.CreateButtons(splitContainer1.Panel1, x, y++, ConstDefine.BtnList.Help, this.btnHelp_Click);
             AppLib_UI.CreateButtons(splitContainer1.Panel1, x, y++, ConstDefine.BtnList.Home, this.btnHome_Click);
 
@@ -183,20 +183,20 @@ namespace Main.Report
 
             switch (m_Type)
             {
-                case ConstDefine.RptCmdList.ExceptionReport:
-                case ConstDefine.RptCmdList.LineVoidReport:
-                case ConstDefine.RptCmdList.EoDSalesReport:
-                case ConstDefine.RptCmdList.LineDiscountReport:
-                case ConstDefine.RptCmdList.TrxVoidReport:
-                case ConstDefine.RptCmdList.HourlyReport:
+                case ConstDefine.RptCmdList.Plu:
+                case ConstDefine.RptCmdList.BestByValue:
+                case ConstDefine.RptCmdList.BestByQuantity:
+                case ConstDefine.RptCmdList.WorstByValue:
+                case ConstDefine.RptCmdList.WorstByQuantity:
+                case ConstDefine.RptCmdList.OpenTable:
                     intCol = 3;
                     break;
-                case ConstDefine.RptCmdList.PLUListing:
+                case ConstDefine.RptCmdList.ElectronicJournal:
                 default:
                     intCol = 2;
                     break;
             }
-            if ((m_Type != ConstDefine.RptCmdList.PLUListing) && (m_Type != ConstDefine.RptCmdList.TaxReport) && (m_Type != ConstDefine.RptCmdList.WorkPeriods))
+            if ((m_Type != ConstDefine.RptCmdList.ElectronicJournal) && (m_Type != ConstDefine.RptCmdList.StockReport) && (m_Type != ConstDefine.RptCmdList.MinimumStock))
             {
                 for (int i = 0; i < dgvList.RowCount; i++)
                 {
@@ -218,7 +218,7 @@ namespace Main.Report
                                 dgvList[intCol, i].Value = dgvList[intCol, i].Value.ToString();
                             }
 
-                            if ((m_Type == ConstDefine.RptCmdList.AdjustmentReport) || (m_Type == ConstDefine.RptCmdList.InflowReport))
+                            if ((m_Type == ConstDefine.RptCmdList.Financial) || (m_Type == ConstDefine.RptCmdList.TrainingFinancial))
                             {
                                 if (i == 42)
                                 {
@@ -279,16 +279,16 @@ namespace Main.Report
 
             switch (m_Type)
             {
-                case ConstDefine.RptCmdList.ExceptionReport:
-                case ConstDefine.RptCmdList.LineVoidReport:
-                case ConstDefine.RptCmdList.EoDSalesReport:
-                case ConstDefine.RptCmdList.LineDiscountReport:
-                case ConstDefine.RptCmdList.TrxVoidReport:
-                case ConstDefine.RptCmdList.HourlyReport:
+                case ConstDefine.RptCmdList.Plu:
+                case ConstDefine.RptCmdList.BestByValue:
+                case ConstDefine.RptCmdList.BestByQuantity:
+                case ConstDefine.RptCmdList.WorstByValue:
+                case ConstDefine.RptCmdList.WorstByQuantity:
+                case ConstDefine.RptCmdList.OpenTable:
                     T1 = 2;
                     T2 = 3;
                     break;
-                case ConstDefine.RptCmdList.PLUListing:
+                case ConstDefine.RptCmdList.ElectronicJournal:
                     return;
                 default:
                     T1 = 1;
@@ -330,30 +330,30 @@ namespace Main.Report
 
                 switch (m_Type)
                 {
-                    case ConstDefine.RptCmdList.ExceptionReport:
+                    case ConstDefine.RptCmdList.Plu:
                         intCol = 3;
                         break;
-                    case ConstDefine.RptCmdList.OpenCloseReport:
+                    case ConstDefine.RptCmdList.Financial:
                         intCol = 2;
                         break;
-                    case ConstDefine.RptCmdList.HourlyReport:
+                    case ConstDefine.RptCmdList.OpenTable:
                         intCol = 3;
                         break;
-                    case ConstDefine.RptCmdList.LineVoidReport:
+                    case ConstDefine.RptCmdList.BestByValue:
                         intCol = 3;
                         break;
-                    case ConstDefine.RptCmdList.EoDSalesReport:
+                    case ConstDefine.RptCmdList.BestByQuantity:
                         intCol = 3;
                         break;
-                    case ConstDefine.RptCmdList.LineDiscountReport:
+                    case ConstDefine.RptCmdList.WorstByValue:
                         intCol = 3;
                         break;
-                    case ConstDefine.RptCmdList.TrxVoidReport:
+                    case ConstDefine.RptCmdList.WorstByQuantity:
                         intCol = 3;
                         break;
-                    case ConstDefine.RptCmdList.TaxReport:
+                    case ConstDefine.RptCmdList.StockReport:
                         break;
-                    case ConstDefine.RptCmdList.WorkPeriods:
+                    case ConstDefine.RptCmdList.MinimumStock:
                         break;
                     default:
                         intCol = 2;
@@ -361,14 +361,14 @@ namespace Main.Report
                 }
                 switch (m_Type)
                 {
-                    case ConstDefine.RptCmdList.TaxReport:
+                    case ConstDefine.RptCmdList.StockReport:
                         break;
-                    case ConstDefine.RptCmdList.WorkPeriods:
+                    case ConstDefine.RptCmdList.MinimumStock:
                         break;
                     default:
                         if (e.ColumnIndex == intCol)
                         {
-                            if (txtSymbol.Text == "" || e.RowIndex == 42)
+                            if (txtSymbol.Text == "" || (e.RowIndex == 42 && (m_Type == ConstDefine.RptCmdList.Financial || m_Type == ConstDefine.RptCmdList.TrainingFinancial)))
                             {
                                 e.Value = String.Format("{0}", e.Value);
                             }

@@ -115,6 +115,7 @@ namespace Main.Report
                         catch
                         {
                             trans.Rollback();
+                            throw;
                         }
                         finally
                         {

@@ -8,7 +8,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data.SQLite;
-using Common.SQLiteDatabase;
+using Common;
 using System.Data;
 using Common.EcrData;
 using Common.EcrData.Report;
@@ -143,14 +143,15 @@ namespace Main.Report
                                 comm.CommandText = db.GetInsertQuery(tableName, column);
                                 comm.ExecuteNonQuery();
                             }
+                            tran.Commit();
                         }
                         catch (Exception)
                         {
                             tran.Rollback();
+                            throw;
                         }
                         finally
                         {
-                            tran.Commit();
                             conn.Close();
                         }
                     }

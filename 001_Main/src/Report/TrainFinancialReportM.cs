@@ -132,6 +132,7 @@ namespace Main.Report
                         catch
                         {
                             trans.Rollback();
+                            throw;
                         }
                         finally
                         {

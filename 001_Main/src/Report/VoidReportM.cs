@@ -106,10 +106,11 @@ namespace Main.Report
 								cmd.CommandText = db.GetInsertQuery( tableName, columns );
 								cmd.ExecuteNonQuery();
 							}
+							tran.Commit();
 						} catch {
 							tran.Rollback();
+							throw;
 						} finally {
-							tran.Commit();
 							conn.Close();
 						}
 					}

@@ -4,17 +4,12 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Reflection;
 using Common;
-using Common.Interface;
 using Common.Define;
-using Common.InterCommon;
 using Main.BaseForm;
 using Main.AppLibrary;
 using Main.MainForm;
-using Main.DbControl;
 using Main.Resources;
 using Main.Resources.Language;
-using Main.Function;
-using Main.Manager;
 using Main.Initialization;
 using System.IO;
 
@@ -56,19 +51,19 @@ namespace Main.Setting
             int x = 0;
             int y = 0;
 
-            Back = AppLib_UI.CreateButtons(splitContainer1.Panel1, x++, y, ConstDefine.BtnList.BACK
+            Back = AppLib_UI.CreateButtons(splitContainer1.Panel1, x++, y, ConstDefine.BtnList.Back
                 , new System.EventHandler(btnBack_Click)
                 , new System.EventHandler(btnBack_MouseEnter)
                 , new System.EventHandler(btnBack_MouseLeave));
-            Save = AppLib_UI.CreateButtons(splitContainer1.Panel1, x++, y, ConstDefine.BtnList.SAVE
+            Save = AppLib_UI.CreateButtons(splitContainer1.Panel1, x++, y, ConstDefine.BtnList.Save
                 , new System.EventHandler(btnSave_Click)
                 , new System.EventHandler(btnSave_MouseEnter)
                 , new System.EventHandler(btnSave_MouseLeave));
-            Help = AppLib_UI.CreateButtons(splitContainer1.Panel1, x, y++, ConstDefine.BtnList.HELP
+            Help = AppLib_UI.CreateButtons(splitContainer1.Panel1, x, y++, ConstDefine.BtnList.Help
                 , new System.EventHandler(btnHelp_Click)
                 , new System.EventHandler(btnHelp_MouseEnter)
                 , new System.EventHandler(btnHelp_MouseLeave));
-            Favorite = AppLib_UI.CreateButtons(splitContainer1.Panel1, x, y++, ConstDefine.BtnList.FAVORITE
+            Favorite = AppLib_UI.CreateButtons(splitContainer1.Panel1, x, y++, ConstDefine.BtnList.Favorite
                 , new System.EventHandler(btnFavor_Click)
                 , new System.EventHandler(btnFavor_MouseEnter)
                 , new System.EventHandler(btnFavor_MouseLeave));

@@ -10,7 +10,7 @@ using System.IO.Ports;
 using System.Data;
 
 using Main.Resources.Language;
-using Common.SQLiteDatabase;
+using static Common.SQLiteDatabase;
 
 using Main.MainForm;
 using Main.Communication.Network;
@@ -183,7 +183,7 @@ namespace Main.Setting
                 }
                 
                 // 레지스터 신규 생성일 경우
-                if (addtype == AddType.ADD)
+                if (addtype == AddType.INSERT)
                 {
                     for (int i = 0; i < View.lvReg.Items.Count; i++)
                     {
@@ -215,7 +215,7 @@ namespace Main.Setting
                 
 
                 // Update일 경우 선택된 것의 Register ID를 설정
-                if (addtype == AddType.MODIFY)
+                if (addtype == AddType.UPDATE)
                 {
                     if (View.lvReg.SelectedItems.Count == 0)
                     {
@@ -241,7 +241,7 @@ namespace Main.Setting
                 createdEcr.SerialPortCount = "3 PORT";
 
                 // 저장할 데이터를 데이터베이스 저장
-                if (addtype == AddType.ADD)
+                if (addtype == AddType.INSERT)
                 {
                     SetRegisterM.InsertData(createdEcr);
                 }
@@ -262,7 +262,7 @@ namespace Main.Setting
 
                 ClearRegisterData();
                 
-                if (addtype == AddType.MODIFY)
+                if (addtype == AddType.UPDATE)
                 {
                     MainFormV.ShowMsgBox(DescList.MSG_SAVED);
                 }
@@ -386,7 +386,7 @@ namespace Main.Setting
             View.txtRegName.Text = "";
             View.txtRegName.Select();
             View.txtIPAddress.Text = "";
-            View.addtype = AddType.ADD;
+            View.addtype = AddType.INSERT;
             View.rdoSerial.Checked = true;
             View.lblPort.Visible = true;
             View.cmbPort.Visible = true;

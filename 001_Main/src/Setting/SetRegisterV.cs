@@ -1,7 +1,7 @@
 namespace Main.Setting
 {
     using Common.Define;
-    using Common.SQLiteDatabase;
+    using static Common.SQLiteDatabase;
     using CodeBureau;
     using Main;
     using Main.AppLibrary;
@@ -205,7 +205,7 @@ namespace Main.Setting
         private void btnSave_Click(object sender, EventArgs e)
         {
             this.Controller.SaveData(this.addtype);
-            this.addtype = AddType.NONE;
+            this.addtype = AddType.INSERT;
             foreach (Control control in this.splitContainer1.Panel1.Controls)
             {
                 string name = control.Name;

@@ -2,7 +2,7 @@
  * Shows the list of stores next to an edit panel for one store's name, phone, address and memo.
  * The constructor builds the controls, then creates a SetStoreC controller that does the data
  * work: filling the list, copying a selected store into the text boxes, saving, deleting and
- * opening register setup. The form keeps a New/Modify mode in addtype and enables the buttons to
+ * opening register setup. The form keeps an INSERT/UPDATE mode in addtype and enables the buttons to
  * match it. The Shown event, a change of selection and a save each switch that mode and the
  * buttons together. The buttons are found by name in splitContainer1.Panel1, so the names
  * btnCreate, btnSave, btnRemove and btnSelect must stay as they are.
@@ -13,7 +13,7 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Data;
 
-using Common.SQLiteDatabase;
+using Common;
 
 using Main.Properties;
 using Main.Resources.Language;
@@ -96,7 +96,7 @@ namespace Main.Setting
 
             this.txtStoreName.Select();
 
-            // Starts in New mode: only Create is enabled. The foreach casts every control in
+            // Starts in INSERT mode: only Create is enabled. The foreach casts every control in
             // Panel1 to Button, so only buttons may be placed there.
             foreach (Button btn in splitContainer1.Panel1.Controls)
             {
@@ -222,12 +222,12 @@ namespace Main.Setting
 
         private void btnSave_Click(object sender, EventArgs e)
         {
-            // Saves in Modify mode, since Save is enabled only while a store is selected.
-            // Afterwards the form goes back to New mode, reloads the list and puts the buttons in
+            // Saves in UPDATE mode, since Save is enabled only while a store is selected.
+            // Afterwards the form goes back to INSERT mode, reloads the list and puts the buttons in
             // the same state as on Shown.
             Controller.SaveData(addtype);
 
-            this.addtype = SQLiteDatabase.AddType.New;
+            this.addtype = SQLiteDatabase.AddType.INSERT;
             this.Controller.UpdateStoreListview();
             this.txtStoreName.Select();
 
@@ -282,11 +282,11 @@ namespace Main.Setting
                 {
                     if (btn.Name == "btnCreate")
                     {
-                        // Copying the item's data into the text boxes and switching to Modify
+                        // Copying the item's data into the text boxes and switching to UPDATE
                         // happen inside the btnCreate branch. They therefore run only if Panel1
                         // holds a button with that name.
                         this.Controller.UpdateStoreDataControls(lvStore.SelectedItems[0].Index);
-                        addtype = SQLiteDatabase.AddType.Modify;
+                        addtype = SQLiteDatabase.AddType.UPDATE;
                         btn.Enabled = false;
                     }
                     else if (btn.Name == "btnSave")
@@ -310,9 +310,9 @@ namespace Main.Setting
                     if (btn.Name == "btnCreate")
                     {
                         // With nothing selected, the fields are cleared and the form returns to
-                        // New mode, with the cursor in the name box ready for a new store.
+                        // INSERT mode, with the cursor in the name box ready for a new store.
                         Controller.ClearStoreData();
-                        addtype = SQLiteDatabase.AddType.New;
+                        addtype = SQLiteDatabase.AddType.INSERT;
                         this.txtStoreName.Select();
                         this.txtStoreName.Focus();
                         btn.Enabled = true;

@@ -3,7 +3,6 @@
  */
 using Common;
 using Common.Define;
-using Common.EcrData.Program.Miscellaneous;
 using Main.AppLibrary;
 using Main.MainForm;
 using System.Windows.Forms;
