@@ -590,6 +590,7 @@ namespace Main.Setting
                         }
 
                         UpdateRegisterListview();
+                        mainFormV.Controller.UpdateConnTreeview();
                         return;
                     }
                 }

@@ -1,0 +1,474 @@
+/*
+ * The register link (issues 5 and 6): each job as the program runs it, against the register
+ * stand-in (stubs/EcrStandIn) started as a process on a loopback address of its own. The network
+ * search runs only inside two network namespaces that its test makes and deletes.
+ */
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Data;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using System.Threading;
+using System.Windows.Forms;
+using Common.EcrData;
+using Common.protocolLow;
+using Main.Communication;
+using Main.Communication.Network;
+using Main.Initialization;
+using Main.MainForm;
+using Main.Setting;
+using Xunit;
+using Units = Common.EcrData.Program;
+
+namespace Tests
+{
+    /// <summary>The main window whose controller and connection list the link jobs use.</summary>
+    public class LinkFixture : IDisposable
+    {
+        public readonly MainFormV Main;
+
+        public LinkFixture()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "link" + Path.GetRandomFileName());
+            Directory.CreateDirectory(dir);
+            InitIni.iniPath = Path.Combine(dir, "config.ini");
+            InitIni.Initialization();
+            InitDatabase.CreateDefaultTable();
+            Main = new MainFormV();
+        }
+
+        public void Dispose()
+        {
+            Main.Dispose();
+        }
+    }
+
+    /// <summary>A register stand-in process (NR-300 V1.00) whose output lines are kept.</summary>
+    public sealed class LinkRegister : IDisposable
+    {
+        private static int last = 40;
+        public readonly string Ip;
+        public readonly string Mac;
+        private readonly List<string> lines = new List<string>();
+        private readonly Process process;
+
+        public static string NextIp()
+        {
+            return "127.0.13." + Interlocked.Increment(ref last);
+        }
+
+        public static string MacOf(string ip)
+        {
+            return "00:10:" + string.Join(":", ip.Split('.').Select(part => int.Parse(part).ToString("X2")));
+        }
+
+        /// <param name="netns">the network namespace it runs in, or null for the test's own</param>
+        public LinkRegister(string ip, string netns, string options)
+        {
+            Ip = ip;
+            Mac = MacOf(ip);
+            string exe = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(Source()), "../stubs/EcrStandIn/bin/Debug/net48/EcrStandIn.exe"));
+            string command = "\"" + exe + "\" " + Ip + " NR-300 V1.00 " + Mac + " " + options;
+            ProcessStartInfo start = netns == null
+                ? new ProcessStartInfo("mono", command)
+                : new ProcessStartInfo("ip", "netns exec " + netns + " mono " + command);
+            start.UseShellExecute = false;
+            start.RedirectStandardOutput = true;
+            start.RedirectStandardInput = true;
+            process = Process.Start(start);
+            ManualResetEvent listening = new ManualResetEvent(false);
+            Thread reader = new Thread(() =>
+            {
+                string line;
+                while ((line = process.StandardOutput.ReadLine()) != null)
+                {
+                    lock (lines)
+                        lines.Add(line);
+                    if (line.Contains("listening"))
+                        listening.Set();
+                }
+            });
+            reader.IsBackground = true;
+            reader.Start();
+            Assert.True(listening.WaitOne(30000), "stand-in on " + Ip + " did not start");
+        }
+
+        private static string Source([CallerFilePath] string path = "")
+        {
+            return path;
+        }
+
+        public List<string> Lines(string part)
+        {
+            lock (lines)
+                return lines.Where(line => line.Contains(part)).ToList();
+        }
+
+        public void Dispose()
+        {
+            if (!process.HasExited)
+                process.Kill();
+            process.WaitForExit();
+        }
+    }
+
+    [Collection("Database")]
+    public class LinkTests : IClassFixture<LinkFixture>, IDisposable
+    {
+        private readonly MainFormV main;
+        private readonly List<IDisposable> owned = new List<IDisposable>();
+        private int storeId;
+        private string storeDesc;
+
+        public LinkTests(LinkFixture fixture)
+        {
+            main = fixture.Main;
+        }
+
+        public void Dispose()
+        {
+            for (int i = owned.Count - 1; i >= 0; i--)
+                owned[i].Dispose();
+        }
+
+        private LinkRegister Register(string ip, string options)
+        {
+            LinkRegister ecr = new LinkRegister(ip, null, options);
+            owned.Add(ecr);
+            return ecr;
+        }
+
+        /// <summary>A new store with one Ethernet register at the address, as Register setup stores it.</summary>
+        private EcrInfo Stored(string ip)
+        {
+            storeDesc = "LINK " + Path.GetRandomFileName();
+            SetStoreM.InsertData(new EcrInfo { StoreDesc = storeDesc, Tel = "", Addr = "", Comment = "" });
+            storeId = EcrInfo.GetAllStoreId().First(id => EcrInfo.GetStoreInfo(id).StoreDesc == storeDesc);
+            SetRegisterM.InsertData(new EcrInfo
+            {
+                StoreId = storeId, RegDesc = "REG", Model = "NR-300", Keyboard = "35KEY", Printer = "2INCH,1ST",
+                Version = "", CheckSum = "", CommType = "ETHERNET", CommPort = "", BaudRate = "",
+                IPAddr = ip, MacAddr = LinkRegister.MacOf(ip), ProtoVer = "", SerialPortCount = "2 PORT"
+            });
+            int regId = EcrInfo.GetRegIdwithDesc(storeId, "REG");
+            EcrInfo ecr = EcrInfo.GetAllEcrInfo(storeId, regId);
+            ecr.StoreId = storeId;
+            ecr.RegId = regId;
+            return ecr;
+        }
+
+        /// <summary>Runs a worker of the main window's controller as the connection tree's menu starts it; true on a communication error.</summary>
+        private bool Work(string worker)
+        {
+            main.Controller.commError = false;
+            typeof(MainFormC).GetMethod(worker, BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(main.Controller, new object[] { null, new DoWorkEventArgs(null) });
+            return main.Controller.commError;
+        }
+
+        private bool Connected(string mac)
+        {
+            lock (main.connectEcr)
+                return main.connectEcr.Any(ecr => ecr.MacAddr == mac);
+        }
+
+        private static void WaitFor(Func<bool> done)
+        {
+            for (int i = 0; i < 200 && !done(); i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(50);
+            }
+            Assert.True(done());
+        }
+
+        [Fact]
+        public void CheckStatusSucceedsWithTheRegisterUpAndFailsWithItDown()
+        {
+            string ip = LinkRegister.NextIp();
+            main.Controller.ecr = Stored(ip);
+            LinkRegister ecr = Register(ip, "");
+            Assert.False(Work("checkStatusWorker_DoWork"));
+
+            ecr.Dispose();
+            WaitFor(() => AcceptServer.getObject().GetEcrInfoWithMAC(ecr.Mac) == null);
+            Assert.True(Work("checkStatusWorker_DoWork"));
+
+            // back on its address, the register is reached again: its old session went with it
+            Register(ip, "");
+            Assert.False(Work("checkStatusWorker_DoWork"));
+        }
+
+        [Fact]
+        public void EcrInformationShowsWhatTheRegisterReports()
+        {
+            string ip = LinkRegister.NextIp();
+            main.Controller.ecr = Stored(ip);
+            Register(ip, "");
+
+            Assert.False(Work("ECRInformationWorker_DoWork"));
+
+            Units.EthernetCommInfo info = (Units.EthernetCommInfo)typeof(MainFormC)
+                .GetField("ecrInfo", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main.Controller);
+            Assert.Equal(new[] { "NR-300", "V1.00", "a/b/c", ip, LinkRegister.MacOf(ip) },
+                new[] { info.Model, info.Version, info.CheckSum, info.IPAddr, info.MacAddr });
+        }
+
+        [Fact]
+        public void AWrongPasswordIsRefused()
+        {
+            LinkRegister ecr = Register(LinkRegister.NextIp(), "--password 87654321");
+
+            Exception refused = Assert.Throws<Exception>(() => new CommC(ecr.Ip, ecr.Mac, AcceptServer.password));
+
+            Assert.Equal("Wrong Password", refused.Message);
+            Assert.Null(AcceptServer.getObject().GetEcrInfoWithMAC(ecr.Mac));
+        }
+
+        [Fact]
+        public void ARegisterThatDialsTheAcceptServerIsServedOnItsSessionUntilItGoes()
+        {
+            string ip = LinkRegister.NextIp();
+            Stored(ip);
+            LinkRegister ecr = Register(ip, "--accept 127.0.0.1");
+            WaitFor(() => AcceptServer.getObject().GetEcrInfoWithMAC(ecr.Mac) != null && Connected(ecr.Mac));
+            int echoes = ecr.Lines("accept server 127.0.0.1: Request ECHO").Count;
+
+            new CommC(ecr.Ip, ecr.Mac, AcceptServer.password).sendEcho();
+
+            WaitFor(() => ecr.Lines("accept server 127.0.0.1: Request ECHO").Count == echoes + 1);
+            Assert.Empty(ecr.Lines("tcp "));
+
+            ecr.Dispose();
+            WaitFor(() => AcceptServer.getObject().GetEcrInfoWithMAC(ecr.Mac) == null && !Connected(ecr.Mac));
+        }
+
+        [Fact]
+        public void AProgramSentDownReadsBackUpEqual()
+        {
+            LinkRegister ecr = Register(LinkRegister.NextIp(), "");
+            EcrData<Units.Plu> defaults = new EcrData<Units.Plu>();
+            defaults.AddUnit(File.ReadAllBytes(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resource", "NR-300", "plu.pgm")));
+            EcrData<Units.Plu> down = new EcrData<Units.Plu>();
+            down.AddUnit(defaults.ToArray(0, 5));
+            for (int i = 0; i < down.UnitCount; i++)
+            {
+                down.DataUnit[i].Description = "LINK " + i;
+                down.DataUnit[i].Price1 = (uint)(100 * i + 5);
+            }
+            TcpClient tcp = new TcpClient();
+            tcp.Connect(ecr.Ip, 23057);
+            TcpIpClient link = new TcpIpClient(tcp);
+            try
+            {
+                CommC comm = new CommC(link);
+                comm.pgmDown<Units.Plu>(down);
+                EcrData<Units.Plu> up = comm.pgmUp<Units.Plu>(new EcrData<Units.Plu>());
+
+                Assert.Equal(down.ToArray(0, down.UnitCount), up.ToArray(0, up.UnitCount));
+            }
+            finally
+            {
+                link.Close();
+            }
+        }
+
+        private const int CLONE_NEWNS = 0x00020000;
+        private const int CLONE_NEWUTS = 0x04000000;
+        private const int CLONE_NEWNET = 0x40000000;
+        private const ulong MS_BIND = 4096;
+        private const ulong MS_REC = 16384;
+        private const ulong MS_PRIVATE = 1 << 18;
+
+        [DllImport("libc", SetLastError = true)]
+        private static extern int open(string path, int flags);
+
+        [DllImport("libc", SetLastError = true)]
+        private static extern int close(int fd);
+
+        [DllImport("libc", SetLastError = true)]
+        private static extern int setns(int fd, int nstype);
+
+        [DllImport("libc", SetLastError = true)]
+        private static extern int unshare(int flags);
+
+        [DllImport("libc", SetLastError = true)]
+        private static extern int mount(string source, string target, string fstype, ulong flags, IntPtr data);
+
+        [DllImport("libc", SetLastError = true)]
+        private static extern int sethostname(string name, IntPtr length);
+
+        private static bool Ip(string arguments)
+        {
+            try
+            {
+                ProcessStartInfo start = new ProcessStartInfo("ip", arguments);
+                start.UseShellExecute = false;
+                start.RedirectStandardError = true;
+                Process ip = Process.Start(start);
+                ip.StandardError.ReadToEnd();
+                return ip.WaitForExit(10000) && ip.ExitCode == 0;
+            }
+            catch (Win32Exception)
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Runs the action on a thread of its own in the network namespace, with the host name given
+        /// resolving to the address given (own UTS and mount namespace, hosts file bound over
+        /// /etc/hosts); the rest of the test process stays where it is. False when the thread can't
+        /// enter them.
+        /// </summary>
+        private static bool InNetns(string netns, string host, string address, Action action)
+        {
+            string hosts = Path.Combine(Path.GetTempPath(), "hosts" + Path.GetRandomFileName());
+            File.WriteAllText(hosts, "127.0.0.1 localhost\n" + address + " " + host + "\n");
+            bool entered = false;
+            Exception failed = null;
+            Thread thread = new Thread(() =>
+            {
+                int fd = open("/var/run/netns/" + netns, 0);
+                entered = fd >= 0 && setns(fd, CLONE_NEWNET) == 0
+                    && unshare(CLONE_NEWNS | CLONE_NEWUTS) == 0
+                    && mount(null, "/", null, MS_REC | MS_PRIVATE, IntPtr.Zero) == 0
+                    && mount(hosts, "/etc/hosts", null, MS_BIND, IntPtr.Zero) == 0
+                    && sethostname(host, (IntPtr)host.Length) == 0;
+                if (fd >= 0)
+                    close(fd);
+                if (!entered)
+                    return;
+                try
+                {
+                    action();
+                }
+                catch (Exception err)
+                {
+                    failed = err;
+                }
+            });
+            thread.Start();
+            Assert.True(thread.Join(60000), "the search did not end");
+            File.Delete(hosts);
+            if (failed != null)
+                throw new Exception("in the network namespace", failed);
+            return entered;
+        }
+
+        /// <summary>Runs what the action starts, answering each message box it shows.</summary>
+        private static void Answer(DialogResult answer, Action action)
+        {
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+            timer.Interval = 200;
+            timer.Tick += delegate
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                {
+                    if (form.GetType().Name.Contains("MessageBox"))
+                        form.DialogResult = answer;
+                }
+            };
+            timer.Start();
+            try
+            {
+                action();
+            }
+            finally
+            {
+                timer.Stop();
+                timer.Dispose();
+            }
+        }
+
+        private List<string> StoredMacs()
+        {
+            return SetRegisterM.SelectTable(storeId).Rows.Cast<DataRow>().Select(row => row["MACADDR"].ToString()).ToList();
+        }
+
+        [Fact]
+        public void ASearchOffersAndAddsOnlyTheRegistersNotYetStored()
+        {
+            // the program's side 10.231.79.1, two registers on the other side of a veth pair
+            string tag = "lk" + Process.GetCurrentProcess().Id;
+            string pc = tag + "pc";
+            string ecrs = tag + "ecr";
+            try
+            {
+                if (!(Ip("netns add " + pc) && Ip("netns add " + ecrs)
+                    && Ip("-n " + pc + " link add " + tag + "a type veth peer name " + tag + "b netns " + ecrs)
+                    && Ip("-n " + pc + " addr add 10.231.79.1/24 brd + dev " + tag + "a")
+                    && Ip("-n " + ecrs + " addr add 10.231.79.2/24 brd + dev " + tag + "b")
+                    && Ip("-n " + ecrs + " addr add 10.231.79.3/24 brd + dev " + tag + "b")
+                    && Ip("-n " + pc + " link set " + tag + "a up") && Ip("-n " + ecrs + " link set " + tag + "b up")
+                    && Ip("-n " + pc + " link set lo up") && Ip("-n " + ecrs + " link set lo up")))
+                {
+                    Console.WriteLine("LinkTests: no network namespaces here, the search was not run");
+                    return;
+                }
+                Stored("10.231.79.2");
+                owned.Add(new LinkRegister("10.231.79.2", ecrs, ""));
+                owned.Add(new LinkRegister("10.231.79.3", ecrs, ""));
+
+                SetStoreV stores = new SetStoreV(main);
+                owned.Add(stores);
+                stores.Show();
+                Application.DoEvents();
+                stores.lvStore.Items[Array.IndexOf(EcrInfo.GetAllStoreId(), storeId)].Selected = true;
+                SetRegisterV registers = new SetRegisterV(main, stores);
+                owned.Add(registers);
+                object controller = typeof(SetRegisterV).GetField("Controller", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(registers);
+                MethodInfo search = controller.GetType().GetMethod("searchWorker_DoWork", BindingFlags.NonPublic | BindingFlags.Instance);
+                MethodInfo completed = controller.GetType().GetMethod("searchWorker_RunWorkerCompleted", BindingFlags.NonPublic | BindingFlags.Instance);
+                Action searchAndAdd = () =>
+                {
+                    if (!InNetns(pc, tag + "host", "10.231.79.1", () => search.Invoke(controller, new object[] { null, new DoWorkEventArgs(null) })))
+                        throw new SkipException();
+                    Answer(DialogResult.Yes, () => completed.Invoke(controller, new object[] { null, new RunWorkerCompletedEventArgs(null, null, false) }));
+                };
+
+                try
+                {
+                    searchAndAdd();
+                }
+                catch (SkipException)
+                {
+                    Console.WriteLine("LinkTests: can't enter the network namespace, the search was not run");
+                    return;
+                }
+                List<EcrInfoWithEndPoint> found = (List<EcrInfoWithEndPoint>)controller.GetType()
+                    .GetField("ecrinfo", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(controller);
+                Assert.Equal(new[] { "10.231.79.2", "10.231.79.3" }, found.Select(ecr => ecr.Info.IPAddr).OrderBy(ip => ip));
+                Assert.Equal(new[] { LinkRegister.MacOf("10.231.79.2"), LinkRegister.MacOf("10.231.79.3") }, StoredMacs());
+                TreeNode store = main.TreeConn.Nodes.Cast<TreeNode>().Single(node => node.Text == storeDesc);
+                Assert.Equal(new[] { "REG", "10.231.79.3" }, store.Nodes.Cast<TreeNode>().Select(node => node.Text));
+
+                searchAndAdd();
+                Assert.Equal(2, StoredMacs().Count);
+            }
+            finally
+            {
+                for (int i = owned.Count - 1; i >= 0; i--)
+                {
+                    if (owned[i] is LinkRegister)
+                    {
+                        owned[i].Dispose();
+                        owned.RemoveAt(i);
+                    }
+                }
+                Ip("netns del " + pc);
+                Ip("netns del " + ecrs);
+            }
+        }
+
+        private sealed class SkipException : Exception
+        {
+        }
+    }
+}
