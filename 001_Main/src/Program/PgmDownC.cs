@@ -64,7 +64,7 @@ namespace Main.Program
             try
             {
                 DataTable dt = new DataTable();
-                dt.Columns.Add(" ");
+                dt.Columns.Add(" ", typeof(object));
                 dt.Columns.Add(DescList.DOWNLOAD + " " + DescList.PROGRAM_LIST);
 
                 for (int i = 0; i < PGMDOWNCMDLIST.Count; i++)

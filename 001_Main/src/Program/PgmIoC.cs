@@ -58,7 +58,7 @@ namespace Main.Program
             {
                 // List---------------------------------------------------------------------------
                 DataTable dt = new DataTable();
-                dt.Columns.Add(" ");
+                dt.Columns.Add(" ", typeof(object));
                 dt.Columns.Add(DescList.PROGRAM_LIST);
 
                 Array ary = Enum.GetValues(typeof(ConstDefine.PgmUpCmdList));

@@ -64,7 +64,7 @@ namespace Main.Program
             {
                 // 업로드 할 프로그램 list //
                 System.Data.DataTable dt = new System.Data.DataTable();
-                dt.Columns.Add(" ");
+                dt.Columns.Add(" ", typeof(object));
                 dt.Columns.Add(DescList.UPLOAD + " " + DescList.PROGRAM_LIST);
 
                 for (int i = 0; i < PGMUPCMDLIST.Count; i++)
