@@ -47,9 +47,7 @@ namespace Common.EcrData.Program
             PRINT_ON_JOURNAL,
             PRINT_PRICE_ON_JOURNAL,
             AUTO_TARE,
-            MIX_AND_MATCH,
-            PluLink,
-            LinkGrade
+            MIX_AND_MATCH
         }
 
         public ulong PluCode;
