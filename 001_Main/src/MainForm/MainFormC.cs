@@ -109,9 +109,8 @@ namespace Main.MainForm
             //store에 하나도 등록된 것이 없느냐 있느냐
             if (countStore > 0)
             {
-                //첫번째 store에 register가 등록된 것이 하나도 없느냐 있느냐
-                DataRow rows1 = tb_store.Rows[0];
-                DataTable tb_register = SetRegisterM.SelectTable(Convert.ToInt16(rows1["ID"].ToString()));
+                //store에 register가 등록된 것이 하나도 없느냐 있느냐
+                DataTable tb_register = SetRegisterM.SelectTable();
 
                 if (tb_register.Rows.Count > 0)
                 {

@@ -334,6 +334,7 @@ namespace Main.MainForm
 
             // When maximized, the window is sized to the primary screen's working area. Otherwise
             // the saved width and height are applied with a sizable border.
+            this.StartPosition = FormStartPosition.Manual;
             if (ThemeInfo.FormFullscreen == true)
             {
                 this.WindowState = System.Windows.Forms.FormWindowState.Maximized;
@@ -341,7 +342,7 @@ namespace Main.MainForm
                 this.Height = Screen.PrimaryScreen.WorkingArea.Height;
 
                 Point p = new Point(ThemeInfo.FormPositionX, ThemeInfo.FormPositionY);
-                this.PointToScreen(p);
+                this.Location = p;
             }
             else
             {
@@ -350,7 +351,7 @@ namespace Main.MainForm
                 this.Size = new Size(ThemeInfo.FormSizeWidth, ThemeInfo.FormSizeHeight);
 
                 Point p = new Point(ThemeInfo.FormPositionX, ThemeInfo.FormPositionY);
-                this.PointToScreen(p);
+                this.Location = p;
             }
 
             menuStrip.ForeColor = Color.White;
@@ -615,14 +616,12 @@ namespace Main.MainForm
                 CopyInitDatabase();
 
                 CurrentView = FormList.SetStore;
-                ShowChildForm(CurrentView);
             }
 		
             Controller.UpdateFavorTreeview();
             Controller.UpdateConnTreeview();
 
-            // On the first-run path CurrentView is already SetStore, so this builds a fresh
-            // SetStore view in place of the one just shown. Otherwise it shows Home, which the
+            // On the first-run path CurrentView is SetStore. Otherwise it shows Home, which the
             // constructor set.
             ShowCurrentView();
         }
@@ -794,12 +793,11 @@ namespace Main.MainForm
 
         /// <summary>
         /// On a right-click on a register, this moves the selection to the node under the pointer
-        /// and offers status and information commands for it. The outer test reads the node
-        /// selected before this click, while the inner test reads the clicked node.
+        /// and offers status and information commands for it.
         /// </summary>
         private void TreeConn_NodeMouseClick(object sender, TreeNodeMouseClickEventArgs e)
         {
-            if (e.Button == MouseButtons.Right && TreeConn.SelectedNode.Level > 0)
+            if (e.Button == MouseButtons.Right && e.Node.Level > 0)
             {
                 TreeNode treeNodeTemp;
                 treeNodeTemp = TreeConn.GetNodeAt(e.X, e.Y);
