@@ -110,7 +110,7 @@ namespace Main.Report
             {
                 //-- reset datagrid
                 DataTable tbl = new DataTable();
-                tbl.Columns.Add(" ");
+                tbl.Columns.Add(" ", typeof(object));     // keeps the check box values bool (Mono shows a "True" string unchecked)
                 tbl.Columns.Add(DescList.REPORT_LIST);
                 tbl.Columns.Add(DescList.TYPE);
 

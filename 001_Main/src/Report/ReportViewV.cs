@@ -299,14 +299,20 @@ namespace Main.Report
 
             if (chkZeroSkip.Checked)
             {
+                CurrencyManager currencyManager1 = (CurrencyManager)dgvList.BindingContext[dgvList.DataSource];
                 for (int i = 0; i < dgvList.Rows.Count; i++)
                 {
                     if ((dgvList[T1, i].Value.ToString() == "0") || (dgvList[T1, i].Value.ToString() == "0.00"))
                     {
                         if ((dgvList[T2, i].Value.ToString() == ZeroValue) || (dgvList[T2, i].Value.ToString() == "0"))
                         {
+                            // the row at the binding position can't be hidden: the position moves on to the next row
+                            if (i == currencyManager1.Position && i < dgvList.Rows.Count - 1)
+                            {
+                                currencyManager1.Position = i + 1;
+                            }
                             dgvList.CurrentCell = null;
-                            dgvList.Rows[i].Visible = false;
+                            dgvList.Rows[i].Visible = i == currencyManager1.Position;
                         }
                     }
                 }
