@@ -446,6 +446,20 @@ namespace Tests
         }
 
         [Fact]
+        public void AClerkCodeWithALetterGetsTheOldCodeBack()
+        {
+            Store("2 PORT");
+            ClerkV view = OpenFilled(new ClerkV(main));
+            Select(view.dgvList, 2);
+            string old = view.dgvOption[1, (int)ClerkC.ClkOptIdx.CODE].Value.ToString();
+
+            TypeIn(view.dgvOption, (int)ClerkC.ClkOptIdx.CODE, "abcd");
+
+            Assert.Equal(old, view.dgvOption[1, (int)ClerkC.ClkOptIdx.CODE].Value.ToString());
+            Assert.False(Changed(view));
+        }
+
+        [Fact]
         public void TheTaxEditorFillsItselfAndARateTypedWithDecimalsIsSavedAndGoesDownAndBackUp()
         {
             Store("2 PORT");

@@ -210,6 +210,13 @@ namespace Main.Program
                 return;
             }
 
+            ulong code;
+            if (e.RowIndex == (int)ClerkC.ClkOptIdx.CODE && !ulong.TryParse(cell.Value.ToString(), out code))
+            {
+                cell.Value = OldData;
+                return;
+            }
+
             if (e.RowIndex == (int)ClerkC.ClkOptIdx.CODE && Controller.CheckCodeExist())
             {
                 MainFormV.ShowWarningMsg(DescList.MSG_SAME_NAME_EXIST);

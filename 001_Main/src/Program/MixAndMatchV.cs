@@ -187,6 +187,13 @@ namespace Main.Program
                 return;
             }
 
+            long quantity;
+            if (e.RowIndex == (int)MixAndMatchC.MnmOptIdx.QUANTITY && !long.TryParse(cell.Value.ToString(), out quantity))
+            {
+                cell.Value = OldData;
+                return;
+            }
+
             if (e.RowIndex == (int)MixAndMatchC.MnmOptIdx.AMOUNT)
             {
                 // A typed amount such as "1.5" is kept as 150 with two decimal places.

@@ -299,6 +299,23 @@ namespace Main.Program
                     dgvOption[e.ColumnIndex, e.RowIndex].Value = OldData;
                     return;
                 }
+
+                // Every text cell holds a number but the store name and the currency symbols; the
+                // limits and tare weights may carry a decimal point, which the controller drops.
+                ConstDefine.OptList opt = (ConstDefine.OptList)dgvList.SelectedRows[0].Index;
+                int index = e.RowIndex + 1;
+                string text = dgvOption[e.ColumnIndex, e.RowIndex].Value.ToString();
+                if (opt == ConstDefine.OptList.SYSTEM && index >= (int)OptionsC.SysOptIdx.DRAWER_LIMIT && index <= (int)OptionsC.SysOptIdx.TARE_WEIGHT5)
+                    text = text.Replace(".", "");
+                long number;
+                if (dgvOption[e.ColumnIndex, e.RowIndex] is DataGridViewTextBoxCell
+                    && !(opt == ConstDefine.OptList.SYSTEM && index == (int)OptionsC.SysOptIdx.STORE_NAME)
+                    && !(opt == ConstDefine.OptList.PRINT && index >= (int)OptionsC.PrtOptIdx.HOME_CURRENCY)
+                    && !long.TryParse(text, out number))
+                {
+                    dgvOption[e.ColumnIndex, e.RowIndex].Value = OldData;
+                    return;
+                }
                 Controller.SaveTempBuf();
             }
         }

@@ -170,6 +170,14 @@ namespace Main.Program
                 return;
             }
 
+            // The quantity, the one row that is edited, is a number; the controller drops a decimal point.
+            long quantity;
+            if (!long.TryParse(cell.Value.ToString().Replace(".", ""), out quantity))
+            {
+                cell.Value = OldData;
+                return;
+            }
+
             Controller.SaveTempBuf();
         }
         #endregion dgv 동작
