@@ -11,10 +11,12 @@ using System.Threading;
 using System.Windows.Forms;
 using Common.Define;
 using Common.EcrData;
+using Common.EcrData.Program;
 using Common.EcrData.Report;
 using Main.Communication;
 using Main.Initialization;
 using Main.MainForm;
+using Main.Program;
 using Main.Report;
 using Main.Resources.Language;
 using Main.Setting;
@@ -231,6 +233,17 @@ namespace Tests
             return view;
         }
 
+        /// <summary>What the Open button does with the file picked: the import, and the search of its kind and type.</summary>
+        private ReportSearchV Import(string file, string dateTime)
+        {
+            ReportSearchV search = Open(new ReportSearchV(main));
+            ReportInfo info = ReportViewC.SetReportInfo(Path.GetFileName(file), dateTime);
+            Call(Controller(search), "LoadAndInsertReport", file, info);
+            search.cmbRptList.SelectedIndex = (int)info.Report;
+            search.cmbRptType.Text = info.Type.ToString();
+            return search;
+        }
+
         private static string Shown(DataGridView grid, int column, int row)
         {
             return Convert.ToString(grid[column, row].FormattedValue);
@@ -394,18 +407,41 @@ namespace Tests
             lines.AddUnit(new PluReportX1 { Description = "OTHER", PluCode = 13, Count = 100, Total = 99 });
             string file = Path.Combine(Path.GetTempPath(), "PLU_X1_20240102_030405.rep");
             File.WriteAllBytes(file, lines.ToArray(0, lines.UnitCount));
-            ReportSearchV search = Open(new ReportSearchV(main));
-
-            // what the Open button does with the file picked
-            ReportInfo info = ReportViewC.SetReportInfo(Path.GetFileName(file), "2024-01-02 03:04:05");
-            Call(Controller(search), "LoadAndInsertReport", file, info);
-            search.cmbRptList.SelectedIndex = (int)info.Report;
-            search.cmbRptType.Text = info.Type.ToString();
+            ReportSearchV search = Import(file, "2024-01-02 03:04:05");
             ReportViewV view = View(search);
 
             Assert.Equal("2024-01-02 03:04:05", search.dgvList[3, 0].Value);
             Assert.Equal(new object[] { "FILE PLU", "12", "3", "4.50" }, Enumerable.Range(0, 4).Select(c => view.dgvList[c, 0].Value));
             Assert.Equal("OTHER", view.dgvList[0, 1].Value);
+        }
+
+        [Fact]
+        public void AnImportedClerkReportFileShowsTheRegistersClerksWithTheFilesLines()
+        {
+            Store(null);
+            EcrData<Clerk> clerks = new EcrData<Clerk>();
+            clerks.AddUnit(new Clerk { Description = "ANN" });
+            clerks.AddUnit(new Clerk { Description = "BOB" });
+            ClerkM.InsertData(clerks, storeId, regId);
+            EcrData<ClerkReportX1> lines = new EcrData<ClerkReportX1>();
+            lines.AddUnit(new ClerkReportX1 { ClerkNum = 1, Count = 2, Total = 500 });
+            lines.AddUnit(new ClerkReportX1 { ClerkNum = 2, Count = 3, Total = 900 });
+            lines.AddUnit(new ClerkReportX1 { ClerkNum = 2, Count = 1, Total = 250 });
+            string file = Path.Combine(Path.GetTempPath(), "CLK_X1_20240102_030405.rep");
+            File.WriteAllBytes(file, lines.ToArray(0, lines.UnitCount));
+            ReportSearchV search = Import(file, "2024-01-02 03:04:05");
+            ReportViewV view = View(search);
+
+            Assert.Equal(new[] { "ANN", "BOB" }, view.cmbClerk.Items.Cast<string>());
+            Assert.Equal(new object[] { "2", "5.00" }, new[] { view.dgvList[1, 0].Value, view.dgvList[2, 0].Value });
+            view.cmbClerk.SelectedIndex = 1;
+            Assert.Equal(new object[] { "3", "1" }, new[] { view.dgvList[1, 0].Value, view.dgvList[1, 1].Value });
+
+            // a file of no whole number of lines: the message, and the view opens without clerks
+            File.WriteAllBytes(file, new byte[37]);
+            ReportInfo info = ReportViewC.SetReportInfo(Path.GetFileName(file), "2024-01-03 03:04:05");
+            CloseMessageBoxes(() => Call(Controller(search), "LoadAndInsertReport", file, info));
+            Assert.Empty(Open(new ReportViewV(main, info, search)).cmbClerk.Items);
         }
 
         [Fact]

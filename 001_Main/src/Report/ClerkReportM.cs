@@ -4,23 +4,26 @@ using System.Data.SQLite;
 using Common;
 using Common.Define;
 using Common.EcrData;
+using Common.EcrData.Program;
 using Common.EcrData.Report;
 using Main.Communication;
 using Main.Resources.Language;
 using Main.MainForm;
+using Main.Program;
 
 namespace Main.Report
 {
     /// <summary>
     /// The clerk report: the lines of every clerk (TB_REP_CLERK, described by TB_CLKREP_LOGO on the
-    /// line number) and the clerks' names (TB_REP_CLERK_DESC), one upload of each per report.
+    /// line number) and the clerks' names (TB_REP_CLERK_DESC), one upload of each per report. A report
+    /// file holds the lines alone.
     /// </summary>
     internal class ClerkReportM
     {
         private static string tableName = "TB_REP_CLERK";
         private static string descTableName = "TB_REP_CLERK_DESC";
 
-        public static void ReportUp(CommC _comm, int _storeid, int _regid, ReportInfo _rptInfo)
+        public static void ReportUp(CommC _comm, int _storeid, int _regid, ReportInfo _rptInfo, bool _fromFile = false)
         {
             try
             {
@@ -29,16 +32,16 @@ namespace Main.Report
                 switch (_rptInfo.Type)
                 {
                     case ConstDefine.RptType.X1:
-                        InsertData(_comm.pgmUp(new EcrData<ClerkReportX1>()), _comm.pgmUp(new EcrData<ClerkDescReportX1>()), _storeid, _regid, _rptInfo.Type, dateTime);
+                        InsertData(_comm.pgmUp(new EcrData<ClerkReportX1>()), Names<ClerkDescReportX1>(_comm, _storeid, _regid, _fromFile), _storeid, _regid, _rptInfo.Type, dateTime);
                         break;
                     case ConstDefine.RptType.X2:
-                        InsertData(_comm.pgmUp(new EcrData<ClerkReportX2>()), _comm.pgmUp(new EcrData<ClerkDescReportX2>()), _storeid, _regid, _rptInfo.Type, dateTime);
+                        InsertData(_comm.pgmUp(new EcrData<ClerkReportX2>()), Names<ClerkDescReportX2>(_comm, _storeid, _regid, _fromFile), _storeid, _regid, _rptInfo.Type, dateTime);
                         break;
                     case ConstDefine.RptType.Z1:
-                        InsertData(_comm.pgmUp(new EcrData<ClerkReportZ1>()), _comm.pgmUp(new EcrData<ClerkDescReportZ1>()), _storeid, _regid, _rptInfo.Type, dateTime);
+                        InsertData(_comm.pgmUp(new EcrData<ClerkReportZ1>()), Names<ClerkDescReportZ1>(_comm, _storeid, _regid, _fromFile), _storeid, _regid, _rptInfo.Type, dateTime);
                         break;
                     case ConstDefine.RptType.Z2:
-                        InsertData(_comm.pgmUp(new EcrData<ClerkReportZ2>()), _comm.pgmUp(new EcrData<ClerkDescReportZ2>()), _storeid, _regid, _rptInfo.Type, dateTime);
+                        InsertData(_comm.pgmUp(new EcrData<ClerkReportZ2>()), Names<ClerkDescReportZ2>(_comm, _storeid, _regid, _fromFile), _storeid, _regid, _rptInfo.Type, dateTime);
                         break;
                 }
             }
@@ -55,6 +58,21 @@ namespace Main.Report
 
                 throw new Exception(ex.Message);
             }
+        }
+
+        /// <summary>
+        /// The clerks' names, polled after the lines; for a report file the register's clerks in its
+        /// clerk program (TB_CLERK), in clerk-number order.
+        /// </summary>
+        private static EcrData<D> Names<D>(CommC _comm, int _storeid, int _regid, bool _fromFile) where D : ClerkDescReport, new()
+        {
+            if (!_fromFile)
+                return _comm.pgmUp(new EcrData<D>());
+
+            EcrData<D> names = new EcrData<D>();
+            foreach (Clerk clerk in ClerkM.GetAllData(_storeid, _regid).DataUnit)
+                names.AddUnit(new D { Description = clerk.Description });
+            return names;
         }
 
         /// <summary>

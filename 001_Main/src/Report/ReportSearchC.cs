@@ -304,7 +304,7 @@ namespace Main.Report
                         PluReportM.ReportUp(comm, SelectedEcr.StoreId, SelectedEcr.RegId, _rptInfo);
                         break;
                     case ConstDefine.RptCmdList.Clerk: // Clerk Report
-                        ClerkReportM.ReportUp(comm, SelectedEcr.StoreId, SelectedEcr.RegId, _rptInfo);
+                        ClerkReportM.ReportUp(comm, SelectedEcr.StoreId, SelectedEcr.RegId, _rptInfo, true);
                         break;
                     case ConstDefine.RptCmdList.Group: // Group Report
                         GroupReportM.ReportUp(comm, SelectedEcr.StoreId, SelectedEcr.RegId, _rptInfo);

@@ -62,6 +62,10 @@ namespace Main.Report
                     View.cmbClerk.Items.Add(dr["DESC"].ToString());
                 }
 
+                // A report file that could not be read leaves no clerks to pick.
+                if (View.cmbClerk.Items.Count == 0)
+                    return;
+
                 View.cmbClerk.SelectedIndex = 0;
                 SelectedComboBoxText = View.cmbClerk.SelectedItem.ToString();
                 View.cmbClerk.Text = SelectedComboBoxText;
