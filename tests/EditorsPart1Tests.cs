@@ -119,7 +119,7 @@ namespace Tests
         {
             foreach (IDisposable item in owned)
                 item.Dispose();
-            string csv = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "eSpresso", storeDesc ?? "-");
+            string csv = PgmIoC.GetDefaultDirectoryPath(storeDesc ?? "-", "", "").Replace('\\', '/').TrimEnd('/');
             if (Directory.Exists(csv))
                 Directory.Delete(csv, true);
         }
@@ -327,7 +327,7 @@ namespace Tests
         {
             ExcelC controller = (ExcelC)Controller(excel);
             CloseMessageBoxes(() => controller.ExportCsv(type));
-            string path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "eSpresso", storeDesc, "REG", "CSV", file);
+            string path = Path.Combine(PgmIoC.GetDefaultDirectoryPath(storeDesc, "REG", "CSV").Replace('\\', '/'), file);
             Csv csv = new Csv(File.ReadAllText(path).Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries));
             edit(csv);
             File.WriteAllText(path, csv.Text, new UTF8Encoding(true));

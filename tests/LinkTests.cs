@@ -401,17 +401,13 @@ namespace Tests
             string ecrs = tag + "ecr";
             try
             {
-                if (!(Ip("netns add " + pc) && Ip("netns add " + ecrs)
+                Assert.True(Ip("netns add " + pc) && Ip("netns add " + ecrs)
                     && Ip("-n " + pc + " link add " + tag + "a type veth peer name " + tag + "b netns " + ecrs)
                     && Ip("-n " + pc + " addr add 10.231.79.1/24 brd + dev " + tag + "a")
                     && Ip("-n " + ecrs + " addr add 10.231.79.2/24 brd + dev " + tag + "b")
                     && Ip("-n " + ecrs + " addr add 10.231.79.3/24 brd + dev " + tag + "b")
                     && Ip("-n " + pc + " link set " + tag + "a up") && Ip("-n " + ecrs + " link set " + tag + "b up")
-                    && Ip("-n " + pc + " link set lo up") && Ip("-n " + ecrs + " link set lo up")))
-                {
-                    Console.WriteLine("LinkTests: no network namespaces here, the search was not run");
-                    return;
-                }
+                    && Ip("-n " + pc + " link set lo up") && Ip("-n " + ecrs + " link set lo up"), "no network namespaces here");
                 Stored("10.231.79.2");
                 owned.Add(new LinkRegister("10.231.79.2", ecrs, ""));
                 owned.Add(new LinkRegister("10.231.79.3", ecrs, ""));
@@ -428,20 +424,12 @@ namespace Tests
                 MethodInfo completed = controller.GetType().GetMethod("searchWorker_RunWorkerCompleted", BindingFlags.NonPublic | BindingFlags.Instance);
                 Action searchAndAdd = () =>
                 {
-                    if (!InNetns(pc, tag + "host", "10.231.79.1", () => search.Invoke(controller, new object[] { null, new DoWorkEventArgs(null) })))
-                        throw new SkipException();
+                    Assert.True(InNetns(pc, tag + "host", "10.231.79.1", () => search.Invoke(controller, new object[] { null, new DoWorkEventArgs(null) })),
+                        "can't enter the network namespace");
                     Answer(DialogResult.Yes, () => completed.Invoke(controller, new object[] { null, new RunWorkerCompletedEventArgs(null, null, false) }));
                 };
 
-                try
-                {
-                    searchAndAdd();
-                }
-                catch (SkipException)
-                {
-                    Console.WriteLine("LinkTests: can't enter the network namespace, the search was not run");
-                    return;
-                }
+                searchAndAdd();
                 List<EcrInfoWithEndPoint> found = (List<EcrInfoWithEndPoint>)controller.GetType()
                     .GetField("ecrinfo", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(controller);
                 Assert.Equal(new[] { "10.231.79.2", "10.231.79.3" }, found.Select(ecr => ecr.Info.IPAddr).OrderBy(ip => ip));
@@ -465,10 +453,6 @@ namespace Tests
                 Ip("netns del " + pc);
                 Ip("netns del " + ecrs);
             }
-        }
-
-        private sealed class SkipException : Exception
-        {
         }
     }
 }

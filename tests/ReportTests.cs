@@ -387,8 +387,8 @@ namespace Tests
             Store(ecr);
             GroupReportM.ReportUp(ecr.Link(), storeId, regId, Info(ConstDefine.RptCmdList.Group, ConstDefine.RptType.X1, "2024-04-01 10:20:30"));
             ReportViewV view = View(Search(ConstDefine.RptCmdList.Group, ConstDefine.RptType.X1));
-            string csv = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "eSpresso",
-                main.selectedEcr.StoreDesc, "REG1", "REPORT", "GRP_X1_20240401_102030.csv");
+            string csv = Path.Combine(PgmIoC.GetDefaultDirectoryPath(main.selectedEcr.StoreDesc, "REG1", "REPORT").Replace('\\', '/'),
+                "GRP_X1_20240401_102030.csv");
 
             CloseMessageBoxes(() => Click(view, "btnExcel_Click"));
 

@@ -25,8 +25,8 @@ namespace Tests
     /// (Application.StartupPath, which for the test host is the SDK's folder), so the database names
     /// climb to the root and down to the test folder: joined to any folder less than 30 levels deep,
     /// as the program joins them, they name the same file. (A first start makes the program's own
-    /// folder, /eSpresso, when it is missing, as the program does; the database file itself lands in
-    /// the test folder.)
+    /// folder at the root, as ProgramFiles is empty here, when it is missing, as the program does; the
+    /// database file itself lands in the test folder.)
     /// </summary>
     [Collection("Database")]
     public class ShellTests : IDisposable
