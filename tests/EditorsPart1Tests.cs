@@ -1,94 +1,28 @@
 using System;
-using System.ComponentModel;
 using System.Data.SQLite;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Runtime.CompilerServices;
 using System.Text;
-using System.Threading;
 using System.Windows.Forms;
 using Common;
 using Common.Define;
 using Common.EcrData;
 using Common.EcrData.Program;
 using Main.Communication;
-using Main.Initialization;
 using Main.MainForm;
 using Main.Program;
 using Main.Resources.Language;
 using Main.Setting;
 using Xunit;
+using static Tests.Views;
 
 namespace Tests
 {
     /// <summary>The main window the PLU, group, clerk, tax, stock, NLU and mix & match editors open from, on a database of its own.</summary>
-    public class EditorsPart1Fixture : IDisposable
+    public class EditorsPart1Fixture : MainWindowFixture
     {
-        public readonly MainFormV Main;
-        public readonly string Db = Path.Combine(Path.GetTempPath(), "editors1" + Path.GetRandomFileName());
-
-        public EditorsPart1Fixture()
+        public EditorsPart1Fixture() : base("editors1", true)
         {
-            string dir = Db + "dir";
-            Directory.CreateDirectory(dir);
-            InitIni.iniPath = Path.Combine(dir, "config.ini");
-            InitIni.Initialization();
-            SQLiteDatabase.DbName = Db;
-            InitDatabase.CreateDefaultTable();
-            Main = new MainFormV();
-        }
-
-        public void Dispose()
-        {
-            Main.Dispose();
-        }
-    }
-
-    /// <summary>A register stand-in (stubs/EcrStandIn) of NR-500 on a loopback address of its own.</summary>
-    public sealed class Part1Ecr : IDisposable
-    {
-        private static int last = 10;
-        public readonly string Ip;
-        public readonly string Mac;
-        private readonly Process process;
-
-        public Part1Ecr()
-        {
-            int n = Interlocked.Increment(ref last);
-            Ip = "127.0.12." + n;
-            Mac = "00:10:0C:00:00:" + n.ToString("X2");
-            string exe = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(Source()), "../stubs/EcrStandIn/bin/Debug/net48/EcrStandIn.exe"));
-            ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + exe + "\" " + Ip + " NR-500 V1.00 " + Mac);
-            start.UseShellExecute = false;
-            start.RedirectStandardOutput = true;
-            start.RedirectStandardInput = true;
-            process = Process.Start(start);
-            ManualResetEvent listening = new ManualResetEvent(false);
-            Thread reader = new Thread(() =>
-            {
-                string line;
-                while ((line = process.StandardOutput.ReadLine()) != null)
-                {
-                    if (line.Contains("listening"))
-                        listening.Set();
-                }
-            });
-            reader.IsBackground = true;
-            reader.Start();
-            Assert.True(listening.WaitOne(30000), "stand-in on " + Ip + " did not start");
-        }
-
-        private static string Source([CallerFilePath] string path = "")
-        {
-            return path;
-        }
-
-        public void Dispose()
-        {
-            process.Kill();
-            process.WaitForExit();
         }
     }
 
@@ -124,32 +58,17 @@ namespace Tests
                 Directory.Delete(csv, true);
         }
 
-        private static string Resource(string file)
-        {
-            return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resource", "NR-500", file);
-        }
-
-        /// <summary>
-        /// The model name under which the program finds the NR-500 default files of this folder: it
-        /// reads them from Application.StartupPath/Resource/MODEL, the test host's folder in a test run.
-        /// </summary>
-        private static string ModelPath()
-        {
-            int depth = Path.Combine(Application.StartupPath, "Resource").Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries).Length;
-            return string.Concat(Enumerable.Repeat("../", depth)) + Path.GetDirectoryName(Resource("x")).TrimStart('/');
-        }
-
         /// <summary>A new store with one register on a stand-in, selected in the main window.</summary>
         private void Store(string ports)
         {
-            Part1Ecr ecr = new Part1Ecr();
+            RegisterStandIn ecr = new RegisterStandIn(RegisterStandIn.NextIp(12), "NR-500", "");
             owned.Add(ecr);
             storeDesc = "EDITORS1 " + Path.GetRandomFileName();
             SetStoreM.InsertData(new EcrInfo { StoreDesc = storeDesc, Tel = "", Addr = "", Comment = "" });
             store = EcrInfo.GetAllStoreId().First(id => EcrInfo.GetStoreInfo(id).StoreDesc == storeDesc);
             SetRegisterM.InsertData(new EcrInfo
             {
-                StoreId = store, RegDesc = "REG", Model = ModelPath(), Keyboard = "90KEY", Printer = "2INCH,2ST",
+                StoreId = store, RegDesc = "REG", Model = Model("NR-500"), Keyboard = "90KEY", Printer = "2INCH,2ST",
                 Version = "V1.00", CheckSum = "a/b/c", CommType = "ETHERNET", CommPort = "", BaudRate = "",
                 IPAddr = ecr.Ip, MacAddr = ecr.Mac, ProtoVer = "1", SerialPortCount = ports
             });
@@ -175,41 +94,10 @@ namespace Tests
             return view;
         }
 
-        private static object Controller(Form view)
-        {
-            return view.GetType().GetField("Controller", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
-        }
-
-        /// <summary>Runs a worker of the view's controller as its button starts it.</summary>
-        private static void Work(Form view, string worker)
-        {
-            object controller = Controller(view);
-            controller.GetType().GetMethod(worker, BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(controller, new object[] { null, new DoWorkEventArgs(null) });
-        }
-
-        private static string Result(Form view)
-        {
-            object controller = Controller(view);
-            return (string)controller.GetType().GetProperty("commResult").GetValue(controller);
-        }
-
-        private static void Call(Form view, string method)
-        {
-            object controller = Controller(view);
-            controller.GetType().GetMethod(method, Type.EmptyTypes).Invoke(controller, null);
-        }
-
         private static bool Changed(Form view)
         {
             object controller = Controller(view);
             return (bool)controller.GetType().GetField("valueChanged").GetValue(controller);
-        }
-
-        private static void Select(DataGridView grid, int row)
-        {
-            grid.CurrentCell = grid[0, row];
-            Application.DoEvents();
         }
 
         /// <summary>Types the text into the value cell of the option row, as a user ends an edit.</summary>
@@ -247,16 +135,6 @@ namespace Tests
             }
         }
 
-        private static void WaitFor(Func<bool> done)
-        {
-            for (int i = 0; i < 600 && !done(); i++)
-            {
-                Application.DoEvents();
-                Thread.Sleep(50);
-            }
-            Assert.True(done());
-        }
-
         /// <summary>Down to the register, the database spoiled, then Up: what comes back is what went down.</summary>
         private void DownSpoilUp(Form view, Action<ConstDefine.CommDirection> direction, string spoil, object value)
         {
@@ -267,31 +145,6 @@ namespace Tests
             direction(Up);
             Work(view, "upDownWorker_DoWork");
             Assert.Equal(DescList.MSG_UPLOADED + "\r\n", Result(view));
-        }
-
-        /// <summary>Runs what the action starts, closing each message box it shows (answering No).</summary>
-        private static void CloseMessageBoxes(Action action)
-        {
-            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
-            timer.Interval = 200;
-            timer.Tick += delegate
-            {
-                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
-                {
-                    if (form.GetType().Name.Contains("MessageBox"))
-                        form.Close();
-                }
-            };
-            timer.Start();
-            try
-            {
-                action();
-            }
-            finally
-            {
-                timer.Stop();
-                timer.Dispose();
-            }
         }
 
         /// <summary>The cells of an exported CSV file, by row and column title.</summary>
@@ -482,8 +335,8 @@ namespace Tests
         public void AStockQuantityOfInventoryPlusIsSavedKeptAndGoesDownAndBackUp()
         {
             Store("2 PORT");
-            PluM.PgmUpDown(new CommC(Resource("plu.pgm"), 1), store, reg, Up);
-            StockM.PgmUpDown(new CommC(Resource("stock.pgm"), 1), store, reg, Up);
+            PluM.PgmUpDown(new CommC(Resource("NR-500", "plu.pgm"), 1), store, reg, Up);
+            StockM.PgmUpDown(new CommC(Resource("NR-500", "stock.pgm"), 1), store, reg, Up);
             Spoil("UPDATE TB_PLU SET INVENTORY_ITEM=@v WHERE STORE_ID=@s AND REG_ID=@r AND CODE<=3", 1);
             StockV view = Open(new StockV(main));
             WaitFor(() => view.dgvList.RowCount == 3);

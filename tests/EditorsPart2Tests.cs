@@ -1,96 +1,45 @@
 using System;
-using System.ComponentModel;
 using System.Data.SQLite;
-using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.CompilerServices;
-using System.Threading;
 using System.Windows.Forms;
 using Common;
 using Common.Define;
 using Common.EcrData.Program;
 using Main.Communication;
-using Main.Initialization;
 using Main.MainForm;
 using Main.Program;
 using Main.Program.ImageLogo;
 using Main.Resources.Language;
 using Main.Setting;
 using Xunit;
+using static Tests.Views;
 
 namespace Tests
 {
     /// <summary>The main window the program editors are opened from, on a database of its own.</summary>
-    public class EditorsPart2Fixture : IDisposable
+    public class EditorsPart2Fixture : MainWindowFixture
     {
-        public readonly MainFormV Main;
-        public readonly string Db = Path.Combine(Path.GetTempPath(), "editors2" + Path.GetRandomFileName());
-
-        public EditorsPart2Fixture()
+        public EditorsPart2Fixture() : base("editors2", true)
         {
-            string dir = Db + "dir";
-            Directory.CreateDirectory(dir);
-            InitIni.iniPath = Path.Combine(dir, "config.ini");
-            InitIni.Initialization();
-            SQLiteDatabase.DbName = Db;
-            InitDatabase.CreateDefaultTable();
-            Main = new MainFormV();
-        }
-
-        public void Dispose()
-        {
-            Main.Dispose();
         }
     }
 
-    /// <summary>A register stand-in (stubs/EcrStandIn) of the model, on its own loopback address.</summary>
-    public sealed class EditorsEcr : IDisposable
+    /// <summary>A register stand-in of the model that writes the logo images it takes in to Logo.</summary>
+    public sealed class EditorsEcr : RegisterStandIn
     {
-        private static int last = 10;
-        public readonly string Ip;
-        public readonly string Mac;
-        public readonly string Logo = Path.Combine(Path.GetTempPath(), "ecrlogo" + Path.GetRandomFileName());
-        private readonly Process process;
+        public readonly string Logo;
 
-        public EditorsEcr(string model)
+        public EditorsEcr(string model) : this(model, Path.Combine(Path.GetTempPath(), "ecrlogo" + Path.GetRandomFileName()))
         {
-            int n = Interlocked.Increment(ref last);
-            Ip = "127.0.11." + n;
-            Mac = "00:10:0B:00:00:" + n.ToString("X2");
-            string exe = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(Source()), "../stubs/EcrStandIn/bin/Debug/net48/EcrStandIn.exe"));
-            ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + exe + "\" " + Ip + " " + model + " V1.00 " + Mac + " --logo \"" + Logo + "\"");
-            start.UseShellExecute = false;
-            start.RedirectStandardOutput = true;
-            start.RedirectStandardInput = true;
-            process = Process.Start(start);
-            ManualResetEvent listening = new ManualResetEvent(false);
-            Thread reader = new Thread(() =>
-            {
-                string line;
-                while ((line = process.StandardOutput.ReadLine()) != null)
-                {
-                    if (line.Contains("listening"))
-                        listening.Set();
-                }
-            });
-            reader.IsBackground = true;
-            reader.Start();
-            Assert.True(listening.WaitOne(30000), "stand-in on " + Ip + " did not start");
         }
 
-        private static string Source([CallerFilePath] string path = "")
+        private EditorsEcr(string model, string logo) : base(NextIp(11), model, "--logo \"" + logo + "\"")
         {
-            return path;
-        }
-
-        public void Dispose()
-        {
-            process.Kill();
-            process.WaitForExit();
+            Logo = logo;
         }
     }
 
@@ -119,21 +68,6 @@ namespace Tests
         {
             foreach (IDisposable item in owned)
                 item.Dispose();
-        }
-
-        private static string Resource(string model, string file)
-        {
-            return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resource", model, file);
-        }
-
-        /// <summary>
-        /// The model name under which the program finds this folder's default files: it reads them
-        /// from Application.StartupPath/Resource/MODEL, the test host's folder in a test run.
-        /// </summary>
-        private static string ModelPath(string model)
-        {
-            int depth = Path.Combine(Application.StartupPath, "Resource").Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries).Length;
-            return string.Concat(Enumerable.Repeat("../", depth)) + Path.GetDirectoryName(Resource(model, "x")).TrimStart('/');
         }
 
         private EditorsEcr Register(string model)
@@ -169,40 +103,9 @@ namespace Tests
             return view;
         }
 
-        private static object Controller(Form view)
-        {
-            return view.GetType().GetField("Controller", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
-        }
-
-        /// <summary>Runs a worker of the view's controller as its button starts it.</summary>
-        private static void Work(Form view, string worker)
-        {
-            object controller = Controller(view);
-            controller.GetType().GetMethod(worker, BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(controller, new object[] { null, new DoWorkEventArgs(null) });
-        }
-
-        private static string Result(Form view)
-        {
-            object controller = Controller(view);
-            return (string)controller.GetType().GetProperty("commResult").GetValue(controller);
-        }
-
-        private static void Call(Form view, string method)
-        {
-            object controller = Controller(view);
-            controller.GetType().GetMethod(method, Type.EmptyTypes).Invoke(controller, null);
-        }
-
         private static int Row(DataGridView grid, string label)
         {
             return Enumerable.Range(0, grid.RowCount).First(i => (string)grid[0, i].Value == label);
-        }
-
-        private static void Select(DataGridView grid, int row)
-        {
-            grid.CurrentCell = grid[0, row];
-            Application.DoEvents();
         }
 
         /// <summary>Changes the database behind the program's back, as another editor would.</summary>
@@ -219,16 +122,6 @@ namespace Tests
                     cmd.ExecuteNonQuery();
                 }
             }
-        }
-
-        private static void WaitFor(Func<bool> done)
-        {
-            for (int i = 0; i < 600 && !done(); i++)
-            {
-                Application.DoEvents();
-                Thread.Sleep(50);
-            }
-            Assert.True(done());
         }
 
         /// <summary>Down to the register, the database spoiled, then Up: what comes back is what went down.</summary>
@@ -312,7 +205,7 @@ namespace Tests
         public void MemoryAllocationShowsTheModelsDefaultAndUpReadsTheRegisters()
         {
             EditorsEcr ecr = Register("NR-300");
-            Store(ModelPath("NR-300"), "35KEY", ecr);
+            Store(Model("NR-300"), "35KEY", ecr);
             MemoryAllocationV view = Open(new MemoryAllocationV(main));
 
             // The empty table is filled from info.pgm by the controller's own worker.
@@ -481,7 +374,7 @@ namespace Tests
         public void FillingAnEmptyMacroTableKeepsTheFunctionKeysAlreadyEdited()
         {
             EditorsEcr ecr = Register("NR-300");
-            Store(ModelPath("NR-300"), "35KEY", ecr);
+            Store(Model("NR-300"), "35KEY", ecr);
             FunctionKeyM.PgmUpDown(new CommC(Resource("NR-300", "function.pgm"), 1), store, reg, Up);
             Spoil("UPDATE TB_FUNCKEY SET DESC=@v WHERE STORE_ID=@s AND REG_ID=@r AND CODE=323", "MY KEY");
 

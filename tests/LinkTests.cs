@@ -12,7 +12,6 @@ using System.IO;
 using System.Linq;
 using System.Net.Sockets;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
@@ -20,101 +19,19 @@ using Common.EcrData;
 using Common.protocolLow;
 using Main.Communication;
 using Main.Communication.Network;
-using Main.Initialization;
 using Main.MainForm;
 using Main.Setting;
 using Xunit;
+using static Tests.Views;
 using Units = Common.EcrData.Program;
 
 namespace Tests
 {
     /// <summary>The main window whose controller and connection list the link jobs use.</summary>
-    public class LinkFixture : IDisposable
+    public class LinkFixture : MainWindowFixture
     {
-        public readonly MainFormV Main;
-
-        public LinkFixture()
+        public LinkFixture() : base("link", false)
         {
-            string dir = Path.Combine(Path.GetTempPath(), "link" + Path.GetRandomFileName());
-            Directory.CreateDirectory(dir);
-            InitIni.iniPath = Path.Combine(dir, "config.ini");
-            InitIni.Initialization();
-            InitDatabase.CreateDefaultTable();
-            Main = new MainFormV();
-        }
-
-        public void Dispose()
-        {
-            Main.Dispose();
-        }
-    }
-
-    /// <summary>A register stand-in process (NR-300 V1.00) whose output lines are kept.</summary>
-    public sealed class LinkRegister : IDisposable
-    {
-        private static int last = 40;
-        public readonly string Ip;
-        public readonly string Mac;
-        private readonly List<string> lines = new List<string>();
-        private readonly Process process;
-
-        public static string NextIp()
-        {
-            return "127.0.13." + Interlocked.Increment(ref last);
-        }
-
-        public static string MacOf(string ip)
-        {
-            return "00:10:" + string.Join(":", ip.Split('.').Select(part => int.Parse(part).ToString("X2")));
-        }
-
-        /// <param name="netns">the network namespace it runs in, or null for the test's own</param>
-        public LinkRegister(string ip, string netns, string options)
-        {
-            Ip = ip;
-            Mac = MacOf(ip);
-            string exe = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(Source()), "../stubs/EcrStandIn/bin/Debug/net48/EcrStandIn.exe"));
-            string command = "\"" + exe + "\" " + Ip + " NR-300 V1.00 " + Mac + " " + options;
-            ProcessStartInfo start = netns == null
-                ? new ProcessStartInfo("mono", command)
-                : new ProcessStartInfo("ip", "netns exec " + netns + " mono " + command);
-            start.UseShellExecute = false;
-            start.RedirectStandardOutput = true;
-            start.RedirectStandardInput = true;
-            process = Process.Start(start);
-            ManualResetEvent listening = new ManualResetEvent(false);
-            Thread reader = new Thread(() =>
-            {
-                string line;
-                while ((line = process.StandardOutput.ReadLine()) != null)
-                {
-                    lock (lines)
-                        lines.Add(line);
-                    if (line.Contains("listening"))
-                        listening.Set();
-                }
-            });
-            reader.IsBackground = true;
-            reader.Start();
-            Assert.True(listening.WaitOne(30000), "stand-in on " + Ip + " did not start");
-        }
-
-        private static string Source([CallerFilePath] string path = "")
-        {
-            return path;
-        }
-
-        public List<string> Lines(string part)
-        {
-            lock (lines)
-                return lines.Where(line => line.Contains(part)).ToList();
-        }
-
-        public void Dispose()
-        {
-            if (!process.HasExited)
-                process.Kill();
-            process.WaitForExit();
         }
     }
 
@@ -137,9 +54,9 @@ namespace Tests
                 owned[i].Dispose();
         }
 
-        private LinkRegister Register(string ip, string options)
+        private RegisterStandIn Register(string ip, string options)
         {
-            LinkRegister ecr = new LinkRegister(ip, null, options);
+            RegisterStandIn ecr = new RegisterStandIn(ip, "NR-300", options);
             owned.Add(ecr);
             return ecr;
         }
@@ -154,7 +71,7 @@ namespace Tests
             {
                 StoreId = storeId, RegDesc = "REG", Model = "NR-300", Keyboard = "35KEY", Printer = "2INCH,1ST",
                 Version = "", CheckSum = "", CommType = "ETHERNET", CommPort = "", BaudRate = "",
-                IPAddr = ip, MacAddr = LinkRegister.MacOf(ip), ProtoVer = "", SerialPortCount = "2 PORT"
+                IPAddr = ip, MacAddr = RegisterStandIn.MacOf(ip), ProtoVer = "", SerialPortCount = "2 PORT"
             });
             int regId = EcrInfo.GetRegIdwithDesc(storeId, "REG");
             EcrInfo ecr = EcrInfo.GetAllEcrInfo(storeId, regId);
@@ -180,20 +97,15 @@ namespace Tests
 
         private static void WaitFor(Func<bool> done)
         {
-            for (int i = 0; i < 200 && !done(); i++)
-            {
-                Application.DoEvents();
-                Thread.Sleep(50);
-            }
-            Assert.True(done());
+            Views.WaitFor(done, 200);
         }
 
         [Fact]
         public void CheckStatusSucceedsWithTheRegisterUpAndFailsWithItDown()
         {
-            string ip = LinkRegister.NextIp();
+            string ip = RegisterStandIn.NextIp(13);
             main.Controller.ecr = Stored(ip);
-            LinkRegister ecr = Register(ip, "");
+            RegisterStandIn ecr = Register(ip, "");
             Assert.False(Work("checkStatusWorker_DoWork"));
 
             ecr.Dispose();
@@ -208,7 +120,7 @@ namespace Tests
         [Fact]
         public void EcrInformationShowsWhatTheRegisterReports()
         {
-            string ip = LinkRegister.NextIp();
+            string ip = RegisterStandIn.NextIp(13);
             main.Controller.ecr = Stored(ip);
             Register(ip, "");
 
@@ -216,14 +128,14 @@ namespace Tests
 
             Units.EthernetCommInfo info = (Units.EthernetCommInfo)typeof(MainFormC)
                 .GetField("ecrInfo", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main.Controller);
-            Assert.Equal(new[] { "NR-300", "V1.00", "a/b/c", ip, LinkRegister.MacOf(ip) },
+            Assert.Equal(new[] { "NR-300", "V1.00", "a/b/c", ip, RegisterStandIn.MacOf(ip) },
                 new[] { info.Model, info.Version, info.CheckSum, info.IPAddr, info.MacAddr });
         }
 
         [Fact]
         public void AWrongPasswordIsRefused()
         {
-            LinkRegister ecr = Register(LinkRegister.NextIp(), "--password 87654321");
+            RegisterStandIn ecr = Register(RegisterStandIn.NextIp(13), "--password 87654321");
 
             Exception refused = Assert.Throws<Exception>(() => new CommC(ecr.Ip, ecr.Mac, AcceptServer.password));
 
@@ -234,9 +146,9 @@ namespace Tests
         [Fact]
         public void ARegisterThatDialsTheAcceptServerIsServedOnItsSessionUntilItGoes()
         {
-            string ip = LinkRegister.NextIp();
+            string ip = RegisterStandIn.NextIp(13);
             Stored(ip);
-            LinkRegister ecr = Register(ip, "--accept 127.0.0.1");
+            RegisterStandIn ecr = Register(ip, "--accept 127.0.0.1");
             WaitFor(() => AcceptServer.getObject().GetEcrInfoWithMAC(ecr.Mac) != null && Connected(ecr.Mac));
             int echoes = ecr.Lines("accept server 127.0.0.1: Request ECHO").Count;
 
@@ -252,7 +164,7 @@ namespace Tests
         [Fact]
         public void AProgramSentDownReadsBackUpEqual()
         {
-            LinkRegister ecr = Register(LinkRegister.NextIp(), "");
+            RegisterStandIn ecr = Register(RegisterStandIn.NextIp(13), "");
             EcrData<Units.Plu> defaults = new EcrData<Units.Plu>();
             defaults.AddUnit(File.ReadAllBytes(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resource", "NR-300", "plu.pgm")));
             EcrData<Units.Plu> down = new EcrData<Units.Plu>();
@@ -362,31 +274,6 @@ namespace Tests
             return entered;
         }
 
-        /// <summary>Runs what the action starts, answering each message box it shows.</summary>
-        private static void Answer(DialogResult answer, Action action)
-        {
-            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
-            timer.Interval = 200;
-            timer.Tick += delegate
-            {
-                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
-                {
-                    if (form.GetType().Name.Contains("MessageBox"))
-                        form.DialogResult = answer;
-                }
-            };
-            timer.Start();
-            try
-            {
-                action();
-            }
-            finally
-            {
-                timer.Stop();
-                timer.Dispose();
-            }
-        }
-
         private List<string> StoredMacs()
         {
             return SetRegisterM.SelectTable(storeId).Rows.Cast<DataRow>().Select(row => row["MACADDR"].ToString()).ToList();
@@ -409,8 +296,8 @@ namespace Tests
                     && Ip("-n " + pc + " link set " + tag + "a up") && Ip("-n " + ecrs + " link set " + tag + "b up")
                     && Ip("-n " + pc + " link set lo up") && Ip("-n " + ecrs + " link set lo up"), "no network namespaces here");
                 Stored("10.231.79.2");
-                owned.Add(new LinkRegister("10.231.79.2", ecrs, ""));
-                owned.Add(new LinkRegister("10.231.79.3", ecrs, ""));
+                owned.Add(new RegisterStandIn("10.231.79.2", "NR-300", "", ecrs));
+                owned.Add(new RegisterStandIn("10.231.79.3", "NR-300", "", ecrs));
 
                 SetStoreV stores = new SetStoreV(main);
                 owned.Add(stores);
@@ -426,14 +313,14 @@ namespace Tests
                 {
                     Assert.True(InNetns(pc, tag + "host", "10.231.79.1", () => search.Invoke(controller, new object[] { null, new DoWorkEventArgs(null) })),
                         "can't enter the network namespace");
-                    Answer(DialogResult.Yes, () => completed.Invoke(controller, new object[] { null, new RunWorkerCompletedEventArgs(null, null, false) }));
+                    Answer(form => form.DialogResult = DialogResult.Yes, () => completed.Invoke(controller, new object[] { null, new RunWorkerCompletedEventArgs(null, null, false) }));
                 };
 
                 searchAndAdd();
                 List<EcrInfoWithEndPoint> found = (List<EcrInfoWithEndPoint>)controller.GetType()
                     .GetField("ecrinfo", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(controller);
                 Assert.Equal(new[] { "10.231.79.2", "10.231.79.3" }, found.Select(ecr => ecr.Info.IPAddr).OrderBy(ip => ip));
-                Assert.Equal(new[] { LinkRegister.MacOf("10.231.79.2"), LinkRegister.MacOf("10.231.79.3") }, StoredMacs());
+                Assert.Equal(new[] { RegisterStandIn.MacOf("10.231.79.2"), RegisterStandIn.MacOf("10.231.79.3") }, StoredMacs());
                 TreeNode store = main.TreeConn.Nodes.Cast<TreeNode>().Single(node => node.Text == storeDesc);
                 Assert.Equal(new[] { "REG", "10.231.79.3" }, store.Nodes.Cast<TreeNode>().Select(node => node.Text));
 
@@ -444,7 +331,7 @@ namespace Tests
             {
                 for (int i = owned.Count - 1; i >= 0; i--)
                 {
-                    if (owned[i] is LinkRegister)
+                    if (owned[i] is RegisterStandIn)
                     {
                         owned[i].Dispose();
                         owned.RemoveAt(i);

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.Data.SQLite;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -14,84 +13,42 @@ using Common.EcrData;
 using Common.EcrData.Program;
 using Common.EcrData.Report;
 using Main.Communication;
-using Main.Initialization;
 using Main.MainForm;
 using Main.Program;
 using Main.Report;
 using Main.Resources.Language;
 using Main.Setting;
 using Xunit;
+using static Tests.Views;
 
 namespace Tests
 {
     /// <summary>The main window the report views are opened in (its database is the test folder's).</summary>
-    public class ReportFixture : IDisposable
+    public class ReportFixture : MainWindowFixture
     {
-        public readonly MainFormV Main;
-
-        public ReportFixture()
+        public ReportFixture() : base("report", false)
         {
-            string dir = Path.Combine(Path.GetTempPath(), "report" + Path.GetRandomFileName());
-            Directory.CreateDirectory(dir);
-            InitIni.iniPath = Path.Combine(dir, "config.ini");
-            InitIni.Initialization();
-            InitDatabase.CreateDefaultTable();
-            Main = new MainFormV();
-        }
-
-        public void Dispose()
-        {
-            Main.Dispose();
         }
     }
 
-    /// <summary>A register stand-in (stubs/EcrStandIn) with the sales given, on its own loopback address.</summary>
-    public sealed class SalesRegister : IDisposable
+    /// <summary>A register stand-in with the sales given.</summary>
+    public sealed class SalesRegister : RegisterStandIn
     {
-        private static int last = 40;
-        public readonly string Ip;
-        public readonly string Mac;
-        private readonly Process process;
-
         public SalesRegister(params string[] sales)
+            : base(NextIp(15), "NR-300", "--sales \"" + SalesFile(sales) + "\" --resource \"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resource") + "\"")
         {
-            int n = Interlocked.Increment(ref last);
-            Ip = "127.0.15." + n;
-            Mac = "00:10:0F:00:00:" + n.ToString("X2");
+        }
+
+        private static string SalesFile(string[] sales)
+        {
             string file = Path.Combine(Path.GetTempPath(), "sales" + Path.GetRandomFileName());
             File.WriteAllLines(file, sales);
-
-            string exe = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/EcrStandIn/bin/Debug/net48/EcrStandIn.exe"));
-            ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + exe + "\" " + Ip + " NR-300 V1.00 " + Mac
-                + " --sales \"" + file + "\" --resource \"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resource") + "\"");
-            start.UseShellExecute = false;
-            start.RedirectStandardOutput = true;
-            start.RedirectStandardInput = true;
-            process = Process.Start(start);
-            ManualResetEvent listening = new ManualResetEvent(false);
-            Thread reader = new Thread(() =>
-            {
-                string line;
-                while ((line = process.StandardOutput.ReadLine()) != null)
-                {
-                    if (line.Contains("listening"))
-                        listening.Set();
-                }
-            });
-            reader.IsBackground = true;
-            reader.Start();
-            Assert.True(listening.WaitOne(30000), "stand-in on " + Ip + " did not start");
+            return file;
         }
 
         public CommC Link()
         {
             return new CommC(Ip, Mac, AcceptServer.password);
-        }
-
-        public void Dispose()
-        {
-            process.Kill();
-            process.WaitForExit();
         }
     }
 
@@ -147,17 +104,6 @@ namespace Tests
             main.selectedEcr.RegId = regId;
         }
 
-        /// <summary>
-        /// The model as the register row names it: the views read its report logo files from
-        /// Application.StartupPath/Resource/MODEL, the test host's folder in a test run, so the model
-        /// names this folder's copy relative to that.
-        /// </summary>
-        private static string Model(string model)
-        {
-            int depth = Path.Combine(Application.StartupPath, "Resource").Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries).Length;
-            return string.Concat(Enumerable.Repeat("../", depth)) + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resource", model).TrimStart('/');
-        }
-
         private T Open<T>(T view) where T : Form
         {
             owned.Add(view);
@@ -171,39 +117,9 @@ namespace Tests
             return target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(target, args);
         }
 
-        private static object Controller(Form view)
-        {
-            return view.GetType().GetField("Controller", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
-        }
-
         private static void Click(Form view, string handler)
         {
             Call(view, handler, null, EventArgs.Empty);
-        }
-
-        /// <summary>Runs what the action starts, closing each message box it shows (answering No).</summary>
-        private static void CloseMessageBoxes(Action action)
-        {
-            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
-            timer.Interval = 200;
-            timer.Tick += delegate
-            {
-                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
-                {
-                    if (form.GetType().Name.Contains("MessageBox"))
-                        form.Close();
-                }
-            };
-            timer.Start();
-            try
-            {
-                action();
-            }
-            finally
-            {
-                timer.Stop();
-                timer.Dispose();
-            }
         }
 
         private static ReportInfo Info(ConstDefine.RptCmdList report, ConstDefine.RptType type, string dateTime)

@@ -1,111 +1,64 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Runtime.CompilerServices;
-using System.Threading;
 using System.Windows.Forms;
 using Common.Define;
 using Common.EcrData;
 using Main.Communication;
-using Main.Initialization;
 using Main.MainForm;
 using Main.Program;
 using Main.Resources.Language;
 using Main.Setting;
 using Xunit;
+using static Tests.Views;
 using Units = Common.EcrData.Program;
 
 namespace Tests
 {
     /// <summary>The main window the transfer views are opened from (its database is the test folder's).</summary>
-    public class TransferFixture : IDisposable
+    public class TransferFixture : MainWindowFixture
     {
-        public readonly MainFormV Main;
-
-        public TransferFixture()
+        public TransferFixture() : base("transfer", false)
         {
-            string dir = Path.Combine(Path.GetTempPath(), "transfer" + Path.GetRandomFileName());
-            Directory.CreateDirectory(dir);
-            InitIni.iniPath = Path.Combine(dir, "config.ini");
-            InitIni.Initialization();
-            InitDatabase.CreateDefaultTable();
-            Main = new MainFormV();
-        }
-
-        public void Dispose()
-        {
-            Main.Dispose();
         }
     }
 
-    /// <summary>A register stand-in (stubs/EcrStandIn) on its own loopback address, started from a copy of the model's default program files.</summary>
-    public sealed class StandIn : IDisposable
+    /// <summary>A register stand-in started from a copy of the model's default program files.</summary>
+    public sealed class StandIn : RegisterStandIn
     {
-        private static int last = 40;
-        public readonly string Ip;
-        public readonly string Mac;
         public readonly string Files;
-        private readonly Process process;
 
-        public StandIn(string model, string tag)
+        public StandIn(string model, string tag) : this(model, Path.Combine(Path.GetTempPath(), "standin" + Path.GetRandomFileName()), tag)
         {
-            int n = Interlocked.Increment(ref last);
-            Ip = "127.0.10." + n;
-            Mac = "00:10:0A:00:00:" + n.ToString("X2");
-            string dir = Path.Combine(Path.GetTempPath(), "standin" + Path.GetRandomFileName());
-            Files = Path.Combine(dir, model);
-            Directory.CreateDirectory(Files);
-            foreach (string file in Directory.GetFiles(TransferTests.Resource(model)))
-                File.Copy(file, Path.Combine(Files, Path.GetFileName(file)));
-            // the register's own first PLU and clerk, to tell the registers apart
-            EcrData<Units.Plu> plu = TransferTests.Read<Units.Plu>(Path.Combine(Files, "plu.pgm"));
-            plu.DataUnit[0].Description = "PLU " + tag;
-            File.WriteAllBytes(Path.Combine(Files, "plu.pgm"), plu.ToArray(0, plu.UnitCount));
-            EcrData<Units.Clerk> clerk = TransferTests.Read<Units.Clerk>(Path.Combine(Files, "clerk.pgm"));
-            clerk.DataUnit[0].Description = "CLERK " + tag;
-            File.WriteAllBytes(Path.Combine(Files, "clerk.pgm"), clerk.ToArray(0, clerk.UnitCount));
-
-            string exe = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(Source()), "../stubs/EcrStandIn/bin/Debug/net48/EcrStandIn.exe"));
-            ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + exe + "\" " + Ip + " " + model + " V1.00 " + Mac + " --resource \"" + dir + "\"");
-            start.UseShellExecute = false;
-            start.RedirectStandardOutput = true;
-            start.RedirectStandardInput = true;
-            process = Process.Start(start);
-            ManualResetEvent listening = new ManualResetEvent(false);
-            Thread reader = new Thread(() =>
-            {
-                string line;
-                while ((line = process.StandardOutput.ReadLine()) != null)
-                {
-                    if (line.Contains("listening"))
-                        listening.Set();
-                }
-            });
-            reader.IsBackground = true;
-            reader.Start();
-            Assert.True(listening.WaitOne(30000), "stand-in on " + Ip + " did not start");
         }
 
-        private static string Source([CallerFilePath] string path = "")
+        private StandIn(string model, string dir, string tag) : base(NextIp(10), model, "--resource \"" + Copy(model, dir, tag) + "\"")
         {
-            return path;
+            Files = Path.Combine(dir, model);
+        }
+
+        /// <summary>The model's default files in dir/model, with the register's own first PLU and clerk, to tell the registers apart.</summary>
+        private static string Copy(string model, string dir, string tag)
+        {
+            string files = Path.Combine(dir, model);
+            Directory.CreateDirectory(files);
+            foreach (string file in Directory.GetFiles(Resource(model)))
+                File.Copy(file, Path.Combine(files, Path.GetFileName(file)));
+            EcrData<Units.Plu> plu = TransferTests.Read<Units.Plu>(Path.Combine(files, "plu.pgm"));
+            plu.DataUnit[0].Description = "PLU " + tag;
+            File.WriteAllBytes(Path.Combine(files, "plu.pgm"), plu.ToArray(0, plu.UnitCount));
+            EcrData<Units.Clerk> clerk = TransferTests.Read<Units.Clerk>(Path.Combine(files, "clerk.pgm"));
+            clerk.DataUnit[0].Description = "CLERK " + tag;
+            File.WriteAllBytes(Path.Combine(files, "clerk.pgm"), clerk.ToArray(0, clerk.UnitCount));
+            return dir;
         }
 
         /// <summary>The register stops answering (the process is suspended).</summary>
         public void Hang()
         {
             Process.Start("kill", "-STOP " + process.Id).WaitForExit();
-        }
-
-        public void Dispose()
-        {
-            Process.Start("kill", "-CONT " + process.Id).WaitForExit();
-            process.Kill();
-            process.WaitForExit();
         }
     }
 
@@ -125,22 +78,6 @@ namespace Tests
         {
             foreach (IDisposable item in owned)
                 item.Dispose();
-        }
-
-        public static string Resource(string model)
-        {
-            return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resource", model);
-        }
-
-        /// <summary>
-        /// A model whose default files an empty table is filled from. The program reads them from
-        /// Application.StartupPath/Resource/MODEL, the test host's folder in a test run, so the model
-        /// names this folder's copy relative to that.
-        /// </summary>
-        private static string Model(string model)
-        {
-            int depth = Path.Combine(Application.StartupPath, "Resource").Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries).Length;
-            return string.Concat(Enumerable.Repeat("../", depth)) + Resource(model).TrimStart('/');
         }
 
         public static EcrData<T> Read<T>(string file) where T : EcrDataUnit, new()
@@ -200,14 +137,6 @@ namespace Tests
             return view;
         }
 
-        /// <summary>Runs the job's worker as the view's button starts it (without the wait box and the closing message box).</summary>
-        private static void Work(Form view, string worker)
-        {
-            object controller = view.GetType().GetField("Controller", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
-            controller.GetType().GetMethod(worker, BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(controller, new object[] { null, new DoWorkEventArgs(null) });
-        }
-
         private static void Tick(DataGridView grid, params int[] rows)
         {
             foreach (int row in rows)
@@ -256,8 +185,8 @@ namespace Tests
             int[] reg = Store(new object[] { "REG1", "NR-300", "2INCH,1ST", ecr1 }, new object[] { "REG2", "NR-300", "2INCH,1ST", ecr2 });
             for (int i = 0; i < 2; i++)
             {
-                PluM.PgmUpDown(new CommC(Path.Combine(Resource("NR-300"), "plu.pgm"), 1), storeId, reg[i], ConstDefine.CommDirection.UPLOAD);
-                ClerkM.PgmUpDown(new CommC(Path.Combine(Resource("NR-300"), "clerk.pgm"), 1), storeId, reg[i], ConstDefine.CommDirection.UPLOAD);
+                PluM.PgmUpDown(new CommC(Resource("NR-300", "plu.pgm"), 1), storeId, reg[i], ConstDefine.CommDirection.UPLOAD);
+                ClerkM.PgmUpDown(new CommC(Resource("NR-300", "clerk.pgm"), 1), storeId, reg[i], ConstDefine.CommDirection.UPLOAD);
                 Units.Plu plu = PluM.GetOneData(storeId, reg[i], 0);
                 plu.Description = "DB PLU " + i;
                 PluM.UpdateData(plu, storeId, reg[i], 0);
@@ -284,8 +213,8 @@ namespace Tests
         public void ExportedProgramFilesImportBackIntoTheDatabase()
         {
             int[] reg = Store(new object[] { "REG1", "NR-300", "2INCH,1ST", null });
-            PluM.PgmUpDown(new CommC(Path.Combine(Resource("NR-300"), "plu.pgm"), 1), storeId, reg[0], ConstDefine.CommDirection.UPLOAD);
-            ClerkM.PgmUpDown(new CommC(Path.Combine(Resource("NR-300"), "clerk.pgm"), 1), storeId, reg[0], ConstDefine.CommDirection.UPLOAD);
+            PluM.PgmUpDown(new CommC(Resource("NR-300", "plu.pgm"), 1), storeId, reg[0], ConstDefine.CommDirection.UPLOAD);
+            ClerkM.PgmUpDown(new CommC(Resource("NR-300", "clerk.pgm"), 1), storeId, reg[0], ConstDefine.CommDirection.UPLOAD);
             List<string> plus = Rows(PluM.GetAllData(storeId, reg[0]));
             List<string> clerks = Rows(ClerkM.GetAllData(storeId, reg[0]));
             PgmIoV view = Open(new PgmIoV(main));
@@ -326,7 +255,7 @@ namespace Tests
         public void AProgramFileIsReadWhileAnotherReaderHasItOpen()
         {
             int[] reg = Store(new object[] { "REG1", "NR-300", "2INCH,1ST", null });
-            string file = Path.Combine(Resource("NR-300"), "tax.pgm");
+            string file = Resource("NR-300", "tax.pgm");
 
             using (new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.Read))
             {
@@ -353,7 +282,7 @@ namespace Tests
 
             new PgmDownC(null, main.selectedEcr).CheckNoData(storeId, reg[1], ConstDefine.PgmDownCmdList.PLUS);
 
-            Assert.Equal(Rows(Read<Units.Plu>(Path.Combine(Resource("NR-500"), "plu.pgm"))), Rows(PluM.GetAllData(storeId, reg[1])));
+            Assert.Equal(Rows(Read<Units.Plu>(Resource("NR-500", "plu.pgm"))), Rows(PluM.GetAllData(storeId, reg[1])));
         }
 
         [Fact]

@@ -1,0 +1,207 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Threading;
+using System.Windows.Forms;
+using Common;
+using Main.Initialization;
+using Main.MainForm;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>The main window the views are opened from, with an INI of its own and, where asked, a database of its own.</summary>
+    public class MainWindowFixture : IDisposable
+    {
+        public readonly MainFormV Main;
+        public readonly string Db;
+
+        /// <param name="ownDatabase">false: the tables are made in the database of the test folder</param>
+        protected MainWindowFixture(string name, bool ownDatabase)
+        {
+            Db = Path.Combine(Path.GetTempPath(), name + Path.GetRandomFileName());
+            string dir = Db + "dir";
+            Directory.CreateDirectory(dir);
+            InitIni.iniPath = Path.Combine(dir, "config.ini");
+            InitIni.Initialization();
+            if (ownDatabase)
+                SQLiteDatabase.DbName = Db;
+            InitDatabase.CreateDefaultTable();
+            Main = new MainFormV();
+        }
+
+        public void Dispose()
+        {
+            Main.Dispose();
+        }
+    }
+
+    /// <summary>A register stand-in process (stubs/EcrStandIn) on a loopback address, whose output lines are kept.</summary>
+    public class RegisterStandIn : IDisposable
+    {
+        private static int last = 10;
+        public readonly string Ip;
+        public readonly string Mac;
+        protected readonly Process process;
+        private readonly List<string> lines = new List<string>();
+
+        /// <summary>The next address of the loopback network 127.0.NET.x that no stand-in has yet.</summary>
+        public static string NextIp(int net)
+        {
+            return "127.0." + net + "." + Interlocked.Increment(ref last);
+        }
+
+        public static string MacOf(string ip)
+        {
+            return "00:10:" + string.Join(":", ip.Split('.').Select(part => int.Parse(part).ToString("X2")));
+        }
+
+        /// <param name="netns">the network namespace it runs in, or null for the test's own</param>
+        public RegisterStandIn(string ip, string model, string options, string netns = null)
+        {
+            Ip = ip;
+            Mac = MacOf(ip);
+            string exe = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(Source()), "../stubs/EcrStandIn/bin/Debug/net48/EcrStandIn.exe"));
+            string command = "\"" + exe + "\" " + Ip + " " + model + " V1.00 " + Mac + " " + options;
+            ProcessStartInfo start = netns == null
+                ? new ProcessStartInfo("mono", command)
+                : new ProcessStartInfo("ip", "netns exec " + netns + " mono " + command);
+            start.UseShellExecute = false;
+            start.RedirectStandardOutput = true;
+            start.RedirectStandardInput = true;
+            process = Process.Start(start);
+            ManualResetEvent listening = new ManualResetEvent(false);
+            Thread reader = new Thread(() =>
+            {
+                string line;
+                while ((line = process.StandardOutput.ReadLine()) != null)
+                {
+                    lock (lines)
+                        lines.Add(line);
+                    if (line.Contains("listening"))
+                        listening.Set();
+                }
+            });
+            reader.IsBackground = true;
+            reader.Start();
+            Assert.True(listening.WaitOne(30000), "stand-in on " + Ip + " did not start");
+        }
+
+        private static string Source([CallerFilePath] string path = "")
+        {
+            return path;
+        }
+
+        public List<string> Lines(string part)
+        {
+            lock (lines)
+                return lines.Where(line => line.Contains(part)).ToList();
+        }
+
+        /// <summary>Also a stand-in that was made to stop answering: a stopped process is killed as well.</summary>
+        public void Dispose()
+        {
+            if (!process.HasExited)
+                process.Kill();
+            process.WaitForExit();
+        }
+    }
+
+    /// <summary>What the tests do to the program's views: their controllers, workers and message boxes.</summary>
+    public static class Views
+    {
+        /// <summary>The default program files of the model (or one of them) in the test host's folder.</summary>
+        public static string Resource(string model, string file = "")
+        {
+            return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resource", model, file);
+        }
+
+        /// <summary>
+        /// A model whose default files an empty table is filled from. The program reads them from
+        /// Application.StartupPath/Resource/MODEL, the test host's folder in a test run, so the model
+        /// names this folder's copy relative to that.
+        /// </summary>
+        public static string Model(string model)
+        {
+            int depth = Path.Combine(Application.StartupPath, "Resource").Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries).Length;
+            return string.Concat(Enumerable.Repeat("../", depth)) + Resource(model).TrimStart('/');
+        }
+
+        public static object Controller(Form view)
+        {
+            return view.GetType().GetField("Controller", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+        }
+
+        /// <summary>Runs the controller's worker as its button starts it, on this thread.</summary>
+        public static void Work(Form view, string worker)
+        {
+            object controller = Controller(view);
+            controller.GetType().GetMethod(worker, BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(controller, new object[] { null, new DoWorkEventArgs(null) });
+        }
+
+        public static string Result(Form view)
+        {
+            object controller = Controller(view);
+            return (string)controller.GetType().GetProperty("commResult").GetValue(controller);
+        }
+
+        public static void Call(Form view, string method)
+        {
+            object controller = Controller(view);
+            controller.GetType().GetMethod(method, Type.EmptyTypes).Invoke(controller, null);
+        }
+
+        public static void Select(DataGridView grid, int row)
+        {
+            grid.CurrentCell = grid[0, row];
+            Application.DoEvents();
+        }
+
+        public static void WaitFor(Func<bool> done, int tries = 600)
+        {
+            for (int i = 0; i < tries && !done(); i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(50);
+            }
+            Assert.True(done());
+        }
+
+        /// <summary>Runs what the action starts, closing each message box it shows (answering No).</summary>
+        public static void CloseMessageBoxes(Action action)
+        {
+            Answer(form => form.Close(), action);
+        }
+
+        /// <summary>Runs what the action starts, answering each message box it shows.</summary>
+        public static void Answer(Action<Form> answer, Action action)
+        {
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+            timer.Interval = 200;
+            timer.Tick += delegate
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                {
+                    if (form.GetType().Name.Contains("MessageBox"))
+                        answer(form);
+                }
+            };
+            timer.Start();
+            try
+            {
+                action();
+            }
+            finally
+            {
+                timer.Stop();
+                timer.Dispose();
+            }
+        }
+    }
+}
