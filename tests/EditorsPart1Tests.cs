@@ -1,18 +1,13 @@
 using System;
-using System.Data.SQLite;
 using System.IO;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using Common;
-using Common.Define;
 using Common.EcrData;
 using Common.EcrData.Program;
 using Main.Communication;
-using Main.MainForm;
 using Main.Program;
 using Main.Resources.Language;
-using Main.Setting;
 using Xunit;
 using static Tests.Views;
 
@@ -33,57 +28,26 @@ namespace Tests
     /// The controllers' workers run as the buttons start them, without the wait box and message.
     /// </summary>
     [Collection("Database")]
-    public class EditorsPart1Tests : IClassFixture<EditorsPart1Fixture>, IDisposable
+    public class EditorsPart1Tests : EditorTests, IClassFixture<EditorsPart1Fixture>
     {
-        private const ConstDefine.CommDirection Up = ConstDefine.CommDirection.UPLOAD;
-        private const ConstDefine.CommDirection Down = ConstDefine.CommDirection.DOWNLOAD;
-        private readonly MainFormV main;
-        private readonly System.Collections.Generic.List<IDisposable> owned = new System.Collections.Generic.List<IDisposable>();
-        private string storeDesc;
-        private int store;
-        private int reg;
-
-        public EditorsPart1Tests(EditorsPart1Fixture fixture)
+        public EditorsPart1Tests(EditorsPart1Fixture fixture) : base(fixture)
         {
-            main = fixture.Main;
-            SQLiteDatabase.DbName = fixture.Db;
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
-            foreach (IDisposable item in owned)
-                item.Dispose();
+            base.Dispose();
             string csv = PgmIoC.GetDefaultDirectoryPath(storeDesc ?? "-", "", "").Replace('\\', '/').TrimEnd('/');
             if (Directory.Exists(csv))
                 Directory.Delete(csv, true);
         }
 
-        /// <summary>A new store with one register on a stand-in, selected in the main window.</summary>
+        /// <summary>A new store with one NR-500 register on a stand-in, selected in the main window.</summary>
         private void Store(string ports)
         {
             RegisterStandIn ecr = new RegisterStandIn(RegisterStandIn.NextIp(12), "NR-500", "");
             owned.Add(ecr);
-            storeDesc = "EDITORS1 " + Path.GetRandomFileName();
-            SetStoreM.InsertData(new EcrInfo { StoreDesc = storeDesc, Tel = "", Addr = "", Comment = "" });
-            store = EcrInfo.GetAllStoreId().First(id => EcrInfo.GetStoreInfo(id).StoreDesc == storeDesc);
-            SetRegisterM.InsertData(new EcrInfo
-            {
-                StoreId = store, RegDesc = "REG", Model = Model("NR-500"), Keyboard = "90KEY", Printer = "2INCH,2ST",
-                Version = "V1.00", CheckSum = "a/b/c", CommType = "ETHERNET", CommPort = "", BaudRate = "",
-                IPAddr = ecr.Ip, MacAddr = ecr.Mac, ProtoVer = "1", SerialPortCount = ports
-            });
-            reg = EcrInfo.GetRegIdwithDesc(store, "REG");
-            main.selectedEcr = EcrInfo.GetAllEcrInfo(store, reg);
-            main.selectedEcr.StoreId = store;
-            main.selectedEcr.RegId = reg;
-        }
-
-        private T Open<T>(T view) where T : Form
-        {
-            owned.Add(view);
-            view.Show();
-            Application.DoEvents();
-            return view;
+            Store(Model("NR-500"), "90KEY", ecr, "2INCH,2ST", ports);
         }
 
         /// <summary>Opens an editor on an empty table: its controller fills it from the model's default file.</summary>
@@ -117,34 +81,6 @@ namespace Tests
             grid.EndEdit();
             grid[1, row].Value = value;
             Call(view, "SaveTempBuf");
-        }
-
-        /// <summary>Changes the database behind the program's back, as another editor would.</summary>
-        private void Spoil(string sql, object value)
-        {
-            using (SQLiteConnection conn = new SQLiteConnection(SQLiteDatabase.DbConnection))
-            {
-                conn.Open();
-                using (SQLiteCommand cmd = new SQLiteCommand(sql, conn))
-                {
-                    cmd.Parameters.AddWithValue("@v", value);
-                    cmd.Parameters.AddWithValue("@s", store);
-                    cmd.Parameters.AddWithValue("@r", reg);
-                    cmd.ExecuteNonQuery();
-                }
-            }
-        }
-
-        /// <summary>Down to the register, the database spoiled, then Up: what comes back is what went down.</summary>
-        private void DownSpoilUp(Form view, Action<ConstDefine.CommDirection> direction, string spoil, object value)
-        {
-            direction(Down);
-            Work(view, "upDownWorker_DoWork");
-            Assert.Equal(DescList.MSG_DOWNLOADED + "\r\n", Result(view));
-            Spoil(spoil, value);
-            direction(Up);
-            Work(view, "upDownWorker_DoWork");
-            Assert.Equal(DescList.MSG_UPLOADED + "\r\n", Result(view));
         }
 
         /// <summary>The cells of an exported CSV file, by row and column title.</summary>

@@ -1,20 +1,16 @@
 using System;
-using System.Data.SQLite;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
-using Common;
 using Common.Define;
 using Common.EcrData.Program;
 using Main.Communication;
-using Main.MainForm;
 using Main.Program;
 using Main.Program.ImageLogo;
 using Main.Resources.Language;
-using Main.Setting;
 using Xunit;
 using static Tests.Views;
 
@@ -49,25 +45,10 @@ namespace Tests
     /// The controllers' workers run as the buttons start them, without the wait box and message.
     /// </summary>
     [Collection("Database")]
-    public class EditorsPart2Tests : IClassFixture<EditorsPart2Fixture>, IDisposable
+    public class EditorsPart2Tests : EditorTests, IClassFixture<EditorsPart2Fixture>
     {
-        private const ConstDefine.CommDirection Up = ConstDefine.CommDirection.UPLOAD;
-        private const ConstDefine.CommDirection Down = ConstDefine.CommDirection.DOWNLOAD;
-        private readonly MainFormV main;
-        private readonly System.Collections.Generic.List<IDisposable> owned = new System.Collections.Generic.List<IDisposable>();
-        private int store;
-        private int reg;
-
-        public EditorsPart2Tests(EditorsPart2Fixture fixture)
+        public EditorsPart2Tests(EditorsPart2Fixture fixture) : base(fixture)
         {
-            main = fixture.Main;
-            SQLiteDatabase.DbName = fixture.Db;
-        }
-
-        public void Dispose()
-        {
-            foreach (IDisposable item in owned)
-                item.Dispose();
         }
 
         private EditorsEcr Register(string model)
@@ -77,63 +58,9 @@ namespace Tests
             return ecr;
         }
 
-        /// <summary>A new store with one register, selected in the main window.</summary>
-        private void Store(string model, string keyboard, EditorsEcr ecr)
-        {
-            string desc = "EDITORS " + Path.GetRandomFileName();
-            SetStoreM.InsertData(new EcrInfo { StoreDesc = desc, Tel = "", Addr = "", Comment = "" });
-            store = EcrInfo.GetAllStoreId().First(id => EcrInfo.GetStoreInfo(id).StoreDesc == desc);
-            SetRegisterM.InsertData(new EcrInfo
-            {
-                StoreId = store, RegDesc = "REG", Model = model, Keyboard = keyboard, Printer = "2INCH,1ST",
-                Version = "V1.00", CheckSum = "a/b/c", CommType = "ETHERNET", CommPort = "", BaudRate = "",
-                IPAddr = ecr.Ip, MacAddr = ecr.Mac, ProtoVer = "1", SerialPortCount = "2 PORT"
-            });
-            reg = EcrInfo.GetRegIdwithDesc(store, "REG");
-            main.selectedEcr = EcrInfo.GetAllEcrInfo(store, reg);
-            main.selectedEcr.StoreId = store;
-            main.selectedEcr.RegId = reg;
-        }
-
-        private T Open<T>(T view) where T : Form
-        {
-            owned.Add(view);
-            view.Show();
-            Application.DoEvents();
-            return view;
-        }
-
         private static int Row(DataGridView grid, string label)
         {
             return Enumerable.Range(0, grid.RowCount).First(i => (string)grid[0, i].Value == label);
-        }
-
-        /// <summary>Changes the database behind the program's back, as another editor would.</summary>
-        private void Spoil(string sql, object value)
-        {
-            using (SQLiteConnection conn = new SQLiteConnection(SQLiteDatabase.DbConnection))
-            {
-                conn.Open();
-                using (SQLiteCommand cmd = new SQLiteCommand(sql, conn))
-                {
-                    cmd.Parameters.AddWithValue("@v", value);
-                    cmd.Parameters.AddWithValue("@s", store);
-                    cmd.Parameters.AddWithValue("@r", reg);
-                    cmd.ExecuteNonQuery();
-                }
-            }
-        }
-
-        /// <summary>Down to the register, the database spoiled, then Up: what comes back is what went down.</summary>
-        private void DownSpoilUp(Form view, Action<ConstDefine.CommDirection> direction, string spoil, object value)
-        {
-            direction(Down);
-            Work(view, "upDownWorker_DoWork");
-            Assert.Equal(DescList.MSG_DOWNLOADED + "\r\n", Result(view));
-            Spoil(spoil, value);
-            direction(Up);
-            Work(view, "upDownWorker_DoWork");
-            Assert.Equal(DescList.MSG_UPLOADED + "\r\n", Result(view));
         }
 
         [Fact]

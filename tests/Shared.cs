@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Data.SQLite;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -9,9 +10,13 @@ using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Windows.Forms;
 using Common;
+using Common.Define;
 using Main.Initialization;
 using Main.MainForm;
+using Main.Resources.Language;
+using Main.Setting;
 using Xunit;
+using static Tests.Views;
 
 namespace Tests
 {
@@ -109,6 +114,87 @@ namespace Tests
             if (!process.HasExited)
                 process.Kill();
             process.WaitForExit();
+        }
+    }
+
+    /// <summary>
+    /// What the editor tests share: the main window on the fixture's database, a store with one
+    /// register on a stand-in, the views they open, and a Down and Up through the stand-in.
+    /// </summary>
+    public abstract class EditorTests : IDisposable
+    {
+        protected const ConstDefine.CommDirection Up = ConstDefine.CommDirection.UPLOAD;
+        protected const ConstDefine.CommDirection Down = ConstDefine.CommDirection.DOWNLOAD;
+        protected readonly MainFormV main;
+        protected readonly List<IDisposable> owned = new List<IDisposable>();
+        protected string storeDesc;
+        protected int store;
+        protected int reg;
+
+        protected EditorTests(MainWindowFixture fixture)
+        {
+            main = fixture.Main;
+            SQLiteDatabase.DbName = fixture.Db;
+        }
+
+        public virtual void Dispose()
+        {
+            foreach (IDisposable item in owned)
+                item.Dispose();
+        }
+
+        /// <summary>A new store with one register on the stand-in, selected in the main window.</summary>
+        protected void Store(string model, string keyboard, RegisterStandIn ecr, string printer = "2INCH,1ST", string ports = "2 PORT")
+        {
+            storeDesc = "EDITORS " + Path.GetRandomFileName();
+            SetStoreM.InsertData(new EcrInfo { StoreDesc = storeDesc, Tel = "", Addr = "", Comment = "" });
+            store = EcrInfo.GetAllStoreId().First(id => EcrInfo.GetStoreInfo(id).StoreDesc == storeDesc);
+            SetRegisterM.InsertData(new EcrInfo
+            {
+                StoreId = store, RegDesc = "REG", Model = model, Keyboard = keyboard, Printer = printer,
+                Version = "V1.00", CheckSum = "a/b/c", CommType = "ETHERNET", CommPort = "", BaudRate = "",
+                IPAddr = ecr.Ip, MacAddr = ecr.Mac, ProtoVer = "1", SerialPortCount = ports
+            });
+            reg = EcrInfo.GetRegIdwithDesc(store, "REG");
+            main.selectedEcr = EcrInfo.GetAllEcrInfo(store, reg);
+            main.selectedEcr.StoreId = store;
+            main.selectedEcr.RegId = reg;
+        }
+
+        protected T Open<T>(T view) where T : Form
+        {
+            owned.Add(view);
+            view.Show();
+            Application.DoEvents();
+            return view;
+        }
+
+        /// <summary>Changes the database behind the program's back, as another editor would.</summary>
+        protected void Spoil(string sql, object value)
+        {
+            using (SQLiteConnection conn = new SQLiteConnection(SQLiteDatabase.DbConnection))
+            {
+                conn.Open();
+                using (SQLiteCommand cmd = new SQLiteCommand(sql, conn))
+                {
+                    cmd.Parameters.AddWithValue("@v", value);
+                    cmd.Parameters.AddWithValue("@s", store);
+                    cmd.Parameters.AddWithValue("@r", reg);
+                    cmd.ExecuteNonQuery();
+                }
+            }
+        }
+
+        /// <summary>Down to the register, the database spoiled, then Up: what comes back is what went down.</summary>
+        protected void DownSpoilUp(Form view, Action<ConstDefine.CommDirection> direction, string spoil, object value)
+        {
+            direction(Down);
+            Work(view, "upDownWorker_DoWork");
+            Assert.Equal(DescList.MSG_DOWNLOADED + "\r\n", Result(view));
+            Spoil(spoil, value);
+            direction(Up);
+            Work(view, "upDownWorker_DoWork");
+            Assert.Equal(DescList.MSG_UPLOADED + "\r\n", Result(view));
         }
     }
 
