@@ -13,10 +13,10 @@ using static Tests.Views;
 
 namespace Tests
 {
-    /// <summary>The main window the PLU, group, clerk, tax, stock, NLU and mix & match editors open from, on a database of its own.</summary>
+    /// <summary>The main window the PLU, group, clerk, tax, stock, NLU and mix & match editors open from.</summary>
     public class EditorsPart1Fixture : MainWindowFixture
     {
-        public EditorsPart1Fixture() : base("editors1", true)
+        public EditorsPart1Fixture() : base("editors1")
         {
         }
     }

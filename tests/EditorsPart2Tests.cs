@@ -16,10 +16,10 @@ using static Tests.Views;
 
 namespace Tests
 {
-    /// <summary>The main window the program editors are opened from, on a database of its own.</summary>
+    /// <summary>The main window the program editors are opened from.</summary>
     public class EditorsPart2Fixture : MainWindowFixture
     {
-        public EditorsPart2Fixture() : base("editors2", true)
+        public EditorsPart2Fixture() : base("editors2")
         {
         }
     }

@@ -30,7 +30,7 @@ namespace Tests
     /// <summary>The main window whose controller and connection list the link jobs use.</summary>
     public class LinkFixture : MainWindowFixture
     {
-        public LinkFixture() : base("link", false)
+        public LinkFixture() : base("link")
         {
         }
     }

@@ -23,10 +23,10 @@ using static Tests.Views;
 
 namespace Tests
 {
-    /// <summary>The main window the report views are opened in (its database is the test folder's).</summary>
+    /// <summary>The main window the report views are opened in.</summary>
     public class ReportFixture : MainWindowFixture
     {
-        public ReportFixture() : base("report", false)
+        public ReportFixture() : base("report")
         {
         }
     }

@@ -20,22 +20,23 @@ using static Tests.Views;
 
 namespace Tests
 {
-    /// <summary>The main window the views are opened from, with an INI of its own and, where asked, a database of its own.</summary>
+    /// <summary>
+    /// The main window the views are opened from, with an INI and a database of its own, so that
+    /// the main window finds its database and makes none in the program's own folder.
+    /// </summary>
     public class MainWindowFixture : IDisposable
     {
         public readonly MainFormV Main;
         public readonly string Db;
 
-        /// <param name="ownDatabase">false: the tables are made in the database of the test folder</param>
-        protected MainWindowFixture(string name, bool ownDatabase)
+        protected MainWindowFixture(string name)
         {
             Db = Path.Combine(Path.GetTempPath(), name + Path.GetRandomFileName());
             string dir = Db + "dir";
             Directory.CreateDirectory(dir);
             InitIni.iniPath = Path.Combine(dir, "config.ini");
             InitIni.Initialization();
-            if (ownDatabase)
-                SQLiteDatabase.DbName = Db;
+            SQLiteDatabase.DbName = Db;
             InitDatabase.CreateDefaultTable();
             Main = new MainFormV();
         }

@@ -17,10 +17,10 @@ using Units = Common.EcrData.Program;
 
 namespace Tests
 {
-    /// <summary>The main window the transfer views are opened from (its database is the test folder's).</summary>
+    /// <summary>The main window the transfer views are opened from.</summary>
     public class TransferFixture : MainWindowFixture
     {
-        public TransferFixture() : base("transfer", false)
+        public TransferFixture() : base("transfer")
         {
         }
     }
