@@ -27,16 +27,15 @@ namespace Tests
     public class MainWindowFixture : IDisposable
     {
         public readonly MainFormV Main;
-        public readonly string Db;
 
         protected MainWindowFixture(string name)
         {
-            Db = Path.Combine(Path.GetTempPath(), name + Path.GetRandomFileName());
-            string dir = Db + "dir";
+            string db = Path.Combine(Path.GetTempPath(), name + Path.GetRandomFileName());
+            string dir = db + "dir";
             Directory.CreateDirectory(dir);
             InitIni.iniPath = Path.Combine(dir, "config.ini");
             InitIni.Initialization();
-            SQLiteDatabase.DbName = Db;
+            SQLiteDatabase.DbName = db;
             InitDatabase.CreateDefaultTable();
             Main = new MainFormV();
         }
@@ -135,7 +134,6 @@ namespace Tests
         protected EditorTests(MainWindowFixture fixture)
         {
             main = fixture.Main;
-            SQLiteDatabase.DbName = fixture.Db;
         }
 
         public virtual void Dispose()
