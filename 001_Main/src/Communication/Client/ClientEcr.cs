@@ -16,13 +16,14 @@ namespace Main.Communication.Client
         public EcrInfoWithMAC ConnectECR(string ip)
         {
             TcpIpClient tcpLow = null;
+            Socket socket = null;
 
             try
             {
                 AcceptServer server = AcceptServer.getObject();
                 IPAddress ipAddress = IPAddress.Parse(ip);
 
-                Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+                socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
                 IPEndPoint ipep = new IPEndPoint(ipAddress, serverPort);
 
                 socket.Connect(ipep);
@@ -50,6 +51,7 @@ namespace Main.Communication.Client
             {
                 System.Console.WriteLine(ex.ToString());
                 if (tcpLow != null) tcpLow.Close();
+                else if (socket != null) socket.Close();
                 throw ex;
             }
         }
