@@ -119,7 +119,7 @@ namespace Main.Communication
 
                 // The password goes out in a Secure packet. A reply with any Cmd other than
                 // EcrInterfaceSecurity ends construction with an exception, and the socket opened
-                // above is left as it is.
+                // above is closed first.
                 ProtoLowPacket pass = new ProtoLowPacketSecure(PacketType.Request); 
                 pass.Cmd = EcrDataCmd.EcrInterfaceChangePassword;
                 pass.data = password;
@@ -135,6 +135,7 @@ namespace Main.Communication
                 if (pass.Cmd != EcrDataCmd.EcrInterfaceSecurity)
                 {
                     //오류 처리
+                    s.Close();
                     throw new Exception("Wrong Password");
                 }
 
@@ -441,6 +442,8 @@ namespace Main.Communication
                 logo = new FileStream(FilePath, FileMode.Open);
             }
 
+            try
+            {
             // 470바이트씩 나누어 전송하고 남은 바이트는 마지막에 전송한다.
             blockCount = (int)(logo.Length / 470);
             rest = (int)(logo.Length % 470);
@@ -521,8 +524,11 @@ namespace Main.Communication
             data.data = new byte[8];
 
             data = (ProtoLowPacketOldFlashWrite)target.sendRecvCmd(data);
-
-            logo.Close();
+            }
+            finally
+            {
+                logo.Close();
+            }
         }
 
         /// <summary>
