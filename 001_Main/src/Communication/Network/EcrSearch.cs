@@ -69,13 +69,13 @@ namespace Main.Communication.Network
 
             IPEndPoint s_ipep = new IPEndPoint(broadcast, SendPort);
 
-            r_socket.Bind(new IPEndPoint(IPAddress.Any, RecvPort));
-
-            ProtoLowSendRecvUdp pslud = new ProtoLowSendRecvUdp(s_socket, r_socket, s_ipep);
-            ProtoLowPacket lowPacket = new ProtoLowPacketSecure(PacketType.EthernetInfo);
-            lowPacket.Cmd = EcrDataCmd.ECR_PGM_ETHERNET;
             try
             {
+                r_socket.Bind(new IPEndPoint(IPAddress.Any, RecvPort));
+
+                ProtoLowSendRecvUdp pslud = new ProtoLowSendRecvUdp(s_socket, r_socket, s_ipep);
+                ProtoLowPacket lowPacket = new ProtoLowPacketSecure(PacketType.EthernetInfo);
+                lowPacket.Cmd = EcrDataCmd.ECR_PGM_ETHERNET;
                 pslud.sendCmd(lowPacket);
 
                 while(true)
@@ -96,9 +96,11 @@ namespace Main.Communication.Network
             {
                 
             }
-
-            r_socket.Close();
-            s_socket.Close();
+            finally
+            {
+                r_socket.Close();
+                s_socket.Close();
+            }
 
             return tmpDataBuf;
         }
