@@ -147,9 +147,12 @@ namespace Tests
         public void ARegisterThatDialsTheAcceptServerIsServedOnItsSessionUntilItGoes()
         {
             string ip = RegisterStandIn.NextIp(13);
-            Stored(ip);
+            EcrInfo stored = Stored(ip);
+            stored.IPAddr = "127.0.0.254";          // the register has been given a new address since
+            SetRegisterM.UpdateData(stored);
             RegisterStandIn ecr = Register(ip, "--accept 127.0.0.1");
             WaitFor(() => AcceptServer.getObject().GetEcrInfoWithMAC(ecr.Mac) != null && Connected(ecr.Mac));
+            Assert.Equal(ip, EcrInfo.GetAllEcrInfo(stored.StoreId, stored.RegId).IPAddr);
             int echoes = ecr.Lines("accept server 127.0.0.1: Request ECHO").Count;
 
             new CommC(ecr.Ip, ecr.Mac, AcceptServer.password).sendEcho();

@@ -94,7 +94,7 @@ namespace Main.Communication
                         param.Add("IPADDR", _unit.Info.IPAddr);
                         param.Add("MACADDR", _unit.Info.MacAddr);
 
-                        string conditions = "IPADDR=@ipaddr";
+                        string conditions = "MACADDR=@macaddr OR IPADDR=@ipaddr";
 
                         List<string> assignments = new List<string>();
                         foreach (KeyValuePair<string, string> item in param)
@@ -105,6 +105,7 @@ namespace Main.Communication
                         }
 
                         cmd.CommandText = "UPDATE " + tableName + " SET " + string.Join(", ", assignments.ToArray()) + " WHERE " + conditions + ";";
+                        cmd.Parameters.AddWithValue("@macaddr", _unit.Info.MacAddr ?? string.Empty);
                         cmd.Parameters.AddWithValue("@ipaddr", _unit.Info.IPAddr ?? string.Empty);
                         cmd.ExecuteNonQuery();
                     }
