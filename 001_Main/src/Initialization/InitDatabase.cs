@@ -911,16 +911,16 @@ namespace Main.Initialization
                             command.CommandText = sql;
                             command.ExecuteNonQuery();
                         }
+                        // Commit Changes
+                        mytransaction.Commit();
                     }
                     catch
                     {
                         mytransaction.Rollback();
+                        throw;
                     }
                     finally
                     {
-                        // Commit Changes
-                        mytransaction.Commit();
-
                         // Close Connection
                         connection.Close();
                     }
@@ -962,16 +962,16 @@ namespace Main.Initialization
                                 command.ExecuteNonQuery();
                             }
 
+                            // Commit Changes
+                            mytransaction.Commit();
                         }
                         catch
                         {
                             mytransaction.Rollback();
+                            throw;
                         }
                         finally
                         {
-                            // Commit Changes
-                            mytransaction.Commit();
-
                             // Close Connection
                             connection.Close();
 
@@ -1004,16 +1004,17 @@ namespace Main.Initialization
                             command.Parameters.AddWithValue("@Desc", MainFormV.FormList.Home.ToString());
 
                             command.ExecuteNonQuery();
+
+                            // Commit Changes
+                            mytransaction.Commit();
                         }
                         catch
                         {
                             mytransaction.Rollback();
+                            throw;
                         }
                         finally
                         {
-                            // Commit Changes
-                            mytransaction.Commit();
-
                             // Close Connection
                             connection.Close();
 
@@ -1028,7 +1029,16 @@ namespace Main.Initialization
         {
             if (CreateDbfile())
             {
-                CreateDefaultTable();
+                try
+                {
+                    CreateDefaultTable();
+                }
+                catch
+                {
+                    File.Delete(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles) + "\\eSpresso\\" +
+                                SQLiteDatabase.DbName + ".db");
+                    throw;
+                }
                 InsertDefaultData();
             }
         }
@@ -1076,7 +1086,7 @@ namespace Main.Initialization
                     i++;
 
                     if (secondsToWait != 0)
-                        new ManualResetEvent(false).WaitOne(1000);
+                        Thread.Sleep(1000);
                 }
             }
             return isLocked;
