@@ -142,7 +142,8 @@ namespace Main.MainForm
             // Image indices 0 to 7 match the tiles added below in the same order. Each tile's
             // position later becomes its MenuList value, so adding or reordering tiles must keep
             // the order of that enum.
-            System.Windows.Forms.ImageList largeImageList = new System.Windows.Forms.ImageList();
+            this.components = new System.ComponentModel.Container();
+            System.Windows.Forms.ImageList largeImageList = new System.Windows.Forms.ImageList(this.components);
             largeImageList.ColorDepth = System.Windows.Forms.ColorDepth.Depth32Bit;
             // Every tile image is shown at 100 by 100 pixels in 32-bit colour.
             largeImageList.ImageSize = new System.Drawing.Size(100, 100);
@@ -266,6 +267,7 @@ namespace Main.MainForm
                 {
                     if (!mainFormV.Controller.IsSelectedRegister())
                     {
+                        lvMenuItem.SelectedItems.Clear();
                         return;
                     }
                 }
@@ -303,21 +305,21 @@ namespace Main.MainForm
 
                 if (bSubItemHit)
                 {
-                    this.Cursor = differentCursor;
+                    lvMenuItem.Cursor = differentCursor;
                 }
                 else
                 {
                     // The arrow is set only when the hand is showing, so a cursor set elsewhere is
                     // not overwritten.
-                    if (this.Cursor == differentCursor)
+                    if (lvMenuItem.Cursor == differentCursor)
                     {
-                        this.Cursor = standardCursor;
+                        lvMenuItem.Cursor = standardCursor;
                     }
                 }
             }
             else
             {
-                this.Cursor = differentCursor;
+                lvMenuItem.Cursor = differentCursor;
             }
         }
 
@@ -326,9 +328,9 @@ namespace Main.MainForm
         /// </summary>
         private void lvMenuItem_MouseLeave(object sender, EventArgs e)
         {
-            if (this.Cursor == differentCursor)
+            if (lvMenuItem.Cursor == differentCursor)
             {
-                this.Cursor = standardCursor;
+                lvMenuItem.Cursor = standardCursor;
             }
         }
         #endregion
