@@ -254,7 +254,7 @@ namespace Main.Program
         public void RedefineColName(ExcelV.DataType _type, int _columnIndex, int _colWidth)
         {
             int colNum = _columnIndex;
-            int width = 100;
+            int width = _colWidth;
 
             MemoryAllocation memAlloc = MemoryAllocationM.GetData(SelectedEcr.StoreId, SelectedEcr.RegId);
             uint PluBook = memAlloc.PriceLevel == 0 ? 1 : memAlloc.PriceLevel;
