@@ -235,7 +235,7 @@ namespace Main.Program
                 case Keys.Back:
                     if ((keyData & Keys.Control) != 0)
                     {
-                        mainFormV.ShowChildForm(MainFormV.FormList.EditPlu);
+                        btnBack_Click(this, EventArgs.Empty);
                         return true;
                     }
                     else
