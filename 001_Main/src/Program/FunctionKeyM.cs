@@ -341,6 +341,7 @@ namespace Main.Program
                         catch
                         {
                             trans.Rollback();
+                            throw;
                         }
                         finally
                         {
