@@ -204,6 +204,7 @@ namespace Main.Program
                         {
                             // ロールバック
                             transaction.Rollback();
+                            throw;
                         }
                         finally
                         {
