@@ -4,7 +4,7 @@
  * register and row ID. All members are static: the two selects run through the shared helper db.
  * Insert, update and delete each open their own connection from SQLiteDatabase.DbConnection and
  * use db only to build SQL text from a column-to-value dictionary. The insert runs in a
- * transaction and fails silently, while update and delete show errors through
+ * transaction; insert, update and delete all show errors through
  * MainFormV.ShowErrorMsg.
  */
 using System;
@@ -127,11 +127,12 @@ namespace Main.Program.ImageLogo
                             sqlCmd.ExecuteNonQuery();
                             transaction.Commit();
                         }
-                        catch
+                        catch (Exception ex)
                         {
                             // Any exception from building or running the insert rolls back and is
-                            // swallowed, so the caller cannot tell whether the row was added.
+                            // shown to the user, as in UpdateData.
                             transaction.Rollback();
+                            MainFormV.ShowErrorMsg(ex.Message);
                         }
                         finally
                         {
