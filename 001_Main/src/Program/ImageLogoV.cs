@@ -125,7 +125,8 @@ namespace Main.Program
 						return;
 					filePath = ofg.FileName;
 
-					pbSrc.Image = resizeImage( Image.FromFile( filePath ) , printWidth , printHeight );
+					using( Image srcImg = Image.FromFile( filePath ) )
+						pbSrc.Image = resizeImage( srcImg , printWidth , printHeight );
 
 					FileInfo fi = new FileInfo( filePath );
 					long lng = fi.Length;
@@ -330,6 +331,7 @@ namespace Main.Program
 			g.DrawImage(original, new Rectangle(0, 0, original.Width, original.Height), 0, 0, original.Width, original.Height, GraphicsUnit.Pixel, attributes);
 
 			g.Dispose();
+			attributes.Dispose();
       
 			return newBitmap;
 		}
@@ -368,7 +370,8 @@ namespace Main.Program
 					{
 						Bitmap bmp = new Bitmap( path );
 
-						pbSrc.Image = resizeImage( Image.FromFile(path), printWidth, printHeight );
+						using( Image srcImg = Image.FromFile(path) )
+							pbSrc.Image = resizeImage( srcImg, printWidth, printHeight );
  
 						Controller.addImage( bmp, printWidth, printHeight, trackBar1.Value, true, cmbSharpen.SelectedIndex );
 						Controller.UpdateControls();
@@ -382,8 +385,9 @@ namespace Main.Program
 						lvImgList.SelectedItems[0].Checked = true;
 					}
 				}
-				catch( Exception )
+				catch( Exception ex )
 				{
+					MessageBox.Show( ex.Message );
 				}
 			}
 		}
