@@ -639,6 +639,7 @@ namespace Main.Program
                     desc.Add(FunctionKeyM.GetFunctionKeyDesc(SelectedEcr.StoreId, SelectedEcr.RegId, programKey));
                     System.Drawing.Font _font = new System.Drawing.Font(ThemeInfo.FontName, 9F, System.Drawing.FontStyle.Bold);
                     string convertFont = fontConverter.ConvertToString(_font);
+                    _font.Dispose();
                     font.Add(convertFont);
                     System.Drawing.Color _fontColor = System.Drawing.Color.Black;
                     int _color = _fontColor.ToArgb();
