@@ -140,7 +140,7 @@ namespace Main.Program
         }
 
         /// <summary>
-        /// 특정 스토어, 특정 레지스터에 해당하는 데이터를 테이블에 INSERT 해주는 메소드
+        /// 특정 스토어, 특정 레지스터에 해당하는 기존 데이터를 삭제하고 데이터를 테이블에 INSERT 해주는 메소드
         /// </summary>
         /// <param name="_dataBuf">
         /// 프로그램 키보드 키 정보를 가지고 있는 Data List
@@ -161,6 +161,10 @@ namespace Main.Program
                 {
                     try
                     {
+                        // DB Local 데이터 삭제
+                        cmd.CommandText = db.GetDeleteQuery(tableName, string.Format("STORE_ID={0} AND REG_ID={1}", _storeid, _regid));
+                        cmd.ExecuteNonQuery();
+
                         // 프로그램 키보드 키값
                         for (int i = 0; i < _dataBuf.DataUnit.Count; i++)
                         {
@@ -196,6 +200,7 @@ namespace Main.Program
                     catch
                     {
                         trans.Rollback();
+                        throw;
                     }
                     finally
                     {
@@ -400,9 +405,7 @@ namespace Main.Program
                     // 단말기로부터 프로그램 키보드 정보 가져오기
                     EcrData<ProgramKeyBoard> dataBuf = new EcrData<ProgramKeyBoard>();
                     comm.pgmUp(dataBuf);
-                    // DB Local 데이터 삭제
-                    DeleteData(_storeid, _regid);
-                    // DB에 단말기로부터 가져온 데이터 Insert
+                    // DB Local 데이터 삭제 및 단말기로부터 가져온 데이터 Insert (하나의 트랜잭션)
                     InsertData(dataBuf, _storeid, _regid);
                 }
                 else
