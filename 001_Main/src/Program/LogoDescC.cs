@@ -742,6 +742,11 @@ namespace Main.Program
 		private void upDownWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
 		{
 			View.mainFormV.Enabled = true;
+			if (e.Error != null)
+			{
+				MainFormV.ClosePlzWait(e.Error.Message, MessageBoxIcon.Error);
+				return;
+			}
 			if (commResult == DescList.MSG_UPLOADED + "\r\n" ||
 				commResult == DescList.MSG_DOWNLOADED + "\r\n")
 			{
