@@ -111,14 +111,15 @@ namespace Main.Program
                                 comm.CommandText = db.GetInsertQuery(tableName, addData);
                                 comm.ExecuteNonQuery();
                             }
+                            tranX.Commit();
                         }
                         catch
                         {
                             tranX.Rollback();
+                            throw;
                         }
                         finally
                         {
-                            tranX.Commit();
                             conn.Close();
                         }
 
