@@ -279,6 +279,7 @@ namespace Main.Program
             catch (Exception ex)
             {
                 MainFormV.ShowWarningMsg(ex.Message + "\r\n\r\n" + ex.StackTrace + "\r\n");
+                throw;
             }             
         }
         private void saveWorker_DoWork(object sender, DoWorkEventArgs e)
@@ -353,7 +354,15 @@ namespace Main.Program
         }
         private void saveDownWorker_DoWork(object sender, DoWorkEventArgs e)
         {
-            SaveData();
+            try
+            {
+                SaveData();
+            }
+            catch (Exception ex)
+            {
+                commResult = ex.Message + "\r\n";
+                return;
+            }
             UpDownData();
         }
         private void UpDownData()
