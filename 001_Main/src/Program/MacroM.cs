@@ -95,7 +95,7 @@ namespace Main.Program
             for (int i = 0; i < dt.Rows.Count; i++)
             {
                 DataRow row = dt.Rows[i];
-                unit.RelCode.Add(Convert.ToUInt16(row["ABS_CODE"]));
+                unit.RelCode.Add(Convert.ToUInt16(row["REL_CODE"]));
             }
 
             return unit;
@@ -168,6 +168,7 @@ namespace Main.Program
                         catch
                         {
                             trans.Rollback();
+                            throw;
                         }
                         finally
                         {
@@ -207,9 +208,10 @@ namespace Main.Program
                             }
                             trans.Commit();
                         }
-                        catch
+                        catch (Exception ex)
                         {
                             trans.Rollback();
+                            MainFormV.ShowErrorMsg(ex.Message);
                         }
                         finally
                         {
