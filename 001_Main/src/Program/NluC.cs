@@ -139,6 +139,7 @@ namespace Main.Program
             {
                 if (MainFormV.ShowQuestionMsg(DescList.MSG_Q_SAVED) == DialogResult.Yes)
                 {
+                    doneEvent.Reset();
                     Save();
                     doneEvent.WaitOne();
                 }
@@ -172,11 +173,11 @@ namespace Main.Program
                 }
 
                 NluM.InsertData(ecrData, SelectedEcr.StoreId, SelectedEcr.RegId);
+                this.valueChanged = false;
             }
             finally
             {
                 doneEvent.Set();
-                this.valueChanged = false;
             }
         }
 
@@ -300,6 +301,12 @@ namespace Main.Program
         private void upDownWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             View.mainFormV.Enabled = true;
+
+            if (e.Error != null)
+            {
+                MainFormV.ClosePlzWait(e.Error.Message, MessageBoxIcon.Error);
+                return;
+            }
 
             if (commResult == DescList.MSG_UPLOADED + "\r\n" || commResult == DescList.MSG_DOWNLOADED + "\r\n")
             {
