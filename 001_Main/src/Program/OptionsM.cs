@@ -264,8 +264,8 @@ namespace Main.Program
         public static void InsertData(EcrData<Options> _dataBuf, int _storeid, int _regid)
         {
             // Writes every unit of _dataBuf for this register on one connection and in one
-            // transaction. Any exception rolls back every row written in this call and is not
-            // passed on, so the caller sees no error. Rows are only inserted here; PgmUpDown
+            // transaction. Any exception rolls back every row written in this call and is then
+            // passed on to the caller. Rows are only inserted here; PgmUpDown
             // clears the register's rows with DeleteData before calling this.
             using (SQLiteConnection cn = new SQLiteConnection(SQLiteDatabase.DbConnection))
             {
@@ -339,6 +339,7 @@ namespace Main.Program
                         catch
                         {
                             xEcrT.Rollback();
+                            throw;
                         }
                         finally
                         {
@@ -359,7 +360,7 @@ namespace Main.Program
         {
             // Rewrites the option columns of slots 0 to _max - 1 for this register in one
             // transaction; for example, _max = 10 updates IDs 0 to 9 and leaves 10 to 99 as they
-            // were. TB_OPTIONS_MISC is not touched here. A failure rolls back all slots and is not
+            // were. TB_OPTIONS_MISC is not touched here. A failure rolls back all slots and is then
             // passed on to the caller.
             using (SQLiteConnection cn = new SQLiteConnection(SQLiteDatabase.DbConnection))
             {
@@ -384,6 +385,7 @@ namespace Main.Program
                         catch
                         {
                             xEcrT.Rollback();
+                            throw;
                         }
                         finally
                         {
