@@ -247,7 +247,7 @@ namespace Main.Program
         {
             if (dgvList.Focused)
             {
-                if ((keyData == Keys.Tab || keyData == Keys.Return) && dgvList.CurrentCell.RowIndex < dgvList.Rows.Count)
+                if ((keyData == Keys.Tab || keyData == Keys.Return) && dgvList.CurrentCell != null && dgvList.CurrentCell.RowIndex < dgvList.Rows.Count)
                 {
                     if (dgvList.CurrentCell.RowIndex == dgvList.Rows.Count - 1)
                     {
@@ -261,11 +261,11 @@ namespace Main.Program
                     return true;
                 }
             }
-            else
+            else if (dgvOption.ContainsFocus)
             {
                 if (keyData == Keys.Tab || keyData == Keys.Return)
                 {
-                    if (dgvOption.CurrentCell.RowIndex < dgvOption.Rows.Count)
+                    if (dgvOption.CurrentCell != null && dgvOption.CurrentCell.RowIndex < dgvOption.Rows.Count)
                     {
                         if (dgvOption.CurrentCell.RowIndex == dgvOption.Rows.Count - 1)
                         {
