@@ -352,9 +352,10 @@ namespace Main.Program
                         tran.Commit();
                     }
 
-                    catch
+                    catch (Exception e)
                     {
                         tran.Rollback();
+                        MainForm.MainFormV.ShowErrorMsg(e.Message);
                     }
                     finally
                     {
@@ -390,6 +391,7 @@ namespace Main.Program
                     catch
                     {
                         tran.Rollback();
+                        throw;
                     }
                     finally
                     {
@@ -419,17 +421,26 @@ namespace Main.Program
                         {
                             int orgValue = Convert.ToInt16(_dgvList[3, i].Value);       // "3"는 DataTable source의 ID에 해당되는 열의 인덱스 번호
                             Dictionary<string, string> setData = new Dictionary<string, string>();
-                            setData.Add(PluColumns.ID.ToString(), i.ToString());
+                            setData.Add(PluColumns.ID.ToString(), (-(i + 1)).ToString());
                             string whereString = string.Format("STORE_ID={0} AND REG_ID={1} AND ID={2}", _storeid, _regid, orgValue);
+                            cmd.CommandText = db.GetUpdateQuery(tableName, setData, whereString);
+                            cmd.ExecuteNonQuery();
+                        }
+                        for (int i = 0; i < _dgvList.Rows.Count; i++)
+                        {
+                            Dictionary<string, string> setData = new Dictionary<string, string>();
+                            setData.Add(PluColumns.ID.ToString(), i.ToString());
+                            string whereString = string.Format("STORE_ID={0} AND REG_ID={1} AND ID={2}", _storeid, _regid, -(i + 1));
                             cmd.CommandText = db.GetUpdateQuery(tableName, setData, whereString);
                             cmd.ExecuteNonQuery();
                         }
                         tran.Commit();
 
                     }
-                    catch
+                    catch (Exception e)
                     {
                         tran.Rollback();
+                        MainForm.MainFormV.ShowErrorMsg(e.Message);
                     }
                     finally
                     {
