@@ -403,7 +403,11 @@ namespace Main.Program
 
             this.View.mainFormV.Enabled = true;
 
-            if (commResult == DescList.MSG_UPLOADED + "\r\n" | commResult == DescList.MSG_DOWNLOADED + "\r\n")
+            if (e.Error != null)
+            {
+                MainForm.MainFormV.ClosePlzWait(e.Error.Message, MessageBoxIcon.Error);
+            }
+            else if (commResult == DescList.MSG_UPLOADED + "\r\n" | commResult == DescList.MSG_DOWNLOADED + "\r\n")
             {
                 MainForm.MainFormV.ClosePlzWait(commResult, MessageBoxIcon.Asterisk);
                 LoadForm();
