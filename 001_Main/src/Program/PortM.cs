@@ -170,6 +170,7 @@ namespace Main.Program
                         catch
                         {
                             trans.Rollback();
+                            throw;
                         }
                         finally
                         {
