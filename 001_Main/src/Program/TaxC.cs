@@ -379,6 +379,12 @@ namespace Main.Program
         {
             View.mainFormV.Enabled = true;
 
+            if (e.Error != null)
+            {
+                MainFormV.ClosePlzWait(e.Error.Message, MessageBoxIcon.Error);
+                return;
+            }
+
             if (commResult == DescList.MSG_UPLOADED + "\r\n" || commResult == DescList.MSG_DOWNLOADED + "\r\n")
             {
                 MainFormV.ClosePlzWait(commResult, MessageBoxIcon.Information);
