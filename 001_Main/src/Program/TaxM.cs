@@ -228,9 +228,10 @@ namespace Main.Program
                         }
                         catch
                         {
-                            // A failing row rolls back all rows. The exception is not passed on,
-                            // so PgmUpDown carries on and returns normally.
+                            // A failing row rolls back all rows. The exception is passed on,
+                            // so PgmUpDown reports the failure.
                             trans.Rollback();
+                            throw;
                         }
                         finally
                         {
