@@ -282,6 +282,7 @@ namespace Main.Program
                         catch
                         {
                             trans.Rollback();
+                            throw;
                         }
                         finally
                         {
