@@ -340,10 +340,10 @@ namespace Main.Report
             string command = string.Empty;
             string type = string.Empty;
 
-            // More than one selected row maps to the first report kind and type, while
+            // No selected row or more than one maps to the first report kind and type, while
             // otherwise the command and type are read as text from the first selected row's list
             // and type cells.
-            if (this.dgvList.SelectedRows.Count > 1)
+            if (this.dgvList.SelectedRows.Count != 1)
             {
                 command = ConstDefine.RptCmdList.Financial.ToString();
                 type = ConstDefine.RptType.X1.ToString();
@@ -550,14 +550,14 @@ namespace Main.Report
                     }
                 }
             }
-            else
+            else if (this.dgvOption.Focused)
             {
-                // Whenever dgvList is not focused, Tab and Enter are applied to dgvOption, which
-                // moves in column 1 starting from its first selected row and wraps from its last
+                // When dgvOption is focused, Tab and Enter are applied to dgvOption, which
+                // moves in column 1 starting from its current row and wraps from its last
                 // row to row 0.
                 if (keyData == Keys.Tab || keyData == Keys.Enter)
                 {
-                    if (this.dgvOption.CurrentCell.RowIndex < this.dgvOption.Rows.Count)
+                    if (this.dgvOption.CurrentCell != null && this.dgvOption.CurrentCell.RowIndex < this.dgvOption.Rows.Count)
                     {
                         if (this.dgvOption.CurrentCell.RowIndex == this.dgvOption.Rows.Count - 1)
                         {
@@ -566,7 +566,7 @@ namespace Main.Report
                         else
                         {
                             this.dgvOption.CurrentCell =
-                                this.dgvOption.Rows[AppLib_UI.dgvSkipCellNum(this.dgvOption.SelectedRows[0].Index, this.dgvOption)].Cells[1];
+                                this.dgvOption.Rows[AppLib_UI.dgvSkipCellNum(this.dgvOption.CurrentCell.RowIndex, this.dgvOption)].Cells[1];
                         }
 
                         return true;
