@@ -361,7 +361,15 @@ namespace Main.Setting
                     }
                     else
                     {
-                        File.Copy(sOriginDbFile, sBackupDbFile, true);
+                        try
+                        {
+                            File.Copy(sOriginDbFile, sBackupDbFile, true);
+                        }
+                        catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
+                        {
+                            MainFormV.ShowWarningMsg(ex.Message);
+                            return;
+                        }
                         MainFormV.ShowMsgBox(DescList.SUCCESS, DescList.SAVE, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information);
                     }
                 }
