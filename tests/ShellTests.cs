@@ -321,6 +321,7 @@ namespace Tests
             DataTable registers = SetRegisterM.SelectTable();
             Assert.Equal(new[] { "SERIAL", "ETHERNET" }, registers.Rows.Cast<DataRow>().Select(row => row["COMM_TYPE"].ToString()));
             Assert.Equal("127.0.0.2", registers.Rows[1]["IPADDR"]);
+            Assert.Equal(new[] { "2 PORT", "2 PORT" }, registers.Rows.Cast<DataRow>().Select(row => row["SERIAL_PORT_COUNT"].ToString()));
 
             view.lvReg.Items[0].Selected = true;
             view.txtRegName.Text = "Till One";

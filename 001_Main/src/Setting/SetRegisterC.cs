@@ -238,7 +238,7 @@ namespace Main.Setting
                 createdEcr.BaudRate = View.cmbBuadrate.Text;
                 createdEcr.IPAddr = View.txtIPAddress.Text;
                 createdEcr.MacAddr = View.txtMac.Text;
-                createdEcr.SerialPortCount = "3 PORT";
+                createdEcr.SerialPortCount = View.rdoPort2.Checked ? "2 PORT" : "3 PORT";
 
                 // 저장할 데이터를 데이터베이스 저장
                 if (addtype == AddType.INSERT)
