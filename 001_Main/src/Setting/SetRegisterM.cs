@@ -180,9 +180,10 @@ namespace Main.Setting
                         cmd.ExecuteNonQuery();
                         sql_trans.Commit();
                     }
-                    catch
+                    catch (Exception ex)
                     {
                         sql_trans.Rollback();
+                        MainFormV.ShowErrorMsg(ex.Message);
                     }
                     finally
                     {
@@ -232,9 +233,10 @@ namespace Main.Setting
                         cmd.ExecuteNonQuery();
                         sql_trans.Commit();
                     }
-                    catch
+                    catch (Exception ex)
                     {
                         sql_trans.Rollback();
+                        MainFormV.ShowErrorMsg(ex.Message);
                     }
                     finally
                     {
