@@ -792,6 +792,7 @@ namespace Main.Setting
             Keys keys = keyData & ~Keys.Control;
             if ((keys == Keys.Back) && ((keyData & Keys.Control) != Keys.None))
             {
+                this.Close();
                 this.Controller.GoBack();
                 return true;
             }
