@@ -103,6 +103,8 @@ namespace Common.protocolLow
 
         public void sendCmd(ProtoLowPacket _packet)
         {
+            lock (this.lockThis)
+                this.recvQueue.Clear();
             this.serialPort.Write(_packet.ToArray(), 0, _packet.ToArray().Length);
         }
 
