@@ -135,8 +135,9 @@ namespace Tests
             Store(Model("NR-300"), "35KEY", ecr);
             MemoryAllocationV view = Open(new MemoryAllocationV(main));
 
-            // The empty table is filled from info.pgm by the controller's own worker.
-            WaitFor(() => MemoryAllocationM.SelectTable(store, reg).Rows.Count == 1);
+            // The empty table is filled from info.pgm by the controller's own worker, which enables
+            // the main window again when it has shown the table.
+            WaitFor(() => main.Enabled && MemoryAllocationM.SelectTable(store, reg).Rows.Count == 1);
             Assert.Equal(100u, MemoryAllocationM.GetData(store, reg).PLUNum);
 
             Spoil("UPDATE TB_MEMALLOC SET PLUNUM=@v WHERE STORE_ID=@s AND REG_ID=@r", 1);
