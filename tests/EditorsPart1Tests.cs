@@ -479,7 +479,7 @@ namespace Tests
         }
 
         [Fact]
-        public void AClerkNluOrStockInsertThatFailsIsRolledBackWithoutAnError()
+        public void AClerkNluOrStockInsertThatFailsIsRolledBackAndPassesItsErrorOn()
         {
             Store("2 PORT");
             EcrData<Clerk> clerks = new EcrData<Clerk>();
@@ -493,9 +493,9 @@ namespace Tests
             Spoil("ALTER TABLE TB_CLERK RENAME TO TB_CLERK_OFF; ALTER TABLE TB_NLU RENAME TO TB_NLU_OFF; ALTER TABLE TB_STOCK RENAME TO TB_STOCK_OFF", 0);
             try
             {
-                ClerkM.InsertData(clerks, store, reg);
-                NluM.InsertData(nlus, store, reg);
-                StockM.InsertData(stocks, store, reg);
+                Assert.ThrowsAny<Exception>(() => ClerkM.InsertData(clerks, store, reg));
+                Assert.ThrowsAny<Exception>(() => NluM.InsertData(nlus, store, reg));
+                Assert.ThrowsAny<Exception>(() => StockM.InsertData(stocks, store, reg));
             }
             finally
             {

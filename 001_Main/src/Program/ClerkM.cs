@@ -129,6 +129,7 @@ namespace Main.Program
                         catch
                         {
                             tran.Rollback();
+                            throw;
                         }
                         finally
                         {

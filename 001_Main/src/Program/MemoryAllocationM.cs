@@ -108,6 +108,7 @@ namespace Main.Program
                         catch
                         {
                             tran.Rollback();
+                            throw;
                         }
                         finally
                         {

@@ -276,6 +276,7 @@ namespace Main.Program
 						catch
 						{
 							trans.Rollback();
+							throw;
 						}
 						finally
 						{
@@ -319,6 +320,7 @@ namespace Main.Program
 						catch
 						{
 							trans.Rollback();
+							throw;
 						}
 						finally
 						{
@@ -362,6 +364,7 @@ namespace Main.Program
 						catch
 						{
 							trans.Rollback();
+							throw;
 						}
 						finally
 						{
@@ -425,6 +428,7 @@ namespace Main.Program
 						catch
 						{
 							trans.Rollback();
+							throw;
 						}
 						finally
 						{

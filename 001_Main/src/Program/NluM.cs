@@ -147,6 +147,7 @@ namespace Main.Program
                         catch
                         {
                             tranX.Rollback();
+                            throw;
                         }
                         finally
                         {

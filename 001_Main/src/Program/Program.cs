@@ -123,7 +123,7 @@ namespace Main.Program
                             }
                             tan.Commit();
                         }
-                        catch { tan.Rollback(); }
+                        catch { tan.Rollback(); throw; }
                         finally
                         {
                             cn.Close();
@@ -393,7 +393,7 @@ namespace Main.Program
                             }
                             tan.Commit();
                         }
-                        catch { tan.Rollback(); }
+                        catch { tan.Rollback(); throw; }
                         finally
                         {
                             cn.Close();
@@ -449,7 +449,7 @@ namespace Main.Program
                             }
                             tan.Commit();
                         }
-                        catch { tan.Rollback(); }
+                        catch { tan.Rollback(); throw; }
                         finally
                         {
                             cn.Close();

@@ -210,6 +210,7 @@ namespace Main.Program
                         catch
                         {
                             dbTrans.Rollback();
+                            throw;
                         }
                         finally
                         {
