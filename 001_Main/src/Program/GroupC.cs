@@ -366,7 +366,11 @@ namespace Main.Program
         private void upDownWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             View.mainFormV.Enabled = true;
-            if (commResult == DescList.MSG_UPLOADED + "\r\n" || commResult == DescList.MSG_DOWNLOADED + "\r\n")
+            if (e.Error != null)
+            {
+                MainFormV.ClosePlzWait(e.Error.Message, MessageBoxIcon.Error);
+            }
+            else if (commResult == DescList.MSG_UPLOADED + "\r\n" || commResult == DescList.MSG_DOWNLOADED + "\r\n")
             {
                 MainFormV.ClosePlzWait(commResult, MessageBoxIcon.Information);
                 LoadForm();       

@@ -919,7 +919,11 @@ namespace Main.Program
         private void upDownWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             View.mainFormV.Enabled = true;            
-            if ((commResult == Resources.Language.DescList.MSG_UPLOADED + "\r\n") || (commResult == Resources.Language.DescList.MSG_DOWNLOADED + "\r\n"))
+            if (e.Error != null)
+            {
+                MainFormV.ClosePlzWait(e.Error.Message, MessageBoxIcon.Error);
+            }
+            else if ((commResult == Resources.Language.DescList.MSG_UPLOADED + "\r\n") || (commResult == Resources.Language.DescList.MSG_DOWNLOADED + "\r\n"))
             {
                 MainFormV.ClosePlzWait(commResult, MessageBoxIcon.Information);
                 LoadForm();
