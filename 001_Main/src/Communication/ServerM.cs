@@ -59,7 +59,7 @@ namespace Main.Communication
                 }
             }
 
-            result = dt.Rows.Count > 0 ? true : false;
+            result = dt.Rows.Count > 0;
             if (result)
             {
                 foreach (DataRow dr in dt.Rows)

@@ -691,7 +691,7 @@ namespace Main.MainForm
         /// </summary>
         public void BackupIni()
         {
-            ThemeInfo.FormFullscreen = this.WindowState == FormWindowState.Maximized ? true : false;
+            ThemeInfo.FormFullscreen = this.WindowState == FormWindowState.Maximized;
             ThemeInfo.FormSizeWidth = this.Size.Width;
             ThemeInfo.FormSizeHeight = this.Size.Height;
             ThemeInfo.FormPositionX = this.Location.X;

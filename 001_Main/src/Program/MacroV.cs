@@ -627,7 +627,7 @@ namespace Main.Program
             lvMacro.Items[macroIndex].SubItems[1].Text = keyDesc;
             lvMacro.Items[macroIndex].SubItems[2].Text = keyCode.ToString();
 
-            TempBuf[cmbMacroList.SelectedIndex, macroIndex] = Convert.ToInt32(keyCode.ToString());
+            TempBuf[cmbMacroList.SelectedIndex, macroIndex] = keyCode;
 
             macroIndex++;
             lvMacro.Items[macroIndex].EnsureVisible();

@@ -165,7 +165,7 @@ namespace Main.Program
             }
             if (e.RowIndex >= 0)
             {
-                dgvList[0, e.RowIndex].Value = !(Convert.ToBoolean(dgvList[0, e.RowIndex].Value)) == true ? true : false;
+                dgvList[0, e.RowIndex].Value = !Convert.ToBoolean(dgvList[0, e.RowIndex].Value);
 
                 //헤더셀 체크박스 인식
                 int k = 0;
@@ -198,7 +198,7 @@ namespace Main.Program
             }
             if (e.RowIndex >= 0)
             {
-                dgvOption[0, e.RowIndex].Value = !(Convert.ToBoolean(dgvOption[0, e.RowIndex].Value)) == true ? true : false;
+                dgvOption[0, e.RowIndex].Value = !Convert.ToBoolean(dgvOption[0, e.RowIndex].Value);
 
                 //헤더셀 체크박스 인식
                 int k = 0;

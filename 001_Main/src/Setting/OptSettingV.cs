@@ -89,7 +89,7 @@ namespace Main.Setting
             txtWebsite.Text = InitIni.GetIniValue("VERSION_INFO", "WEBSITE");
 
             txtDBPath.Text = InitIni.GetIniValue("DATABASE", "BACKUP_PATH");
-            bool isChecked = (InitIni.GetIniValue("DATABASE", "AUTO_BACKUP_OPTION") == "1" ? true : false);
+            bool isChecked = InitIni.GetIniValue("DATABASE", "AUTO_BACKUP_OPTION") == "1";
             chkDBBackupOption.Checked = isChecked;
 
             this.fontColorR = Convert.ToInt32(InitIni.GetIniValue("FORM", "FONTCOLOR_R"));

@@ -333,15 +333,15 @@ namespace Main.Setting
 
                 View.cmbKeyboard.Text = createdEcr.Keyboard;
                 View.cmbPrinter.Text = createdEcr.Printer;
-                View.rdoSerial.Checked = createdEcr.CommType == "SERIAL" ? true : false;
-                View.rdoEthernet.Checked = createdEcr.CommType == "ETHERNET" ? true : false;
+                View.rdoSerial.Checked = createdEcr.CommType == "SERIAL";
+                View.rdoEthernet.Checked = createdEcr.CommType == "ETHERNET";
 
                 View.cmbPort.Text = createdEcr.CommPort;
                 View.cmbBuadrate.Text = createdEcr.BaudRate;
                 View.txtIPAddress.Text = createdEcr.IPAddr;
                 View.txtMac.Text = createdEcr.MacAddr;
-                View.rdoPort2.Checked = createdEcr.SerialPortCount == "2 PORT" ? true : false;
-                View.rdoPort3.Checked = createdEcr.SerialPortCount == "3 PORT" ? true : false;
+                View.rdoPort2.Checked = createdEcr.SerialPortCount == "2 PORT";
+                View.rdoPort3.Checked = createdEcr.SerialPortCount == "3 PORT";
 
                 if (createdEcr.CommType == "SERIAL")
                 {
