@@ -787,17 +787,17 @@ namespace Main.Program
             {
                 if (Convert.ToBoolean(View.dgvTo[0, i].Value))
                 {
-                    var toClk = GroupM.GetOneData(SelectedEcr.StoreId, SelectedEcr.RegId, i);
+                    var toGrp = GroupM.GetOneData(SelectedEcr.StoreId, SelectedEcr.RegId, i);
 
                     for (int j = 0; j < View.dgvOption.Rows.Count; j++)
                     {
                         if (Convert.ToBoolean(View.dgvOption[0, j].Value))
                         {
-                            CopyGroupData(toClk, (GroupOptions)j);
+                            CopyGroupData(toGrp, (GroupOptions)j);
                         }
                     }
 
-                    GroupM.UpdateData(toClk, SelectedEcr.StoreId, SelectedEcr.RegId, i);
+                    GroupM.UpdateData(toGrp, SelectedEcr.StoreId, SelectedEcr.RegId, i);
                 }
             }
         }
