@@ -17,9 +17,9 @@ using static Tests.Views;
 namespace Tests
 {
     /// <summary>The main window the program editors are opened from.</summary>
-    public class EditorsPart2Fixture : MainWindowFixture
+    public class SettingEditorFixture : MainWindowFixture
     {
-        public EditorsPart2Fixture() : base("editors2")
+        public SettingEditorFixture() : base("settings")
         {
         }
     }
@@ -45,9 +45,9 @@ namespace Tests
     /// The controllers' workers run as the buttons start them, without the wait box and message.
     /// </summary>
     [Collection("Database")]
-    public class EditorsPart2Tests : EditorTests, IClassFixture<EditorsPart2Fixture>
+    public class SettingEditorTests : EditorTests, IClassFixture<SettingEditorFixture>
     {
-        public EditorsPart2Tests(EditorsPart2Fixture fixture) : base(fixture)
+        public SettingEditorTests(SettingEditorFixture fixture) : base(fixture)
         {
         }
 

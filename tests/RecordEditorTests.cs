@@ -14,9 +14,9 @@ using static Tests.Views;
 namespace Tests
 {
     /// <summary>The main window the PLU, group, clerk, tax, stock, NLU and mix & match editors open from.</summary>
-    public class EditorsPart1Fixture : MainWindowFixture
+    public class RecordEditorFixture : MainWindowFixture
     {
-        public EditorsPart1Fixture() : base("editors1")
+        public RecordEditorFixture() : base("records")
         {
         }
     }
@@ -28,9 +28,9 @@ namespace Tests
     /// The controllers' workers run as the buttons start them, without the wait box and message.
     /// </summary>
     [Collection("Database")]
-    public class EditorsPart1Tests : EditorTests, IClassFixture<EditorsPart1Fixture>
+    public class RecordEditorTests : EditorTests, IClassFixture<RecordEditorFixture>
     {
-        public EditorsPart1Tests(EditorsPart1Fixture fixture) : base(fixture)
+        public RecordEditorTests(RecordEditorFixture fixture) : base(fixture)
         {
         }
 
