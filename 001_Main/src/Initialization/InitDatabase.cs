@@ -1035,19 +1035,26 @@ namespace Main.Initialization
                 }
                 catch
                 {
-                    File.Delete(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles) + "\\eSpresso\\" +
-                                SQLiteDatabase.DbName + ".db");
+                    File.Delete(DbFilePath);
                     throw;
                 }
                 InsertDefaultData();
             }
         }
 
+        private static string DbFilePath
+        {
+            get
+            {
+                return Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles) + "\\eSpresso\\" +
+                       SQLiteDatabase.DbName + ".db";
+            }
+        }
+
         private static bool CreateDbfile()
         {
             string dbFileFolder = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles) + "\\eSpresso";
-            string dbFilePath = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles) + "\\eSpresso\\" +
-                                SQLiteDatabase.DbName + ".db";
+            string dbFilePath = DbFilePath;
             var info = new FileInfo(dbFilePath);
             if (info.Exists)
             {
