@@ -792,8 +792,7 @@ namespace Main.Setting
             Keys keys = keyData & ~Keys.Control;
             if ((keys == Keys.Back) && ((keyData & Keys.Control) != Keys.None))
             {
-                this.Close();
-                this.Controller.GoBack();
+                this.btnBack_Click(this, EventArgs.Empty);
                 return true;
             }
             return base.ProcessCmdKey(ref msg, keyData);
