@@ -262,6 +262,28 @@ namespace Tests
         }
 
         [Fact]
+        public void TheFinancialAverageTotalHasTheRegistersDecimalPlaces()
+        {
+            Store(null);
+            Options options = new Options();
+            options.SetSystemOption(6, 3);
+            EcrData<Options> settings = new EcrData<Options>();
+            settings.AddUnit(options);
+            OptionsM.InsertData(settings, storeId, regId);
+            EcrData<FinancialReportX1> lines = new EcrData<FinancialReportX1>();
+            for (int i = 0; i < 30; i++)
+                lines.AddUnit(new FinancialReportX1());
+            lines.DataUnit[21].Count = 2;       // net sale
+            lines.DataUnit[21].Total = 12345;
+            FinancialReportM.InsertData(lines, storeId, regId, ConstDefine.RptType.X1, "2024-05-06 07:08:09");
+
+            ReportViewV view = View(Search(ConstDefine.RptCmdList.Financial, ConstDefine.RptType.X1));
+
+            Assert.Equal("12.345", view.dgvList[2, 21].Value);
+            Assert.Equal("6.172", view.dgvList[2, view.dgvList.RowCount - 2].Value);
+        }
+
+        [Fact]
         public void TheClerkViewShowsTheLinesOfTheClerkPicked()
         {
             SalesRegister ecr = Register(Sales);

@@ -271,7 +271,7 @@ namespace Main.Report
 
             Average = Math.Truncate((double)netsaleLong_Ttl / (double)netsaleLong_Count);
 
-            return AppLib_UI.ConvDecimalTtl(Average.ToString(), 2);
+            return AppLib_UI.ConvDecimalTtl(Average.ToString(), DecimalPlace);
         }
 
         public void UpdateTrainFinancialReport()
