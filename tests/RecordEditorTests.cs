@@ -368,11 +368,13 @@ namespace Tests
             {
                 csv[2, DescList.DESCRIPTION] = "JOHN";
                 csv[2, DescList.ALLOW_Z_MODE] = "N";
+                csv[3, DescList.DESCRIPTION] = "\"DOE, ANN\"";      // quoted, as the export writes a comma
             });
 
             Assert.Equal("JOHN", ClerkM.GetOneData(store, reg, 2).Description);
             Assert.Equal(0, ClerkM.GetOneData(store, reg, 2).GetStatus(Clerk.Status.ALLOW_Z_MODE));
             Assert.Equal(1, ClerkM.GetOneData(store, reg, 2).GetStatus(Clerk.Status.ALLOW_S_MODE));
+            Assert.Equal("DOE, ANN", ClerkM.GetOneData(store, reg, 3).Description);
         }
 
         [Fact]

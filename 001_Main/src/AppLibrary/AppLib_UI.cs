@@ -6,6 +6,7 @@ using System.IO;
 using System.Windows.Forms;
 using System.Text;
 using System.Diagnostics;
+using Microsoft.VisualBasic.FileIO;
 
 using Main.Properties;
 using Main.Resources.Language;
@@ -432,26 +433,28 @@ namespace Main.AppLibrary
         /// <returns>CSV 데이터가 변환된 DataTable</returns>
         public static DataTable ConvertCSVtoDataTable(string strFilePath)
         {
-            StreamReader _sr = new StreamReader(strFilePath);
-            string[] _headers = _sr.ReadLine().Split(',');
-            DataTable _dt = new DataTable();
-
-            foreach (string _header in _headers)
+            using (TextFieldParser _sr = new TextFieldParser(strFilePath) { Delimiters = new[] { "," }, TrimWhiteSpace = false })
             {
-                _dt.Columns.Add(_header);
-            }
-            while (!_sr.EndOfStream)
-            {
-                string[] _rows = _sr.ReadLine().Split(',');
-                DataRow _dr = _dt.NewRow();
+                string[] _headers = _sr.ReadFields();
+                DataTable _dt = new DataTable();
 
-                for (int _i = 0; _i < _headers.Length; _i++)
+                foreach (string _header in _headers)
                 {
-                    _dr[_i] = _rows[_i];
+                    _dt.Columns.Add(_header);
                 }
-                _dt.Rows.Add(_dr);
+                while (!_sr.EndOfData)
+                {
+                    string[] _rows = _sr.ReadFields();
+                    DataRow _dr = _dt.NewRow();
+
+                    for (int _i = 0; _i < _headers.Length; _i++)
+                    {
+                        _dr[_i] = _rows[_i];
+                    }
+                    _dt.Rows.Add(_dr);
+                }
+                return _dt;
             }
-            return _dt;
         }
 
         public static void ExportDgvToCsv(DataGridView _dgv, int _startColumnIndex, string _path, string _symbol)
