@@ -617,7 +617,6 @@ namespace Main.Report
         private void dgvList_RowPostPaint(object sender, DataGridViewRowPostPaintEventArgs e)
         {
             Bitmap imgSearch       = new Bitmap(searchImg.Images[0]);
-            Icon  iconSearch       = Icon.FromHandle(imgSearch.GetHicon());
 
             Graphics graphics      = e.Graphics;
             int width              = 16;
@@ -628,7 +627,8 @@ namespace Main.Report
 
             Rectangle borderSearch = new Rectangle(X, Y, width, height);
 
-            graphics.DrawIcon(iconSearch, borderSearch);
+            graphics.DrawImage(imgSearch, borderSearch);
+            imgSearch.Dispose();
         }
 
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
