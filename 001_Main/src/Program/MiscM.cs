@@ -72,6 +72,7 @@ namespace Main.Program
 				unit.SetCommOption(CommunicationOption.OptionType.KP_ENDING_FEEDING_LINE,   Convert.ToInt16(row[fieldIndex++].ToString()));
 				unit.SetCommOption(CommunicationOption.OptionType.INITIAL_FEEDING_LINE_ON_SLIP,		  Convert.ToInt16(row[fieldIndex++].ToString()));
 				unit.SetCommOption(CommunicationOption.OptionType.Eft,		  Convert.ToInt16(row[fieldIndex++].ToString()));
+				unit.SetCommOption(CommunicationOption.OptionType.PrintLineOnHardCheckError, Convert.ToInt16(row[fieldIndex++].ToString()));
 
 				dataBuf.AddUnit(unit);
 			}
@@ -109,6 +110,8 @@ namespace Main.Program
 			unit.SetCommOption(CommunicationOption.OptionType.KP_INITIAL_FEEDING_LINE,        Convert.ToInt16(row[fieldIndex++].ToString()));
 			unit.SetCommOption(CommunicationOption.OptionType.KP_ENDING_FEEDING_LINE,   Convert.ToInt16(row[fieldIndex++].ToString()));
 			unit.SetCommOption(CommunicationOption.OptionType.INITIAL_FEEDING_LINE_ON_SLIP,		   Convert.ToInt16(row[fieldIndex++].ToString()));
+			unit.SetCommOption(CommunicationOption.OptionType.Eft,		   Convert.ToInt16(row[fieldIndex++].ToString()));
+			unit.SetCommOption(CommunicationOption.OptionType.PrintLineOnHardCheckError, Convert.ToInt16(row[fieldIndex++].ToString()));
 
 			return unit;
 		}
@@ -170,6 +173,8 @@ namespace Main.Program
 			sqlData.Add(dataTable.Columns[fieldIndex++].ColumnName, _unit.GetCommOption(_id, CommunicationOption.OptionType.KP_INITIAL_FEEDING_LINE).ToString());
 			sqlData.Add(dataTable.Columns[fieldIndex++].ColumnName, _unit.GetCommOption(_id, CommunicationOption.OptionType.KP_ENDING_FEEDING_LINE).ToString());
 			sqlData.Add(dataTable.Columns[fieldIndex++].ColumnName, _unit.GetCommOption(_id, CommunicationOption.OptionType.INITIAL_FEEDING_LINE_ON_SLIP).ToString());
+			sqlData.Add(dataTable.Columns[fieldIndex++].ColumnName, _unit.GetCommOption(_id, CommunicationOption.OptionType.Eft).ToString());
+			sqlData.Add(dataTable.Columns[fieldIndex++].ColumnName, _unit.GetCommOption(_id, CommunicationOption.OptionType.PrintLineOnHardCheckError).ToString());
 
 			return sqlData;
 		}
